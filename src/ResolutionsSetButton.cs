@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Selector cycling through Screen.resolutions and showing the chosen one; it only shows the
+/// choice.
+/// </summary>
+public class ResolutionsSetButton : MonoBehaviour
+{
+    private WelnoriaPosNegButton button;
+    private int maxSlot;
+    private MenuHandler menu;
+
+    public int resIndex;
+
+    private void Start()
+    {
+        menu = transform.parent.GetComponent<MenuHandler>();
+        button = GetComponent<WelnoriaPosNegButton>();
+        button.positiveButton.text.text = ">";
+        button.negativeButton.text.text = "<";
+        maxSlot = Screen.resolutions.Length - 1;
+        button.maxValue = maxSlot;
+        // Falls back to the last listed resolution when the current screen size is not in the
+        // list.
+        resIndex = Screen.resolutions.Length - 1;
+        for (int i = 0; i < Screen.resolutions.Length; i++)
+        {
+            if (Screen.resolutions[i].width == Screen.width && Screen.resolutions[i].height == Screen.height)
+            {
+                resIndex = i;
+                break;
+            }
+        }
+    }
+
+    private void Update()
+    {
+        if (menu.scriptEnabled)
+        {
+            if (button.negativeButton.pressed)
+            {
+                // Both directions wrap around, e.g. stepping back from 0 goes to the last index.
+                resIndex--;
+                if (resIndex < 0)
+                {
+                    resIndex += Screen.resolutions.Length;
+                }
+            }
+            if (button.positiveButton.pressed)
+            {
+                resIndex++;
+                if (resIndex >= Screen.resolutions.Length)
+                {
+                    resIndex = 0;
+                }
+            }
+            if (Game.lang == Lang.EN)
+            {
+                button.text.text = "Resolution:\n" + Screen.resolutions[resIndex].width + "x" + Screen.resolutions[resIndex].height;
+            }
+            else if (Game.lang == Lang.TR)
+            {
+                button.text.text = "Çözünürlük:\n" + Screen.resolutions[resIndex].width + "x" + Screen.resolutions[resIndex].height;
+            }
+        }
+    }
+}
