@@ -68,7 +68,7 @@ public class Binoculars : MonoBehaviour
             {
                 Camera.main.transform.position += ControllerSpeed * interact.player.moveVector() * Game.dt;
             }
-            else if (interact.player.controller == PlayerScript.Controller.Auto)
+            else if (interact.player.controller == PlayerScript.Controller.Everything)
             {
                 // Move input pans directly and resets the counter. The mouse takes over only after
                 // its position has changed on 10 frames without move input.

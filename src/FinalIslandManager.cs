@@ -11,6 +11,7 @@ public class FinalIslandManager : MonoBehaviour {
 
     public enum State
     {
+        none,
         Begin,
         TransitionToCredits,
         Credits,

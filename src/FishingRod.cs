@@ -84,7 +84,7 @@ public class FishingRod : MonoBehaviour {
 					aim.transform.position = new Vector3(MousePosition.x, MousePosition.y, aim.transform.position.z);
 				} else if (interact.player.controller == PlayerScript.Controller.Keyboard || interact.player.controller == PlayerScript.Controller.Controller) {
 					aim.transform.position += ControllerSpeed * interact.player.moveVector() * Game.dt;
-				} else if (interact.player.controller == PlayerScript.Controller.Default) {
+				} else if (interact.player.controller == PlayerScript.Controller.Everything) {
 					if (interact.player.moveVectorRaw() != Vector3.zero) {
 						aim.transform.position += ControllerSpeed * interact.player.moveVector() * Game.dt;
 						mouseChangeLocationCounter = 0;

@@ -1495,12 +1495,12 @@ public class GameState : MonoBehaviour {
   }
 
   public static void SaveLang(){
-    PlayerPrefs.SetInt("lang", Game.lang == Lang.En ? 1 : 0);
+    PlayerPrefs.SetInt("lang", Game.lang == Lang.EN ? 1 : 0);
   }
   public static void LoadLang(){
     // Stored as 1 for English and 0 for Turkish. With no stored value, a Turkish system language
     // gives Turkish and anything else gives English.
-    Game.lang = PlayerPrefs.GetInt("lang", Application.systemLanguage == SystemLanguage.Turkish ? 0 : 1) == 1 ? Lang.En : Lang.Tr;
+    Game.lang = PlayerPrefs.GetInt("lang", Application.systemLanguage == SystemLanguage.Turkish ? 0 : 1) == 1 ? Lang.EN : Lang.TR;
     WelnoriaUI.Draw();
   }
 

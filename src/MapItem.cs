@@ -25,11 +25,11 @@ public class MapItem : MonoBehaviour {
         }
 
         if (used) {
-            // The map closes if its player is gone or presses interact again; mouse and God
+            // The map closes if its player is gone or presses interact again; mouse and Everything
             // players can also close it by a click without dragging.
             bool leaveMap = interact.player == null || interact.player.justPressedInteractWithoutMouse();
             if (!leaveMap) {
-                if (interact.player.controller == PlayerScript.Controller.God 
+                if (interact.player.controller == PlayerScript.Controller.Everything 
                     || interact.player.controller == PlayerScript.Controller.Mouse) {
                     // A slide under 1 unit counts as a click, so panning the map does not close
                     // it.

@@ -1,0 +1,36 @@
+/// <summary>
+/// The thirty palette colours of Game.color00Green..color14NightBlueDark: the fifteen light ones in
+/// their numbered order, then their dark twins in the same order. Saved as an int in appearances.
+/// </summary>
+public enum Clr {
+    green,
+    orange,
+    red,
+    purple,
+    blue,
+    yellow,
+    yavruagzi,
+    grey,
+    turquoise,
+    brightOrange,
+    terrible,
+    lime,
+    pink,
+    terrible2,
+    nightBlue,
+    greenDark,
+    orangeDark,
+    redDark,
+    purpleDark,
+    blueDark,
+    yellowDark,
+    yavruagziDark,
+    greyDark,
+    turquoiseDark,
+    brightOrangeDark,
+    terribleDark,
+    limeDark,
+    pinkDark,
+    terrible2Dark,
+    nightBlueDark,
+}
