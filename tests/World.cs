@@ -13,6 +13,10 @@ static class World
         Application.quitRequested = false;
         PlayerPrefs.ResetForTests(Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".txt"));
         Random.InitState(7);
+        Steamworks.SteamUserStats.ResetForTests();
+        PlayFab.PlayFabClientAPI.WrittenEvents.Clear();
+        PlayfabManager.instance = null;
+        PlayfabManager.loggedIn = false;
     }
 
     /// <summary>Presses a button for one frame, then lets it go for one frame.</summary>

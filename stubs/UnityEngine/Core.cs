@@ -644,6 +644,7 @@ namespace UnityEngine
                 deferredAwake = null;
                 foreach (Component c in list) if (!c.m_destroyed && c.m_gameObject.activeInHierarchy) AwakeAndEnable(c);
             }
+            FlushDestroys(); // what destroyed itself in Awake is gone before the first Start
         }
 
         // ---------- destroy ----------

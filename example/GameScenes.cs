@@ -1,0 +1,462 @@
+// The start: the two game scenes (2 story, 3 random map) and the objects both share: the object with
+// Game and GameState, the players, the boat, the islands, the camera, the HUD and the pools.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>What a game-scene builder makes and then wires into GameState.</summary>
+    sealed class World
+    {
+        public Game game;
+        public GameState state;
+        public Transform canvas;
+        public Transform players;
+        public Transform boats;
+        public Transform islands;
+    }
+
+    // ---------------------------------------------------------------- scene 2: the story
+
+    // Story layout: the prologue ("demo bit") is played on the fake mainland 300 units east; walking 70
+    // units from the start takes the player home, to the Home island at the origin, where the boat
+    // lies at its south shore, bow to the south. The Graveyard (first island) lies west, the Final
+    // island far west, as the story's distances along negative x expect.
+    static readonly Vector3 StoryStart = new Vector3(300f, 0f, 0f);
+
+    static void Story()
+    {
+        World w = GameWorld("Game", StoryStart, false);
+        w.game.playerHomePos = Vector3.zero;
+        w.game.playersMultiplePos = Vector3.zero;
+
+        Player(w, 0, StoryStart);
+
+        BoatScript boat = Boat(w.boats, "Boat", 0, new Vector3(0f, -12.5f, 0f), 90f, false, false);
+        w.state.boatHome = boat;
+        w.state.boatDemo = boat;
+        w.state.boatFullBoat = boat;
+
+        IslandContainer demo = Island(w.islands, "FakeMainland", global::Island.FakeMainland, 0, StoryStart, 80f);
+        demo.visibleOnMap = false;
+        Island(w.islands, "Home", global::Island.Home, 1, Vector3.zero, 10f);
+        Island(w.islands, "Graveyard", global::Island.Graveyard, 2, new Vector3(-200f, 20f, 0f), 12f);
+        Island(w.islands, "Final", global::Island.Final, 3, new Vector3(-4000f, 0f, 0f), 15f);
+
+        CircularWaveAtHome();
+    }
+
+    /// <summary>
+    /// The wave ring that keeps the boat near home once it is 45 units out, until the apparition it
+    /// brings has spoken and gone.
+    /// </summary>
+    static void CircularWaveAtHome()
+    {
+        GameObject wave = Make.Obj("CircularWave", null, 0f, 0f, 1f);
+        Make.Sprite(wave, "circularWave");
+        Make.Add<TintScript>(wave);
+        CircularWave cw = Make.Add<CircularWave>(wave);
+        cw.radius = 50f;
+        GameObject devil = Make.Obj("CircularWaveDevil", null, 0f, -40f, -1f);
+        cw.enableObject = devil;
+        devil.SetActive(false);
+    }
+
+    // ---------------------------------------------------------------- scene 3: the random map
+
+    // Random-map layout: the players and the boat start at the CoopHome island at the origin; the
+    // RandomMap on the Game object places the generated islands on rings around it and the sea events
+    // 1000 units and more out.
+    static void RandomMapScene()
+    {
+        World w = GameWorld("Game", Vector3.zero, true);
+        w.game.playerHomePos = Vector3.zero;
+        w.game.playersMultiplePos = Vector3.zero;
+
+        for (int i = 0; i < 4; i++) Player(w, i, new Vector3(1.5f * i - 2.25f, 0f, 0f));
+
+        BoatScript boat = Boat(w.boats, "Boat", 0, new Vector3(0f, -12.5f, 0f), 90f, true, false);
+        w.state.boatHome = boat;
+        w.state.boatDemo = boat;
+        w.state.boatFullBoat = boat;
+
+        IslandContainer home = Island(w.islands, "CoopHome", global::Island.CoopHome, 0, Vector3.zero, 10f);
+        // Kept for the Home lookups that every mode makes (graveyard position save, fish rate).
+        Island(w.islands, "Graveyard", global::Island.Graveyard, 1, new Vector3(60f, 60f, 0f), 8f);
+
+        RandomMap map = Make.Add<RandomMap>(w.game.gameObject);
+        map.firstIsland = home.transform;
+        GameObject seaEvents = Make.Obj("SeaEvents");
+        map.seaEventParent = seaEvents.transform;
+        map.seaEventManager = Make.Add<SeaEventManager>(seaEvents);
+        map.unpopulatedIslands = new[] { IslandPrefab("UnpopulatedIsland", global::Island.randomNotDone, 12f), IslandPrefab("UnpopulatedIslandSmall", global::Island.randomNotDone, 7f) };
+        map.useOnceIslands = new[] { IslandPrefab("UseOnceIsland", global::Island.randomNotDone, 10f) };
+        map.marketIslands = new GameObject[0];
+        map.finalIsland = IslandPrefab("FinalIsland", global::Island.Final, 15f);
+        map.numIslandsToGenerate = 8;
+        map.numIslandsRandomAdd = 2;
+        map.numEventsToGenerate = 6;
+        map.numEventsRandomAdd = 2;
+        map.minIslandDistance = 100f;
+        map.maxIslandDistance = 200f;
+        map.seaEvents = new[] {
+            SeaEventPrefab("SeaEventNothing", SeaEvent.SeaEventType.nothing, 30f),
+            SeaEventPrefab("SeaEventDolphins", SeaEvent.SeaEventType.dolphins, 40f),
+            SeaEventPrefab("SeaEventWaterBox", SeaEvent.SeaEventType.waterBox, 40f),
+            SeaEventPrefab("SeaEventDeadBoat", SeaEvent.SeaEventType.deadBoat, 40f),
+        };
+        map.boatsToSell = new BoatScript[0];
+    }
+
+    static GameObject IslandPrefab(string name, global::Island type, float radius)
+    {
+        return Host.Prefab(() => Island(null, name, type, 0, Vector3.zero, radius).gameObject);
+    }
+
+    static GameObject SeaEventPrefab(string name, SeaEvent.SeaEventType type, float radius)
+    {
+        return Host.Prefab(() =>
+        {
+            GameObject go = Make.Obj(name);
+            SeaEvent e = Make.Add<SeaEvent>(go);
+            e.type = type;
+            Make.Circle(go, radius, true);
+            return go;
+        });
+    }
+
+    // ---------------------------------------------------------------- the shared game scene
+
+    /// <summary>
+    /// The object with Game and GameState (Game first: GameState's Awake reads Game.instance), with the
+    /// beach ambient; the camera with its map; the HUD; the pools; the players, boats and islands
+    /// roots. Player, boat and island builders fill the roots.
+    /// </summary>
+    static World GameWorld(string name, Vector3 start, bool random)
+    {
+        World w = new World();
+        GameObject root = Make.Obj(name, null, start.x, start.y, 0f);
+        w.game = Make.Add<Game>(root);
+        w.state = Make.Add<GameState>(root);
+        WelnoriaAudioSource beach = Make.Add<WelnoriaAudioSource>(root);
+        beach.type = AudioType.Ambient;
+        beach.clips = new[] { Make.Clip("beachAmbient", 20f) };
+        beach.loop = true;
+        beach.volume = 0.5f;
+        w.game.atMenuScene = false;
+        w.game.weatherColor = Color.white;
+        w.game.seaColor = new Color(0.2f, 0.5f, 0.7f);
+
+        AudioResourcesObject();
+
+        w.players = Make.Obj("Players", null, start.x, start.y, 0f).transform;
+        w.boats = Make.Obj("Boats").transform;
+        Make.Add<AllBoatsManager>(w.boats.gameObject);
+        w.islands = Make.Obj("Islands").transform;
+        Make.Add<IslandsControl>(w.islands.gameObject);
+        w.state.players = w.players;
+        w.state.allBoatsManager = w.boats;
+        w.state.allIslandsManager = w.islands;
+
+        w.canvas = Canvas();
+        Make.Add<UICanvas>(w.canvas.gameObject);
+        Hud(w);
+        GameCamera(w, start);
+        Pools();
+        Effects(start);
+        return w;
+    }
+
+    /// <summary>Waves and clouds that move with the player when the story teleports them home.</summary>
+    static void Effects(Vector3 start)
+    {
+        GameObject effects = Make.Obj("EffectsParent");
+        EffectsParent e = Make.Add<EffectsParent>(effects);
+        e.waves = Make.Obj("Waves", effects.transform, start.x, start.y, 5f);
+        e.clouds = Make.Obj("Clouds", effects.transform, start.x, start.y, -5f);
+        e.waveStretched = Make.Obj("WaveStretched", effects.transform, start.x, start.y, 5f);
+        e.waveStretched.SetActive(false);
+    }
+
+    static void Pools()
+    {
+        AudioPlayerPool();
+        Pool("FishPool", ObjectPool.PoolType.Fish, FishPrefab, 40);
+        ObjectPool soul = Pool("SoulPointPool", ObjectPool.PoolType.SoulPoint, SoulPointPrefab, 40);
+        Make.Add<SoulPointsParent>(soul.gameObject);
+        Pool("FirePool", ObjectPool.PoolType.Fire, FirePrefab, 20);
+        Pool("SmokePool", ObjectPool.PoolType.Smoke, SmokePrefab, 20);
+        Pool("NPCTextPool", ObjectPool.PoolType.NPCText, NPCTextPrefab, 5);
+        Pool("SellerTextPool", ObjectPool.PoolType.SellerText, SellerTextPrefab, 5);
+        Make.Add<BoatSplashPool>(Make.Obj("BoatSplashPool"));
+        Make.Add<WaterRipplePool>(Make.Obj("WaterRipplePool"));
+    }
+
+    /// <summary>
+    /// The HUD on the canvas: the alert text and its warning page, the time-speed and game-saved
+    /// labels (each a shadow text with the text as its child), the water, sleep and money readouts,
+    /// the pause menu and the loading screen.
+    /// </summary>
+    static void Hud(World w)
+    {
+        Transform canvas = w.canvas;
+        Game game = w.game;
+
+        Image page = Make.Image("AlertPage", canvas, 0f, 0f, 800f, 600f);
+        page.color = new Color(1f, 0f, 0f, 0.5f);
+        game.alertCanvasGroup = page.gameObject.AddComponent<CanvasGroup>();
+        game.alertCanvasGroup.alpha = 0f;
+        game.alertText = Make.Text("AlertText", canvas, "", 0f, 200f);
+
+        game.timeSpeedTextShadow = Make.Text("TimeSpeedTextShadow", canvas, "", 0f, 150f);
+        game.timeSpeedTextShadow.color = new Color(0f, 0f, 0f, 0f);
+        Make.Text("TimeSpeedText", game.timeSpeedTextShadow.transform, "").color = new Color(1f, 1f, 1f, 0f);
+        game.saveLoadTextShadow = Make.Text("SaveLoadTextShadow", canvas, "", 0f, 120f);
+        game.saveLoadTextShadow.color = new Color(0f, 0f, 0f, 0f);
+        Make.Text("SaveLoadText", game.saveLoadTextShadow.transform, "").color = new Color(1f, 1f, 1f, 0f);
+
+        Transform resources = Make.Ui("Resources", canvas, -300f, 250f, 200f, 100f).transform;
+        Readout(resources, WelnoriaUI.Resource.water, "Water", 0f, null, true);
+        Readout(resources, WelnoriaUI.Resource.sleep, "Sleep", -30f, null, true);
+        Readout(resources, WelnoriaUI.Resource.money, "Gold", -60f, null, false);
+
+        GameObject pause = Make.Ui("PauseMenu", canvas, 0f, 0f, 400f, 300f);
+        Make.Text("PauseTitle", pause.transform, "Paused", 0f, 100f);
+        game.timeSinceLastSaveText = Make.Text("TimeSinceLastSaveText", pause.transform, "", 0f, -100f);
+        game.menu = pause;
+        pause.SetActive(false);
+
+        LoadingScreen(canvas, game);
+    }
+
+    /// <summary>One resource readout: text, text shadow and, with bars, the bar front and back.</summary>
+    static void Readout(Transform parent, WelnoriaUI.Resource resource, string label, float y, WelnoriaUIManager player, bool bars)
+    {
+        string n = resource.ToString();
+        n = char.ToUpperInvariant(n[0]) + n.Substring(1);
+        Transform group = Make.Ui(n, parent, 0f, y, 200f, 30f).transform;
+        ReadoutPart(group, n + "Back", WelnoriaUI.Type.barBack, resource, player, bars ? "" : null);
+        ReadoutPart(group, n + "Front", WelnoriaUI.Type.barFront, resource, player, bars ? "" : null);
+        ReadoutPart(group, n + "TextShadow", WelnoriaUI.Type.textShadow, resource, player, label);
+        ReadoutPart(group, n + "Text", WelnoriaUI.Type.text, resource, player, label);
+    }
+
+    static void ReadoutPart(Transform parent, string name, WelnoriaUI.Type type, WelnoriaUI.Resource resource, WelnoriaUIManager player, string label)
+    {
+        if (label == null) return;
+        GameObject go = Make.Ui(name, parent, 0f, 0f, 150f, 20f);
+        if (type == WelnoriaUI.Type.text || type == WelnoriaUI.Type.textShadow) go.AddComponent<Text>().text = label;
+        else go.AddComponent<Image>();
+        WelnoriaUI ui = Make.Add<WelnoriaUI>(go);
+        ui.type = type;
+        ui.resource = resource;
+        ui.player = player;
+        ui.selfColor = new Color(type == WelnoriaUI.Type.textShadow ? 0f : 1f, type == WelnoriaUI.Type.textShadow ? 0f : 1f, type == WelnoriaUI.Type.textShadow ? 0f : 1f, 0f);
+    }
+
+    /// <summary>
+    /// The main camera with CameraFixer and CameraScript; its map (a child: the map scales against its
+    /// parent), the binocular view, the white flash and the loading screen the dead screen fades.
+    /// </summary>
+    static void GameCamera(World w, Vector3 start)
+    {
+        Camera camera = MainCamera(start.x, start.y, 7f);
+        Make.Add<CameraFixer>(camera.gameObject);
+        CameraScript cs = Make.Add<CameraScript>(camera.gameObject);
+        cs.cameraSpeed = 2f;
+        cs.zoom = 7f;
+        cs.minZoom = 3f;
+        cs.maxZoom = 12f;
+        cs.maxY = 10000f;
+
+        GameObject binoculars = Make.Ui("BinocularView", w.canvas, 0f, 0f, 800f, 600f);
+        binoculars.AddComponent<Image>().color = new Color(0f, 0f, 0f, 0.8f);
+        binoculars.SetActive(false);
+        cs.binocularView = binoculars;
+
+        Image flash = Make.Image("WhiteFlash", w.canvas, 0f, 0f, 800f, 600f);
+        flash.gameObject.SetActive(false);
+        cs.whiteFlash = flash;
+
+        Image loading = w.game.loadingBlackScreen.GetComponent<Image>();
+        cs.loadingBlackScreen = loading;
+        cs.loadingBlackScreenLoadingText = w.game.loadingText;
+        cs.loadingBlackScreenTipText = w.game.loadingTipText;
+
+        cs.map = MapObject(camera.transform, w.canvas);
+    }
+
+    static GameObject MapObject(Transform camera, Transform canvas)
+    {
+        GameObject go = Make.Obj("Map", camera, 0f, 0f, 5f);
+        Make.Sprite(go, "mapBackground");
+        Map map = Make.Add<Map>(go);
+        GameObject sprite = Make.Obj("MapSprite", go.transform, 0f, 0f, 0.1f);
+        Make.Sprite(sprite, "mapSprite");
+        map.mapSprite = sprite.transform;
+        map.centerOfTheWorld = Make.Obj("CenterOfTheWorld").transform;
+        GameObject you = Make.Obj("You", go.transform, 0f, 0f, -0.1f);
+        Make.Sprite(you, "mapYou");
+        map.you = you.transform;
+        map.mapIslandPrefab = MapIslandPrefab;
+        GameObject texts = Make.Ui("MapCanvas", canvas, 0f, 0f, 800f, 600f);
+        map.canvasParent = texts.transform;
+        map.textTitle = Make.Text("MapTitle", texts.transform, "Map", 0f, 250f);
+        map.textTutorial = Make.Text("MapTutorial", texts.transform, "", 0f, -250f);
+        texts.SetActive(false);
+        return go;
+    }
+
+    // ---------------------------------------------------------------- players
+
+    /// <summary>
+    /// Player i: named Player{i} (PlayerScript registers by name) and tagged Player, under the players
+    /// root, with its body, collider, person, resources, survival bars and magic menu.
+    /// </summary>
+    static PlayerScript Player(World w, int i, Vector3 position)
+    {
+        GameObject go = Make.Obj("Player" + i, w.players, 0f, 0f, -1f);
+        go.transform.position = new Vector3(position.x, position.y, -1f);
+        go.tag = "Player";
+        Make.Body(go);
+        Make.Circle(go, 0.35f, false);
+        Person person = PersonParts(go);
+        person.gender = i % 2 == 0 ? Gender.male : Gender.female;
+        person.mainColor = (Clr)(i * 3);
+        person.eyeColor = Clr.nightBlueDark;
+        Make.Add<ResourceManager>(go);
+        PlayerScript player = Make.Add<PlayerScript>(go);
+        player.SPEED = 4f;
+        player.controller = PlayerScript.Controller.Everything;
+        player.controllerId = 0;
+        WelnoriaUIManager ui = Make.Add<WelnoriaUIManager>(go);
+
+        Transform bars = Make.Ui("Player" + i + "Bars", w.canvas, 250f, 250f - 130f * i, 200f, 120f).transform;
+        Readout(bars, WelnoriaUI.Resource.hunger, "Hunger", 0f, ui, true);
+        Readout(bars, WelnoriaUI.Resource.thirst, "Thirst", -30f, ui, true);
+        Readout(bars, WelnoriaUI.Resource.energy, "Energy", -60f, ui, true);
+        Readout(bars, WelnoriaUI.Resource.breath, "Breath", -90f, ui, true);
+
+        player.magicMenu = MagicMenuObject(w.canvas, "Player" + i + "MagicMenu", player);
+        return player;
+    }
+
+    /// <summary>The player's spell menu (hidden); it builds its buttons from the known spells when shown.</summary>
+    static GameObject MagicMenuObject(Transform canvas, string name, PlayerScript player)
+    {
+        Transform menus = canvas.Find("MagicMenus");
+        if (menus == null) menus = Make.Ui("MagicMenus", canvas, 0f, 0f, 800f, 600f).transform;
+        GameObject go = Make.Ui(name, menus, 0f, 100f, 200f, 300f);
+        Make.Add<MenuHandler>(go);
+        MagicMenu menu = Make.Add<MagicMenu>(go);
+        menu.player = player;
+        menu.buttonPrefab = MagicButtonPrefab;
+        menu.cancelButtonPrefab = MagicCancelButtonPrefab;
+        go.SetActive(false);
+        return go;
+    }
+
+    // ---------------------------------------------------------------- the boat
+
+    /// <summary>
+    /// A boat under the boats root: body, hull collision box, the trigger that tells who is aboard,
+    /// a food spot, two oars, a ladder, a bed and, for the random map, a bucket and a map. It lies
+    /// stopped until rowed out of the island that holds it.
+    /// </summary>
+    static BoatScript Boat(Transform boats, string name, int id, Vector3 position, float angle, bool bucketAndMap, bool moveAtStart)
+    {
+        GameObject go = Make.Obj(name, boats, position.x, position.y, 0f);
+        go.transform.eulerAngles = new Vector3(0f, 0f, angle);
+        Make.Sprite(go, "boat");
+        Make.Body(go, false, 0f);
+        BoatScript boat = Make.Add<BoatScript>(go);
+        boat.id = id;
+        boat.speed = 0f;
+        boat.maxSpeed = 4f;
+        boat.drag = 0.5f;
+        boat.rotateDrag = 20f;
+        boat.maxRotate = 30f;
+        boat.moveAtStart = moveAtStart;
+
+        GameObject trigger = Make.Obj("BoatTrigger", go.transform);
+        trigger.tag = "BoatTrigger";
+        Make.Box(trigger, 6f, 3f, true);
+        Make.Add<BoatTrigger>(trigger);
+
+        GameObject hull = Make.Obj("CollisionBox", go.transform);
+        Make.Box(hull, 6.4f, 3.4f, false);
+        boat.collisionBox = hull;
+        boat.foodSpot = Make.Obj("FoodSpot", go.transform, 1.2f, 0.8f, -0.1f).transform;
+
+        boat.oars = new[] { Oar(go.transform, "OarLeft", 0.3f, 1.0f, true), Oar(go.transform, "OarRight", 0.3f, -1.0f, false) };
+
+        GameObject ladder = Make.Obj("Ladder", go.transform, -1.8f, -1.35f, -0.1f);
+        Make.Sprite(ladder, "ladder");
+        Make.Circle(ladder, 0.5f, true);
+        Make.Add<Interact>(ladder);
+        Make.Add<LadderScript>(ladder);
+        boat.ladders = new[] { ladder };
+
+        GameObject bed = Make.Obj("Bed", go.transform, 2.2f, 0f, -0.1f);
+        Make.Sprite(bed, "bed");
+        Make.Circle(bed, 0.6f, true);
+        Make.Add<Interact>(bed);
+        Make.Add<SleepScript>(bed);
+        boat.sleeps = new[] { bed };
+
+        if (bucketAndMap)
+        {
+            GameObject bucket = Make.Obj("Bucket", go.transform, -1.2f, 0.9f, -0.1f);
+            Make.Sprite(bucket, "bucket");
+            Make.Circle(bucket, 0.5f, true);
+            Make.Add<Interact>(bucket);
+            BucketScript b = Make.Add<BucketScript>(bucket);
+            GameObject water = Make.Obj("BucketWater", bucket.transform, 0f, 0f, -0.01f);
+            Make.Sprite(water, "bucketWater");
+            b.bucketWater = Make.Add<TintScript>(water);
+            boat.buckets = new[] { bucket };
+
+            GameObject map = Make.Obj("MapItem", go.transform, -1.2f, -0.9f, -0.1f);
+            Make.Sprite(map, "mapItem");
+            Make.Circle(map, 0.5f, true);
+            Make.Add<Interact>(map);
+            Make.Add<MapItem>(map);
+            boat.maps = new[] { map };
+        }
+        return boat;
+    }
+
+    static GameObject Oar(Transform boat, string name, float x, float y, bool isUp)
+    {
+        GameObject go = Make.Obj(name, boat, x, y, -0.1f);
+        Make.Circle(go, 1.2f, true);
+        Make.Add<Interact>(go);
+        OarScript oar = Make.Add<OarScript>(go);
+        oar.isUp = isUp;
+        oar.sprites = Make.Arts("oar", 3);
+        GameObject blade = Make.Obj("oar", go.transform, 0f, isUp ? 0.6f : -0.6f, 0f);
+        Make.Sprite(blade, "oar1");
+        return go;
+    }
+
+    // ---------------------------------------------------------------- islands
+
+    /// <summary>
+    /// An island: the IslandContainer root (type, id) and its IslandScript child with the trigger
+    /// that tells who stands on it and slows boats down.
+    /// </summary>
+    static IslandContainer Island(Transform islands, string name, global::Island type, int id, Vector3 position, float radius)
+    {
+        GameObject go = Make.Obj(name, islands, position.x, position.y, 1f);
+        IslandContainer container = Make.Add<IslandContainer>(go);
+        container.islandType = type;
+        container.id = id;
+        GameObject land = Make.Obj(name + "Land", go.transform);
+        land.transform.localScale = Vector3.one * radius;
+        Make.Sprite(land, "island");
+        Make.Circle(land, 1f, true);
+        IslandScript island = Make.Add<IslandScript>(land);
+        island.boatPushConstant = 1f;
+        return container;
+    }
+}
