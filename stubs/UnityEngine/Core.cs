@@ -184,6 +184,7 @@ namespace UnityEngine
                 m_enabled = value;
                 if (m_awoken && !m_destroyed && m_gameObject.activeInHierarchy)
                     Host.Send(this, value ? "OnEnable" : "OnDisable");
+                if (!value && this is Collider2D col) Physics2D.Detach(col);
             }
         }
         public bool isActiveAndEnabled { get { return m_enabled && m_gameObject.activeInHierarchy; } }
@@ -494,15 +495,19 @@ namespace UnityEngine
                 if (deferredAwake != null) return;
                 Walk(go, c => { if (c is Behaviour b && (!b.m_awoken || b.m_enabled)) AwakeAndEnable(c); });
             }
-            else Walk(go, c => { if (c is Behaviour b && b.m_awoken && b.m_enabled) Send(b, "OnDisable"); });
+            else Walk(go, c =>
+            {
+                if (c is Behaviour b && b.m_awoken && b.m_enabled) Send(b, "OnDisable");
+                if (c is Collider2D col) Physics2D.Detach(col);
+            });
         }
 
         // Visits the components of go and its children that are active in the hierarchy.
-        static void Walk(GameObject go, Action<Component> visit)
+        static void Walk(GameObject go, Action<Component> visit, bool top = true)
         {
-            if (!go.m_activeSelf) return;
+            if (!top && !go.m_activeSelf) return;
             foreach (Component c in go.m_components.ToArray()) if (!c.m_destroyed) visit(c);
-            foreach (Transform t in go.m_transform.m_children.ToArray()) Walk(t.m_gameObject, visit);
+            foreach (Transform t in go.m_transform.m_children.ToArray()) Walk(t.m_gameObject, visit, false);
         }
 
         // ---------- messages ----------
@@ -674,6 +679,7 @@ namespace UnityEngine
                 if (b.m_enabled && c.m_gameObject.activeInHierarchy) Send(b, "OnDisable");
                 Send(b, "OnDestroy");
             }
+            if (c is Collider2D col) Physics2D.Detach(col);
             c.m_destroyed = true;
             c.m_gameObject.m_components.Remove(c);
             Forget(c);

@@ -136,6 +136,18 @@ namespace UnityEngine
                 if (!now.ContainsKey(pair.Key)) Notify(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit2D");
         }
 
+        // A collider that is disabled, deactivated or destroyed leaves its contacts at once.
+        internal static void Detach(Collider2D c)
+        {
+            foreach ((Collider2D, Collider2D) pair in new List<(Collider2D, Collider2D)>(contacts.Keys))
+                if (ReferenceEquals(pair.Item1, c) || ReferenceEquals(pair.Item2, c))
+                {
+                    bool trigger = contacts[pair];
+                    contacts.Remove(pair);
+                    Notify(pair.Item1, pair.Item2, trigger, "Exit2D");
+                }
+        }
+
         static void Notify(Collider2D a, Collider2D b, bool trigger, string phase)
         {
             Deliver(a, b, trigger, phase);
