@@ -14,6 +14,7 @@ public static partial class Scenes
         public Transform players;
         public Transform boats;
         public Transform islands;
+        public Transform magicMenus;
     }
 
     // ---------------------------------------------------------------- scene 2: the story
@@ -57,9 +58,28 @@ public static partial class Scenes
         Make.Add<TintScript>(wave);
         CircularWave cw = Make.Add<CircularWave>(wave);
         cw.radius = 50f;
-        GameObject devil = Make.Obj("CircularWaveDevil", null, 0f, -40f, -1f);
-        cw.enableObject = devil;
-        devil.SetActive(false);
+        cw.enableObject = Apparition("CircularWaveDevil", null, new Vector3(0f, -40f, -1.2f)).gameObject;
+        cw.enableObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// A silent apparition (DevilNPC): it fades in, says its lines to whoever is near, and fades out.
+    /// The game's lines are not in the code; it says "...".
+    /// </summary>
+    static DevilNPC Apparition(string name, Transform parent, Vector3 position)
+    {
+        GameObject go = Make.Obj(name, parent, position.x, position.y, position.z);
+        Person person = PersonParts(go);
+        person.mainColor = Clr.redDark;
+        person.eyeColor = Clr.yellow;
+        NPC npc = Make.Add<NPC>(go);
+        npc.linesEN = new[] { "..." };
+        npc.linesTR = new[] { "..." };
+        npc.talkOnlyOnce = true;
+        DevilNPC devil = Make.Add<DevilNPC>(go);
+        devil.beingBorn = true;
+        devil.flashing = true;
+        return devil;
     }
 
     // ---------------------------------------------------------------- scene 3: the random map
@@ -106,6 +126,12 @@ public static partial class Scenes
             SeaEventPrefab("SeaEventDeadBoat", SeaEvent.SeaEventType.deadBoat, 40f),
         };
         map.boatsToSell = new BoatScript[0];
+
+        // Shown when one of several players dies while the others live on.
+        GameObject died = Make.Ui("CoopPlayerDiedMenu", w.canvas, 0f, 0f, 400f, 200f);
+        Make.Text("CoopPlayerDiedText", died.transform, "A player has died.", 0f, 40f);
+        CoopPlayerDiedMenu diedMenu = Make.Add<CoopPlayerDiedMenu>(died);
+        diedMenu.okButton = Make.Button("CoopPlayerDiedOk", died.transform, "OK", false, 0f, -40f);
     }
 
     static GameObject IslandPrefab(string name, global::Island type, float radius)
@@ -161,10 +187,28 @@ public static partial class Scenes
         w.canvas = Canvas();
         Make.Add<UICanvas>(w.canvas.gameObject);
         Hud(w);
+        w.magicMenus = Make.Ui("MagicMenus", w.canvas, 0f, 0f, 800f, 600f).transform;
         GameCamera(w, start);
         Pools();
         Effects(start);
+        w.game.thunder = ThunderBolt();
         return w;
+    }
+
+    /// <summary>The lightning bolt a storm shows now and then (hidden until then).</summary>
+    static Thunder ThunderBolt()
+    {
+        GameObject go = Make.Obj("Thunder", null, 0f, 0f, -2f);
+        go.transform.localScale = new Vector3(3f, 3f, 1f);
+        Make.Sprite(go, "thunder0");
+        TintScript tint = Make.Add<TintScript>(go);
+        Make.Add<WelnoriaColorChanger>(go).period = 0.2f;
+        Make.Add<WelnoriaAnimation>(go).sprites = Make.Arts("thunder", 3);
+        Thunder thunder = Make.Add<Thunder>(go);
+        thunder.period = 0.5f;
+        thunder.tint = tint;
+        go.SetActive(false);
+        return thunder;
     }
 
     /// <summary>Waves and clouds that move with the player when the story teleports them home.</summary>
@@ -189,7 +233,6 @@ public static partial class Scenes
         Pool("NPCTextPool", ObjectPool.PoolType.NPCText, NPCTextPrefab, 5);
         Pool("SellerTextPool", ObjectPool.PoolType.SellerText, SellerTextPrefab, 5);
         Make.Add<BoatSplashPool>(Make.Obj("BoatSplashPool"));
-        Make.Add<WaterRipplePool>(Make.Obj("WaterRipplePool"));
     }
 
     /// <summary>
@@ -226,7 +269,21 @@ public static partial class Scenes
         game.menu = pause;
         pause.SetActive(false);
 
+        TimeSpeedButtonObject(canvas, "TimeSpeedDecrease", "-", false, -330f);
+        TimeSpeedButtonObject(canvas, "TimeSpeedIncrease", "+", true, -290f);
+
+        Image heat = Make.Image("HeatWaveImage", canvas, 0f, 0f, 800f, 600f);
+        Make.Add<HeatWaveImage>(heat.gameObject);
+
         LoadingScreen(canvas, game);
+    }
+
+    /// <summary>An on-screen time-speed button; the time-speed keys press it too.</summary>
+    static void TimeSpeedButtonObject(Transform canvas, string name, string label, bool increase, float x)
+    {
+        WelnoriaButton b = Make.Button(name, canvas, label, false, x, -250f);
+        b.hideButton = true;
+        Make.Add<TimeSpeedButton>(b.gameObject).isIncrease = increase;
     }
 
     /// <summary>One resource readout: text, text shadow and, with bars, the bar front and back.</summary>
@@ -237,21 +294,28 @@ public static partial class Scenes
         Transform group = Make.Ui(n, parent, 0f, y, 200f, 30f).transform;
         ReadoutPart(group, n + "Back", WelnoriaUI.Type.barBack, resource, player, bars ? "" : null);
         ReadoutPart(group, n + "Front", WelnoriaUI.Type.barFront, resource, player, bars ? "" : null);
-        ReadoutPart(group, n + "TextShadow", WelnoriaUI.Type.textShadow, resource, player, label);
         ReadoutPart(group, n + "Text", WelnoriaUI.Type.text, resource, player, label);
+        ReadoutPart(group, n + "TextShadow", WelnoriaUI.Type.textShadow, resource, player, label);
     }
 
     static void ReadoutPart(Transform parent, string name, WelnoriaUI.Type type, WelnoriaUI.Resource resource, WelnoriaUIManager player, string label)
     {
         if (label == null) return;
         GameObject go = Make.Ui(name, parent, 0f, 0f, 150f, 20f);
-        if (type == WelnoriaUI.Type.text || type == WelnoriaUI.Type.textShadow) go.AddComponent<Text>().text = label;
-        else go.AddComponent<Image>();
+        float shade = type == WelnoriaUI.Type.textShadow ? 0f : 1f;
+        Color color = new Color(shade, shade, shade, 0f);
+        if (type == WelnoriaUI.Type.text || type == WelnoriaUI.Type.textShadow)
+        {
+            Text text = go.AddComponent<Text>();
+            text.text = label;
+            text.color = color;
+        }
+        else go.AddComponent<Image>().color = color;
         WelnoriaUI ui = Make.Add<WelnoriaUI>(go);
         ui.type = type;
         ui.resource = resource;
         ui.player = player;
-        ui.selfColor = new Color(type == WelnoriaUI.Type.textShadow ? 0f : 1f, type == WelnoriaUI.Type.textShadow ? 0f : 1f, type == WelnoriaUI.Type.textShadow ? 0f : 1f, 0f);
+        ui.selfColor = color;
     }
 
     /// <summary>
@@ -337,15 +401,13 @@ public static partial class Scenes
         Readout(bars, WelnoriaUI.Resource.energy, "Energy", -60f, ui, true);
         Readout(bars, WelnoriaUI.Resource.breath, "Breath", -90f, ui, true);
 
-        player.magicMenu = MagicMenuObject(w.canvas, "Player" + i + "MagicMenu", player);
+        player.magicMenu = MagicMenuObject(w.magicMenus, "Player" + i + "MagicMenu", player);
         return player;
     }
 
     /// <summary>The player's spell menu (hidden); it builds its buttons from the known spells when shown.</summary>
-    static GameObject MagicMenuObject(Transform canvas, string name, PlayerScript player)
+    static GameObject MagicMenuObject(Transform menus, string name, PlayerScript player)
     {
-        Transform menus = canvas.Find("MagicMenus");
-        if (menus == null) menus = Make.Ui("MagicMenus", canvas, 0f, 0f, 800f, 600f).transform;
         GameObject go = Make.Ui(name, menus, 0f, 100f, 200f, 300f);
         Make.Add<MenuHandler>(go);
         MagicMenu menu = Make.Add<MagicMenu>(go);

@@ -54,6 +54,7 @@ public static partial class Scenes
         Game game = Make.Add<Game>(gameObject);
         game.atMenuScene = true;
 
+        Effects(Vector3.zero);
         Transform canvas = Canvas();
         LoadingScreen(canvas, game);
 

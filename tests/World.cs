@@ -1,9 +1,16 @@
+using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 
-/// <summary>A fresh engine for each test: no objects, a new PlayerPrefs file, no input.</summary>
+/// <summary>A fresh engine and game for each test: no objects, the game's statics as a new process has
+/// them, a new PlayerPrefs file, no input.</summary>
 static class World
 {
+    static Dictionary<FieldInfo, object> initial;
+
     public static void Fresh()
     {
         Host.Reset();
@@ -11,12 +18,47 @@ static class World
         Debug.ClearForTests();
         Debug.logToConsole = false;
         Application.quitRequested = false;
-        PlayerPrefs.ResetForTests(Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid().ToString("N") + ".txt"));
-        Random.InitState(7);
+        PlayerPrefs.ResetForTests(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"));
+        UnityEngine.Random.InitState(7);
         Steamworks.SteamUserStats.ResetForTests();
         PlayFab.PlayFabClientAPI.WrittenEvents.Clear();
-        PlayfabManager.instance = null;
-        PlayfabManager.loggedIn = false;
+        ResetStatics();
+    }
+
+    /// <summary>Starts the program's scenes (example/) at the given build index.</summary>
+    public static void Start(int scene)
+    {
+        Fresh();
+        Scenes.Register();
+        Host.LoadSceneNow(scene);
+    }
+
+    // The game keeps its state in statics; each test gets them back as they were before any ran.
+    static void ResetStatics()
+    {
+        Assembly game = typeof(Game).Assembly;
+        if (initial == null)
+        {
+            initial = new Dictionary<FieldInfo, object>();
+            foreach (Type t in game.GetTypes())
+            {
+                if (t.IsGenericTypeDefinition) continue;
+                RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) initial[f] = Copy(f.GetValue(null));
+            }
+            return;
+        }
+        foreach (KeyValuePair<FieldInfo, object> pair in initial) pair.Key.SetValue(null, Copy(pair.Value));
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array a) return a.Clone();
+        Type t = value?.GetType();
+        if (t != null && t.IsGenericType && t.Namespace == "System.Collections.Generic")
+            return Activator.CreateInstance(t, value);
+        return value;
     }
 
     /// <summary>Presses a button for one frame, then lets it go for one frame.</summary>
@@ -36,11 +78,26 @@ static class World
         Host.Step();
     }
 
-    public static void Axis(string axis, float value)
+    /// <summary>Holds an axis for the given seconds of game time, then lets it go for one frame.</summary>
+    public static void Axis(string axis, float value, float seconds = 0f)
     {
         Input.SetAxis(axis, value);
-        Host.Step();
+        if (seconds > 0f) Host.Run(seconds); else Host.Step();
         Input.SetAxis(axis, 0);
         Host.Step();
+    }
+
+    /// <summary>A file of the repository, by its path from the root.</summary>
+    public static string RepoFile(params string[] parts)
+    {
+        string dir = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(dir, "Assembly-CSharp.csproj"))) dir = Path.GetDirectoryName(dir);
+        return Path.Combine(dir, Path.Combine(parts));
+    }
+
+    public static T Find<T>(string name) where T : Component
+    {
+        GameObject go = GameObject.Find(name);
+        return go == null ? null : go.GetComponent<T>();
     }
 }

@@ -433,6 +433,9 @@ namespace UnityEngine
         /// <summary>Frames run since the start.</summary>
         public static int frame;
 
+        /// <summary>The live (not destroyed, not asset) GameObjects, in creation order.</summary>
+        public static GameObject[] Objects { get { return objects.ToArray(); } }
+
         public static void RegisterScene(int buildIndex, Action builder) { sceneBuilders[buildIndex] = builder; }
         public static void RegisterResource(string path, Object asset) { resources[path] = asset; }
 

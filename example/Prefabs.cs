@@ -1,0 +1,515 @@
+// The start: the prefabs. Those Game.Awake loads from Resources are registered under their paths; the
+// pools' objects, the map's island icon and the magic menu's buttons are prefabs the scenes reference.
+// Each is built once per Register() with Host.Prefab (an asset: never awoken or updated; Instantiate
+// copies it) with its real components and inspector fields.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+    /// <summary>The prefab of that name, built on first use.</summary>
+    static GameObject Asset(string name, Func<GameObject> build)
+    {
+        if (!prefabs.TryGetValue(name, out GameObject go) || go == null) prefabs[name] = go = Host.Prefab(build);
+        return go;
+    }
+
+    static void RegisterResources()
+    {
+        prefabs.Clear();
+        Host.RegisterResource("gold1", Asset("gold1", () => GoldPrefab("gold1", 1)));
+        Host.RegisterResource("gold5", Asset("gold5", () => GoldPrefab("gold5", 5)));
+        Host.RegisterResource("Fruit", Asset("Fruit", FruitPrefab));
+        Host.RegisterResource("ExclamationPoint", Asset("ExclamationPoint", () => Sprite("ExclamationPoint", "exclamationPoint")));
+        Host.RegisterResource("sea animals/fish", FishPrefab);
+        Host.RegisterResource("WaterRipple", Asset("WaterRipple", WaterRipplePrefab));
+        Host.RegisterResource("Wave", Asset("Wave", WavePrefab));
+        Host.RegisterResource("SplashBoat", Asset("SplashBoat", SplashBoatPrefab));
+        Host.RegisterResource("sea animals/dolphin", Asset("dolphin", DolphinPrefab));
+        Host.RegisterResource("sea animals/killerWhale", Asset("killerWhale", KillerWhalePrefab));
+        Host.RegisterResource("sea animals/mantaRay", Asset("mantaRay", MantaRayPrefab));
+        Host.RegisterResource("land animals/dragonRed", Asset("dragonRed", DragonRedPrefab));
+        Host.RegisterResource("land animals/dragonLandOnBoat", Asset("dragonLandOnBoat", DragonLandOnBoatPrefab));
+        Host.RegisterResource("events/storm", Asset("storm", StormPrefab));
+        Host.RegisterResource("events/heatWave", Asset("heatWave", HeatWavePrefab));
+        Host.RegisterResource("events/fruitBox", Asset("fruitBox", () => SeaBoxPrefab("fruitBox", true)));
+        Host.RegisterResource("events/waterBox", Asset("waterBox", () => SeaBoxPrefab("waterBox", false)));
+        Host.RegisterResource("events/deadBoat", Asset("deadBoat", DeadBoatPrefab));
+        Host.RegisterResource("land animals/bigBird", Asset("bigBird", BigBirdPrefab));
+        Host.RegisterResource("land animals/crow", Asset("crow", CrowPrefab));
+        Host.RegisterResource("sea animals/fishJumpy", Asset("fishJumpy", () => FishObject("fishJumpy", true)));
+        Host.RegisterResource("events/whirlpool", Asset("whirlpool", WhirlpoolPrefab));
+        Host.RegisterResource("soulIsland", Asset("soulIsland", SoulIslandPrefab));
+        Host.RegisterResource("NPCText", NPCTextPrefab);
+        Host.RegisterResource("SellerText", SellerTextPrefab);
+        Host.RegisterResource("snowStep", Asset("snowStep", SnowStepPrefab));
+        Host.RegisterResource("MapText", Asset("MapText", () => Make.Text("MapText", null, "").gameObject));
+        Host.RegisterResource("GhostSaver", Asset("GhostSaver", GhostSaverPrefab));
+    }
+
+    // ---------------------------------------------------------------- prefabs the scenes reference
+
+    static GameObject AudioPlayerPrefab => Asset("AudioPlayer", () =>
+    {
+        GameObject go = Make.Obj("AudioPlayer");
+        go.AddComponent<AudioSource>();
+        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
+        a.playOnAwake = false;
+        return go;
+    });
+
+    static GameObject FishPrefab => Asset("fish", () => FishObject("fish", false));
+    static GameObject SoulPointPrefab => Asset("SoulPoint", () =>
+    {
+        GameObject go = Sprite("SoulPoint", "soulPoint");
+        go.tag = "SoulPoint";
+        Make.Add<TintScript>(go);
+        Make.Body(go, false, 1f);
+        Make.Circle(go, 0.5f, true);
+        Make.Add<SoulPoint>(go);
+        return go;
+    });
+    static GameObject FirePrefab => Asset("Fire", () =>
+    {
+        GameObject go = Sprite("Fire", "fire");
+        Make.Add<TintScript>(go);
+        Make.Circle(go, 0.5f, true);
+        Make.Add<Fire>(go);
+        Make.Add<ScaleDownAndDisable>(go);
+        WelnoriaAnimation anim = Make.Add<WelnoriaAnimation>(go);
+        anim.sprites = Make.Arts("fire", 3);
+        return go;
+    });
+    static GameObject SmokePrefab => Asset("Smoke", () =>
+    {
+        GameObject go = Sprite("Smoke", "smoke");
+        Make.Add<TintScript>(go);
+        Make.Add<SmokeParticle>(go);
+        return go;
+    });
+    static GameObject NPCTextPrefab => Asset("NPCText", () => SpeechBubble("NPCText"));
+    static GameObject SellerTextPrefab => Asset("SellerText", () => SpeechBubble("SellerText"));
+
+    static GameObject MapIslandPrefab => Asset("MapIsland", () =>
+    {
+        GameObject go = Sprite("MapIsland", "mapIslandNone");
+        MapIsland m = Make.Add<MapIsland>(go);
+        m.spriteNone = Make.Art("mapIslandNone");
+        m.spriteHome = Make.Art("mapIslandHome");
+        m.spriteLonelyman = Make.Art("mapIslandLonelyman");
+        m.spriteBusy = Make.Art("mapIslandBusy");
+        m.spriteWhite = Make.Art("mapIslandWhite");
+        m.spriteGreen = Make.Art("mapIslandGreen");
+        m.spriteVolcano = Make.Art("mapIslandVolcano");
+        m.spriteCave = Make.Art("mapIslandCave");
+        m.spriteFinal = Make.Art("mapIslandFinal");
+        m.spriteCoopHome = Make.Art("mapIslandCoopHome");
+        return go;
+    });
+
+    static GameObject MagicButtonPrefab => Asset("MagicButton", () => Make.Button("MagicButton", null, "", true).gameObject);
+    static GameObject MagicCancelButtonPrefab => Asset("MagicCancelButton", () => Make.Button("MagicCancelButton", null, "Cancel", true).gameObject);
+
+    // ---------------------------------------------------------------- small things
+
+    static GameObject Sprite(string name, string art)
+    {
+        GameObject go = Make.Obj(name);
+        Make.Sprite(go, art);
+        return go;
+    }
+
+    /// <summary>A coin floating at sea or lying on an island: picked up into the gold count.</summary>
+    static GameObject GoldPrefab(string name, int amount)
+    {
+        GameObject go = Sprite(name, name);
+        Make.Add<TintScript>(go);
+        Make.Circle(go, 0.5f, true);
+        PickUpResource p = Make.Add<PickUpResource>(go);
+        p.resource = ResourceType.money;
+        p.amount = amount;
+        p.createRipples = true;
+        p.rippleColor = Clr.yellow;
+        Make.Add<Gold>(go);
+        return go;
+    }
+
+    static GameObject FruitPrefab()
+    {
+        GameObject go = Sprite("Fruit", "fruit0");
+        go.tag = "Food";
+        Make.Add<TintScript>(go);
+        Make.Circle(go, 0.4f, true);
+        Make.Add<Interact>(go);
+        Fruit f = Make.Add<Fruit>(go);
+        f.fruitSprites = new List<UnityEngine.Sprite>(Make.Arts("fruit", 3));
+        return go;
+    }
+
+    /// <summary>A fish: three tinted parts (front, body, tail) and the sprite sets of its five kinds.</summary>
+    static GameObject FishObject(string name, bool jumpOverBoat)
+    {
+        GameObject go = Make.Obj(name);
+        Make.Circle(go, 0.3f, true);
+        FishScript fish = Make.Add<FishScript>(go);
+        fish.jumpOverBoat = jumpOverBoat;
+        fish.tints = new TintScript[3];
+        string[] parts = { "head", "body", "tail" };
+        for (int i = 0; i < 3; i++)
+        {
+            GameObject part = Make.Obj(name + "_" + parts[i], go.transform, 0.15f - 0.15f * i, 0f, 0f);
+            Make.Sprite(part, "fish_" + parts[i] + "0");
+            fish.tints[i] = Make.Add<TintScript>(part);
+        }
+        fish.types0 = Make.Arts("fish_head", 5);
+        fish.types1 = Make.Arts("fish_body", 5);
+        fish.types2 = Make.Arts("fish_tail", 5);
+        fish.speed = 2f;
+        return go;
+    }
+
+    static GameObject WaterRipplePrefab()
+    {
+        GameObject go = Sprite("WaterRipple", "waterRipple");
+        WaterRipple r = Make.Add<WaterRipple>(go);
+        r.tint = Make.Add<TintScript>(go);
+        return go;
+    }
+
+    static GameObject WavePrefab()
+    {
+        GameObject go = Sprite("Wave", "wave");
+        Make.Add<TintScript>(go);
+        return go;
+    }
+
+    static GameObject SplashBoatPrefab()
+    {
+        GameObject go = Make.Obj("SplashBoat");
+        SplashScript s = Make.Add<SplashScript>(go);
+        s.sprite = Make.Sprite(go, "splash1");
+        s.s1 = Make.Art("splash1");
+        s.s2 = Make.Art("splash2");
+        s.s3 = Make.Art("splash3");
+        s.s4 = Make.Art("splash4");
+        s.period = 0.2f;
+        s.randomPeriod = true;
+        s.dieAfterLifeSeconds = true;
+        return go;
+    }
+
+    static GameObject SnowStepPrefab()
+    {
+        GameObject go = Sprite("snowStep", "snowStep");
+        TintScript t = Make.Add<TintScript>(go);
+        t.selfColor = new Color(0f, 0f, 0f, 0.3f);
+        Make.Add<SnowStep>(go);
+        return go;
+    }
+
+    /// <summary>A talking character's text box: the lines, the skip hint and the yes/no answers.</summary>
+    static GameObject SpeechBubble(string name)
+    {
+        GameObject go = Make.Ui(name, null, 0f, 0f, 300f, 100f);
+        NPCText t = Make.Add<NPCText>(go);
+        t.text = go.AddComponent<Text>();
+        t.skipText = Make.Text(name + "Skip", go.transform, "", 0f, -40f).gameObject;
+        t.skipBar = Make.Image(name + "SkipBar", go.transform, 0f, -50f, 100f, 5f);
+        t.imageYes = Make.Image(name + "Yes", go.transform, -60f, -70f, 80f, 30f);
+        t.textYes = Make.Text(name + "YesText", t.imageYes.transform, "");
+        t.imageNo = Make.Image(name + "No", go.transform, 60f, -70f, 80f, 30f);
+        t.textNo = Make.Text(name + "NoText", t.imageNo.transform, "");
+        return go;
+    }
+
+    static GameObject WhirlpoolPrefab()
+    {
+        GameObject go = Sprite("whirlpool", "whirlpool");
+        go.transform.localScale = new Vector3(8f, 8f, 1f);
+        go.transform.position = new Vector3(0f, 0f, 1.5f);
+        Make.Add<TintScript>(go);
+        WelnoriaAnimation anim = Make.Add<WelnoriaAnimation>(go);
+        anim.sprites = Make.Arts("whirlpool", 4);
+        return go;
+    }
+
+    // ---------------------------------------------------------------- sea events
+
+    static GameObject DolphinPrefab()
+    {
+        GameObject go = Make.Obj("dolphin", null, 0f, 0f, 0.5f);
+        Make.Body(go, true);
+        Make.Circle(go, 1f, true);
+        Make.Add<Interact>(go);
+        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
+        a.clips = Make.Clips("dolphinSplash", 2);
+        a.playOnAwake = false;
+        Dolphin d = Make.Add<Dolphin>(go);
+        GameObject sprite = Make.Obj("dolphinSprite", go.transform);
+        Make.Sprite(sprite, "dolphin");
+        Make.Add<TintScript>(sprite);
+        d.sprite = sprite.transform;
+        d.splashes = Splashes(go.transform, 3);
+        return go;
+    }
+
+    static TintScript[] Splashes(Transform parent, int count)
+    {
+        TintScript[] s = new TintScript[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject splash = Make.Obj("splash" + i, parent, 0f, 0f, -0.1f);
+            Make.Sprite(splash, "waterSplash");
+            s[i] = Make.Add<TintScript>(splash);
+        }
+        return s;
+    }
+
+    static GameObject KillerWhalePrefab()
+    {
+        GameObject go = Make.Obj("killerWhale", null, 0f, 0f, 0.5f);
+        Make.Sprite(go, "killerWhale");
+        Make.Add<TintScript>(go);
+        Make.Body(go, false, 1f);
+        Make.Box(go, 4f, 1.5f, false);
+        KillerWhale k = Make.Add<KillerWhale>(go);
+        k.splashes = Splashes(go.transform, 3);
+        GameObject mouth = Make.Obj("killerWhaleTrigger", go.transform, 1.5f, 0f, 0f);
+        Make.Circle(mouth, 0.8f, true);
+        Make.Add<KillerWhaleTrigger>(mouth).killerWhale = k;
+        return go;
+    }
+
+    static GameObject MantaRayPrefab()
+    {
+        GameObject go = Make.Obj("mantaRay", null, 0f, 0f, 2f);
+        MantaRay m = Make.Add<MantaRay>(go);
+        GameObject body = Make.Obj("mantaRayBody", go.transform);
+        Make.Sprite(body, "mantaRay");
+        m.tint = Make.Add<TintScript>(body);
+        m.transformm = body.transform;
+        m.bodyy = Make.Body(body, true);
+        Make.Circle(go, 1f, true);
+        Make.Add<OnIslandScript>(go).dontCheckSwimming = true;
+        GameObject sparkles = Make.Obj("sparkles", body.transform);
+        for (int i = 0; i < 4; i++) Make.Sprite(Make.Obj("sparkle" + i, sparkles.transform, 0.3f * i - 0.45f, 0.2f, -0.1f), "sparkle");
+        m.sparklesParent = sparkles.transform;
+        m.soulPointLocalPositions = new[] { new Vector3(0.3f, 0f, -0.1f), new Vector3(-0.3f, 0f, -0.1f), new Vector3(0f, 0.3f, -0.1f) };
+        m.soulNPC = SoulNPCObject("mantaRaySoul", go.transform);
+        return go;
+    }
+
+    /// <summary>A lost soul: the SoulNPC with its talking Person (an NPC) and its soul circle as children.</summary>
+    static SoulNPC SoulNPCObject(string name, Transform parent)
+    {
+        GameObject go = Make.Obj(name, parent, 0f, 0f, -0.5f);
+        Make.Circle(go, 3f, true);
+        SoulNPC soul = Make.Add<SoulNPC>(go);
+        soul.aSoulFadeaway = Make.Clip("soulFadeaway", 2f);
+        GameObject person = Make.Obj(name + "Person", go.transform);
+        PersonParts(person);
+        Make.Circle(person, 1.5f, true);
+        Make.Add<Interact>(person);
+        soul.npc = Make.Add<NPC>(person);
+        GameObject circle = Make.Obj(name + "Circle", go.transform);
+        Make.Sprite(circle, "soulCircle");
+        SoulCircle sc = Make.Add<SoulCircle>(circle);
+        sc.tints = new[] { Make.Add<TintScript>(circle) };
+        return soul;
+    }
+
+    static GameObject DragonRedPrefab()
+    {
+        GameObject go = Make.Obj("dragonRed", null, 0f, 0f, -3f);
+        Make.Sprite(go, "dragonRed");
+        go.AddComponent<Animator>();
+        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
+        a.clips = Make.Clips("dragonFire", 1, 2f);
+        a.playOnAwake = false;
+        DragonRed d = Make.Add<DragonRed>(go);
+        d.fireLocation = Make.Obj("fireLocation", go.transform, 2f, 0f, 0f).transform;
+        GameObject breath = Make.Obj("fireBreath", d.fireLocation);
+        Make.Sprite(breath, "fireBreath");
+        WelnoriaAnimation anim = Make.Add<WelnoriaAnimation>(breath);
+        anim.sprites = Make.Arts("fireBreath", 3);
+        breath.SetActive(false);
+        d.fireBreath = breath;
+        return go;
+    }
+
+    static GameObject DragonLandOnBoatPrefab()
+    {
+        GameObject go = Make.Obj("dragonLandOnBoat", null, 0f, 0f, -3f);
+        Make.Sprite(go, "dragonGreen");
+        go.AddComponent<Animator>();
+        Make.Circle(go, 2f, false);
+        DragonLandOnBoat d = Make.Add<DragonLandOnBoat>(go);
+        GameObject head = Make.Obj("dragonHead", go.transform, 1.5f, 0f, -0.1f);
+        Make.Sprite(head, "dragonGreenHead");
+        Make.Circle(head, 2f, true);
+        Make.Add<Interact>(head);
+        d.npc = Make.Add<NPC>(head);
+        d.npc.linesEN = new[] { "..." };
+        d.npc.linesTR = new[] { "..." };
+        return go;
+    }
+
+    static GameObject StormPrefab()
+    {
+        GameObject go = Make.Obj("storm", null, 0f, 0f, -4f);
+        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
+        a.type = AudioType.Ambient;
+        a.clips = Make.Clips("stormRain", 1, 10f);
+        a.loop = true;
+        ObjectPool rain = Make.Add<ObjectPool>(go);
+        rain.poolType = ObjectPool.PoolType.Other;
+        rain.NoOfObjects = 30;
+        rain.objectPrefab = Asset("StormRain", () =>
+        {
+            GameObject drop = Sprite("StormRain", "stormRain");
+            Make.Add<TintScript>(drop);
+            Make.Add<StormRain>(drop);
+            return drop;
+        });
+        Make.Add<Storm>(go);
+        return go;
+    }
+
+    static GameObject HeatWavePrefab()
+    {
+        GameObject go = Make.Obj("heatWave");
+        Make.Add<HeatWave>(go).colorMax = new Color(1f, 0.6f, 0.2f);
+        return go;
+    }
+
+    /// <summary>A floating crate with fruit or water inside; a swimmer who climbs on opens its cap.</summary>
+    static GameObject SeaBoxPrefab(string name, bool fruit)
+    {
+        GameObject go = Make.Obj(name, null, 0f, 0f, 0.5f);
+        Make.Sprite(go, name);
+        SeaBox box = Make.Add<SeaBox>(go);
+        box.bodyy = Make.Body(go, true);
+        Make.Box(go, 2f, 2f, true);
+        Make.Add<OnIslandScript>(go);
+        GameObject cap = Make.Obj(name + "Cap", go.transform, 0f, 0f, -0.4f);
+        Make.Sprite(cap, name + "Cap");
+        box.cap = cap.transform;
+        GameObject inside = Make.Obj(name + "Inside", go.transform, 0f, 0f, -0.2f);
+        if (fruit)
+        {
+            GameObject f = UnityEngine.Object.Instantiate(Asset("Fruit", FruitPrefab), inside.transform);
+            f.transform.localPosition = Vector3.zero;
+        }
+        else
+        {
+            Make.Sprite(inside, "waterBottles");
+            GameObject water = Make.Obj("waterPickUp", inside.transform);
+            Make.Circle(water, 0.8f, true);
+            PickUpResource p = Make.Add<PickUpResource>(water);
+            p.resource = ResourceType.water;
+            p.amount = 50;
+        }
+        return go;
+    }
+
+    static GameObject DeadBoatPrefab()
+    {
+        GameObject go = Make.Obj("deadBoat", null, 0f, 0f, 0.5f);
+        Make.Body(go, true);
+        Make.Box(go, 6f, 3f, true);
+        OnIslandScript onIsland = Make.Add<OnIslandScript>(go);
+        onIsland.dontCheckSwimming = false;
+        DeadBoat d = Make.Add<DeadBoat>(go);
+        d.onIslandScript = onIsland;
+        GameObject hull = Make.Obj("deadBoatHull", go.transform);
+        Make.Sprite(hull, "deadBoat");
+        GameObject plank = Make.Obj("deadBoatPlank", go.transform, 1f, 0f, -0.05f);
+        Make.Sprite(plank, "deadBoatPlank");
+        d.bodyParts = new[] { Make.Add<TintScript>(hull), Make.Add<TintScript>(plank) };
+        GameObject fruit = UnityEngine.Object.Instantiate(Asset("Fruit", FruitPrefab), go.transform);
+        fruit.transform.localPosition = new Vector3(-1f, 0.5f, -0.1f);
+        d.fruits = new[] { fruit };
+        GameObject oar = Make.Obj("deadBoatOar", go.transform, 0.5f, -0.8f, -0.1f);
+        Make.Sprite(oar, "oar1");
+        Make.Circle(oar, 0.6f, true);
+        Make.Add<Interact>(oar);
+        AddToBoatItems item = Make.Add<AddToBoatItems>(oar);
+        item.boatItem = BoatItem.oar;
+        item.howManyBoatItems = 1;
+        item.disappearAfterInteract = true;
+        d.itemsToPickUp = new[] { oar };
+        return go;
+    }
+
+    static GameObject BigBirdPrefab()
+    {
+        GameObject go = Make.Obj("bigBird", null, 0f, 0f, -4f);
+        go.transform.localScale = new Vector3(3f, 3f, 1f);
+        Make.Sprite(go, "bigBird");
+        BigBird b = Make.Add<BigBird>(go);
+        b.tail = Make.Obj("tail", go.transform, -1f, 0f, 0f).transform;
+        b.wingUp = Make.Obj("wingUp", go.transform, 0f, 0.5f, 0f).transform;
+        b.wingDown = Make.Obj("wingDown", go.transform, 0f, -0.5f, 0f).transform;
+        List<TintScript> tints = new List<TintScript>();
+        List<ColorPicker> pickers = new List<ColorPicker>();
+        foreach (Transform t in new[] { go.transform, b.tail, b.wingUp, b.wingDown })
+        {
+            if (t != go.transform) Make.Sprite(t.gameObject, "bigBird_" + t.name);
+            tints.Add(Make.Add<TintScript>(t.gameObject));
+            ColorPicker picker = Make.Add<ColorPicker>(t.gameObject);
+            picker.color = Clr.greyDark;
+            pickers.Add(picker);
+        }
+        b.tints = tints.ToArray();
+        b.colorPickers = pickers.ToArray();
+        return go;
+    }
+
+    static GameObject CrowPrefab()
+    {
+        GameObject go = Make.Obj("crow", null, 0f, 0f, -2f);
+        Crow c = Make.Add<Crow>(go);
+        GameObject body = Make.Obj("crowBody", go.transform);
+        Make.Sprite(body, "crowBody");
+        c.body = body.transform;
+        GameObject wing = Make.Obj("crowWing", go.transform, 0f, 0f, -0.05f);
+        Make.Sprite(wing, "crowWing");
+        c.wing = wing.transform;
+        return go;
+    }
+
+    /// <summary>The island that rises when 25 soul points are gathered: the soul circle and a fade-in ring.</summary>
+    static GameObject SoulIslandPrefab()
+    {
+        GameObject go = Make.Obj("soulIsland", null, 0f, 0f, 1.5f);
+        go.transform.localScale = new Vector3(6f, 6f, 1f);
+        Make.Sprite(go, "soulIsland");
+        Make.Add<TintScript>(go);
+        Make.Circle(go, 1f, true);
+        OnIslandScript onIsland = Make.Add<OnIslandScript>(go);
+        onIsland.dontCheckSwimming = true;
+        onIsland.enabled = false;
+        SoulIsland s = Make.Add<SoulIsland>(go);
+        GameObject fade = Make.Obj("fadeInEffect", go.transform, 0f, 0f, -0.1f);
+        Make.Sprite(fade, "soulIslandFadeIn");
+        Make.Add<TintScript>(fade);
+        s.fadeInEffect = fade.transform;
+        GameObject circle = Make.Obj("soulCircle", go.transform, 0f, 0f, -0.2f);
+        Make.Sprite(circle, "soulCircle");
+        s.soulCircle = Make.Add<SoulCircle>(circle);
+        s.soulCircle.tints = new[] { Make.Add<TintScript>(circle) };
+        s.enableObject = Make.Obj("soulIslandContents", go.transform);
+        s.enableObject.SetActive(false);
+        return go;
+    }
+
+    /// <summary>The ghost that wakes a fainted player on the boat: a silent apparition that talks once.</summary>
+    static GameObject GhostSaverPrefab()
+    {
+        return Apparition("GhostSaver", null, new Vector3(0f, 0f, -1.2f)).gameObject;
+    }
+}
