@@ -41,10 +41,13 @@ public static partial class Scenes
         IslandContainer demo = Island(w.islands, "FakeMainland", global::Island.FakeMainland, 0, StoryStart, 80f);
         demo.visibleOnMap = false;
         Island(w.islands, "Home", global::Island.Home, 1, Vector3.zero, 10f);
-        Island(w.islands, "Graveyard", global::Island.Graveyard, 2, new Vector3(-200f, 20f, 0f), 12f);
+        IslandGoods(Island(w.islands, "Graveyard", global::Island.Graveyard, 2, new Vector3(-200f, 20f, 0f), 12f));
         Island(w.islands, "Final", global::Island.Final, 3, new Vector3(-4000f, 0f, 0f), 15f);
+        MarketIsland(w);
 
         CircularWaveAtHome();
+        StorySeaEvents(w);
+        StoryPieces(w);
     }
 
     /// <summary>
@@ -101,6 +104,7 @@ public static partial class Scenes
         w.state.boatFullBoat = boat;
 
         IslandContainer home = Island(w.islands, "CoopHome", global::Island.CoopHome, 0, Vector3.zero, 10f);
+        Spring(home, 4f, 4f);
         // Kept for the Home lookups that every mode makes (graveyard position save, fish rate).
         Island(w.islands, "Graveyard", global::Island.Graveyard, 1, new Vector3(60f, 60f, 0f), 8f);
 
@@ -132,6 +136,7 @@ public static partial class Scenes
         Make.Text("CoopPlayerDiedText", died.transform, "A player has died.", 0f, 40f);
         CoopPlayerDiedMenu diedMenu = Make.Add<CoopPlayerDiedMenu>(died);
         diedMenu.okButton = Make.Button("CoopPlayerDiedOk", died.transform, "OK", false, 0f, -40f);
+        RandomPieces(w);
     }
 
     static GameObject IslandPrefab(string name, global::Island type, float radius)
@@ -267,6 +272,8 @@ public static partial class Scenes
         Make.Text("PauseTitle", pause.transform, "Paused", 0f, 100f);
         game.timeSinceLastSaveText = Make.Text("TimeSinceLastSaveText", pause.transform, "", 0f, -100f);
         game.menu = pause;
+        PauseMenus(pause);
+        PauseSettingsButtons(pause);
         pause.SetActive(false);
 
         TimeSpeedButtonObject(canvas, "TimeSpeedDecrease", "-", false, -330f);
@@ -436,7 +443,7 @@ public static partial class Scenes
         boat.speed = 0f;
         boat.maxSpeed = 4f;
         boat.drag = 0.5f;
-        boat.rotateDrag = 20f;
+        boat.rotateDrag = 10f; // below one oar's turn (20/s), or a single oar could not turn the boat
         boat.maxRotate = 30f;
         boat.moveAtStart = moveAtStart;
 
@@ -453,6 +460,7 @@ public static partial class Scenes
         boat.oars = new[] { Oar(go.transform, "OarLeft", 0.3f, 1.0f, true), Oar(go.transform, "OarRight", 0.3f, -1.0f, false) };
 
         GameObject ladder = Make.Obj("Ladder", go.transform, -1.8f, -1.35f, -0.1f);
+        ladder.transform.localEulerAngles = new Vector3(0f, 0f, 180f); // climbing up leads along its -y: into the boat
         Make.Sprite(ladder, "ladder");
         Make.Circle(ladder, 0.5f, true);
         Make.Add<Interact>(ladder);
@@ -465,6 +473,8 @@ public static partial class Scenes
         Make.Add<Interact>(bed);
         Make.Add<SleepScript>(bed);
         boat.sleeps = new[] { bed };
+        EngineAndHelm(boat);
+        BoatGear(go.transform, boat);
 
         if (bucketAndMap)
         {

@@ -77,6 +77,7 @@ public static partial class Scenes
     {
         GameObject go = Sprite("Fire", "fire");
         Make.Add<TintScript>(go);
+        Make.Body(go, true); // its own body: stuck on the boat it still touches the boat's trigger (and meets islands)
         Make.Circle(go, 0.5f, true);
         Make.Add<Fire>(go);
         Make.Add<ScaleDownAndDisable>(go);

@@ -15,6 +15,7 @@ public static partial class Scenes
         Host.RegisterScene(1, Menu);
         Host.RegisterScene(2, Story);
         Host.RegisterScene(3, RandomMapScene);
+        Host.RegisterScene(4, DemoEndScene);
         RegisterResources();
     }
 
@@ -70,6 +71,9 @@ public static partial class Scenes
         Make.Add<StartFullBoatButton>(randomButton.gameObject);
         mainHandler.buttons.Add(storyButton);
         mainHandler.buttons.Add(randomButton);
+        SlotBrowser(canvas, game, mainHandler);
+        SettingsMenu(canvas, mainHandler);
+        MenuMusic();
         sceneHandler.mainMenu = mainMenu;
 
         // Customization screen: hidden until a start button opens it.

@@ -683,9 +683,11 @@ public class BoatScript : MonoBehaviour
 
     void removePlayer(PlayerScript player)
     {
-        // Only the player list is trimmed here, so the two position lists stay longer until
-        // updatePlayerPositions rebuilds them or the player lists are replaced.
-        playersOnBoat.Remove(player);
+        // The three lists are trimmed at the same index so they stay aligned.
+        int index = playersOnBoat.IndexOf(player);
+        playersOnBoat.RemoveAt(index);
+        playersLastPosition.RemoveAt(index);
+        playersLastLocalPosition.RemoveAt(index);
         updatePlayerPositions();
     }
 

@@ -85,6 +85,9 @@ public class CircularWave : MonoBehaviour {
         Vector2 diff = boat.body.position - centre;
         if (Geometry.lengthOfVector2(diff) > radius) {
             boat.body.position = centre + Geometry.normalizeVector2(diff, radius);
+            // The boat queues its own move every frame from where it stands; the held position is
+            // queued too, so a move the boat queued earlier this frame cannot carry it past.
+            boat.body.MovePosition(boat.body.position);
         }
     }
 }

@@ -95,17 +95,14 @@ public static class Geometry {
     }
 
     /// <summary>
-    /// Length without a square root, for distance thresholds: the largest component plus half the
-    /// middle one plus a quarter of the smallest. Exact along an axis, never shorter than the true
-    /// length and at most about 15% longer (1.5 for (1, 1, 0), whose length is 1.41).
+    /// Length in the plane of play, without a square root, for distance thresholds: z (the drawing
+    /// depth) is left out, as the rod's hook at z 0.1 must reach fish swimming at z 2. The larger
+    /// of x and y plus half the smaller: exact along an axis, never shorter than the true length
+    /// and at most about 12% longer (1.5 for (1, 1), whose length is 1.41).
     /// </summary>
     public static float lengthOfVector3Cheap(Vector3 v) {
         float x = Mathf.Abs(v.x);
         float y = Mathf.Abs(v.y);
-        float z = Mathf.Abs(v.z);
-        float max = Mathf.Max(x, Mathf.Max(y, z));
-        float min = Mathf.Min(x, Mathf.Min(y, z));
-        float mid = x + y + z - max - min;
-        return max + mid * 0.5f + min * 0.25f;
+        return Mathf.Max(x, y) + Mathf.Min(x, y) * 0.5f;
     }
 }

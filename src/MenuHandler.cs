@@ -5,7 +5,11 @@ using System.Collections.Generic;
 /// Drives the menu buttons of one menu object: a pointer moved by the vertical input of the
 /// menu's controller (or by mouse hover) shows one button as over, and Interact/Submit or a click
 /// presses it. The buttons must be menuButtons, since they take menuButtonOver, pressed and
-/// pressing from here. A sub-menu is opened by hiding this menu object and showing the other.
+/// pressing from here. A sub-menu is opened by hiding this menu and showing the other. Menus are
+/// hidden through their CanvasGroup's alpha, not deactivated: their scripts go on running with
+/// scriptEnabled false (SaveSlotsButton hides its preview figures then), and a menu's scripts have
+/// started before another menu hands it work (RollBackSavedGameButton calls InitRollBack on the
+/// roll-back list before opening it). A menu that OpenMenu or Back shows or hides has a CanvasGroup.
 /// </summary>
 public class MenuHandler : MonoBehaviour
 {
@@ -56,7 +60,8 @@ public class MenuHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// A hidden menu drops its press states, so a press is not read again when it is shown.
+    /// A deactivated menu (the main menu while the customization screen is up, a closed pause
+    /// menu) drops its press states, so a press is not read again when it is shown.
     /// </summary>
     void OnDisable()
     {
@@ -282,8 +287,8 @@ public class MenuHandler : MonoBehaviour
     {
         MenuHandler next = menu.GetComponent<MenuHandler>();
         scriptsEnabled(false);
-        gameObject.SetActive(false);
-        menu.SetActive(true);
+        GetComponent<CanvasGroup>().alpha = 0f;
+        menu.GetComponent<CanvasGroup>().alpha = 1f;
         next.previousMenu = this;
         next.scriptsEnabled(true);
     }
@@ -299,8 +304,8 @@ public class MenuHandler : MonoBehaviour
             return;
         }
         scriptsEnabled(false);
-        gameObject.SetActive(false);
-        previousMenu.gameObject.SetActive(true);
+        GetComponent<CanvasGroup>().alpha = 0f;
+        previousMenu.GetComponent<CanvasGroup>().alpha = 1f;
         previousMenu.scriptsEnabled(true);
     }
 }

@@ -18,7 +18,8 @@ public class UIZoomSetButton : MonoBehaviour {
 		this.button.positiveButton.text.text = ">";
 		this.button.negativeButton.text.text = "<";
 
-		this.button.currentValue = UICanvas.canvasWidth;
+		// Only a UICanvas loads canvasWidth; the main menu has none, so there the stored width is read.
+		this.button.currentValue = UICanvas.instance != null ? UICanvas.canvasWidth : PlayerPrefs.GetInt("canvasWidth", 800);
 	}
 
 	void Update () {

@@ -92,8 +92,9 @@ namespace UnityEngine
             foreach (Rigidbody2D rb in bodies.ToArray())
             {
                 if (rb.m_destroyed || !rb.m_gameObject.activeInHierarchy) continue;
-                if (rb.moveTo.HasValue) { rb.position = rb.moveTo.Value; rb.moveTo = null; rb.force = Vector2.zero; continue; }
-                if (!rb.isKinematic)
+                bool moved = rb.moveTo.HasValue;
+                if (moved) { rb.position = rb.moveTo.Value; rb.moveTo = null; }
+                else if (!rb.isKinematic)
                 {
                     rb.velocity += (rb.force / rb.mass + gravity * rb.gravityScale) * dt;
                     rb.velocity *= 1f / (1f + dt * rb.drag);
@@ -103,7 +104,7 @@ namespace UnityEngine
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) rb.velocity = new Vector2(0, rb.velocity.y);
                 if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) rb.velocity = new Vector2(rb.velocity.x, 0);
                 if ((rb.constraints & RigidbodyConstraints2D.FreezeRotation) != 0) rb.angularVelocity = 0;
-                if (rb.velocity.x != 0 || rb.velocity.y != 0) rb.position = rb.position + rb.velocity * dt;
+                if (!moved && (rb.velocity.x != 0 || rb.velocity.y != 0)) rb.position = rb.position + rb.velocity * dt;
                 if (rb.angularVelocity != 0) rb.rotation = rb.rotation + rb.angularVelocity * dt;
             }
             Contacts();

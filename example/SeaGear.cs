@@ -1,0 +1,42 @@
+// The start: the boat's engine and auto-control (the helm) and the fresh-water spring on the random
+// map's home island. Every boat carries the item objects; BoatScript.setBoatItems shows as many as the
+// static counts (noOfEngines, noOfAutoControls) allow, and those grow when the items are found or bought.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    /// <summary>
+    /// An engine at the stern (it pushes the boat while a player aboard holds interact at it) and the
+    /// auto-control beside it (interact takes the helm, the move input steers by the oars and engines).
+    /// </summary>
+    static void EngineAndHelm(BoatScript boat)
+    {
+        Transform t = boat.transform;
+
+        GameObject engine = Make.Obj("Engine", t, 2.7f, -0.9f, -0.1f);
+        Make.Sprite(engine, "engine0");
+        Make.Circle(engine, 0.5f, true);
+        Make.Add<Interact>(engine);
+        Make.Add<WelnoriaAnimation>(engine).sprites = Make.Arts("engine", 3);
+        Make.Add<Engine>(engine).speed = 2f;
+        boat.engines = new[] { engine };
+
+        GameObject helm = Make.Obj("AutoControl", t, 2.7f, 0.9f, -0.1f);
+        Make.Sprite(helm, "autoControl0");
+        Make.Circle(helm, 0.5f, true);
+        Make.Add<Interact>(helm);
+        Make.Add<WelnoriaAnimation>(helm).sprites = Make.Arts("autoControl", 2);
+        Make.Add<BoatAutoControl>(helm);
+        boat.autoControls = new[] { helm };
+    }
+
+    /// <summary>A spring on the island: holding interact drinks and fills the boat's bucket.</summary>
+    static void Spring(IslandContainer island, float x, float y)
+    {
+        GameObject go = Make.Obj("WaterSupply", island.transform, x, y, -0.1f);
+        Make.Sprite(go, "waterSupply");
+        Make.Circle(go, 0.8f, true);
+        Make.Add<Interact>(go);
+        Make.Add<WaterSupply>(go);
+    }
+}
