@@ -33,7 +33,7 @@ public static partial class Scenes
 
         Player(w, 0, StoryStart);
 
-        BoatScript boat = Boat(w.boats, "Boat", 0, new Vector3(0f, -12.5f, 0f), 90f, false, false);
+        BoatScript boat = Boat(w.boats, "Boat", 0, new Vector3(0f, -12.5f, 0f), 90f, true, false); // bucket and map hidden until found
         w.state.boatHome = boat;
         w.state.boatDemo = boat;
         w.state.boatFullBoat = boat;
@@ -429,7 +429,7 @@ public static partial class Scenes
 
     /// <summary>
     /// A boat under the boats root: body, hull collision box, the trigger that tells who is aboard,
-    /// a food spot, two oars, a ladder, a bed and, for the random map, a bucket and a map. It lies
+    /// a food spot, two oars, a ladder, a bed and (bucketAndMap) a bucket and a map. It lies
     /// stopped until rowed out of the island that holds it.
     /// </summary>
     static BoatScript Boat(Transform boats, string name, int id, Vector3 position, float angle, bool bucketAndMap, bool moveAtStart)

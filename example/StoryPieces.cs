@@ -112,21 +112,21 @@ public static partial class Scenes
     static GameObject Dream3(Transform final, GameObject devilFinal)
     {
         GameObject gate = Make.Obj("FinalGate", final, 0f, 16f, 0f);
-        Make.Box(gate, 10f, 1f, false);
+        Make.Box(gate, 30f, 1f, false);
 
         GameObject dream = Make.Obj("Dream3", final);
         Dream3Controller c = Make.Add<Dream3Controller>(dream);
         c.colliderToDisable = gate;
         c.npcToDisable = devilFinal;
         GameObject path = Make.Obj("Dream3Path", dream.transform, 0f, 28f, 0.5f);
-        Make.Box(path, 4f, 30f, true);
+        Make.Box(path, 30f, 30f, true);
         Make.Add<OnIslandScript>(path).dontCheckSwimming = true;
         c.rocks = new DreamRock[5];
         for (int i = 0; i < 5; i++)
         {
             GameObject rock = Make.Obj("DreamRock" + i, dream.transform, i % 2 == 0 ? -2f : 2f, 16f + 5f * i, -0.1f);
             Make.Sprite(rock, "dreamRock");
-            DreamRock r = Make.Add<DreamRock>(rock);
+            DreamRock r = c.rocks[i] = Make.Add<DreamRock>(rock);
             r.tints = new[] { Make.Add<TintScript>(rock) };
             r.sparklesParent = Make.Obj("Sparkles", rock.transform).transform;
             Make.Sprite(Make.Obj("Sparkle", r.sparklesParent, 0.3f, 0.3f, -0.1f), "sparkle");
@@ -135,7 +135,7 @@ public static partial class Scenes
         c.audiosToSilence = new WelnoriaAudioSource[0];
         GameObject end = Make.Obj("Dream3End", dream.transform, 0f, 42f, -0.1f);
         Make.Sprite(end, "dreamLight");
-        Make.Circle(end, 1.5f, true);
+        Make.Box(end, 30f, 2f, true);
         Make.Add<TriggerEndDream>(end);
         dream.SetActive(false);
         return dream;

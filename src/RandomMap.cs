@@ -81,10 +81,8 @@ public class RandomMap : MonoBehaviour
             // many boats as seller islands.
             if (islandContainer.boatSeller != null)
             {
-                var npc = GameState.instance.GetComponent<Game>().NPCBoatSellers[islandContainer.boatSeller.id];
-                // This overwrites only the local variable, so the NPCBoatSellers entry itself is
-                // left unchanged.
-                npc = islandContainer.boatSeller;
+                var npc = islandContainer.boatSeller;
+                GameState.instance.GetComponent<Game>().NPCBoatSellers[npc.id] = npc;
 
                 // Price rises with each seller placed: 30, 35, 40 and so on.
                 npc.costOfItem = 30 + b * 5;

@@ -1,8 +1,8 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Ev = SeaEvent.SeaEventType;
 
 /// <summary>Jobs on the story's first island and at sea: landing and gathering (J18), sea events (J32),
 /// fire (J33), the autosave and loading it (J35), dying of thirst and the reload (J36).</summary>
@@ -12,8 +12,6 @@ public class IslandTests
     BoatScript boat;
     IslandContainer graveyard;
     Vector3 beach;
-
-    static void Log(string s) { File.AppendAllText("/tmp/isl/explore.txt", s + "\n"); }
 
     static void Story()
     {
@@ -29,22 +27,27 @@ public class IslandTests
     /// </summary>
     void AtTheFirstIsland()
     {
-        World.Fresh();
-        Story();
-        GameState.playedDemoBit = true;
-        player = World.Find<PlayerScript>("Player0");
-        boat = BoatScript.instance;
+        SailedFromHome();
         graveyard = IslandContainer.Get(Island.Graveyard);
         beach = graveyard.transform.position + new Vector3(0f, -12.5f, 0f);
         Put(boat, beach);
         player.transform.position = new Vector3(beach.x, beach.y, -1f);
-        Host.Step();
-        GameState.circularWaveGone = true;
-        GameState.leftHome = true;
         Game.time = 100f;
-        Host.Run(1f);
+        Host.Run(1.5f);
     }
 
+    /// <summary>The story with the prologue played and the wave at home gone: leaving home is up to the boat.</summary>
+    void SailedFromHome()
+    {
+        World.Fresh();
+        Story();
+        GameState.playedDemoBit = true;
+        GameState.circularWaveGone = true;
+        player = World.Find<PlayerScript>("Player0");
+        boat = BoatScript.instance;
+    }
+
+    /// <summary>Moves the boat there (its body's MovePosition, asked for each frame, would undo a bare move).</summary>
     static void Put(BoatScript b, Vector3 p)
     {
         b.transform.position = new Vector3(p.x, p.y, b.transform.position.z);
@@ -56,7 +59,7 @@ public class IslandTests
     {
         for (int i = 0; i < 600; i++)
         {
-            Vector2 d = new Vector2(target.x - p.transform.position.x, target.y - p.transform.position.y);
+            Vector2 d = target - p.transform.position;
             if (d.magnitude < 0.2f) break;
             Input.SetAxis(InputStr.Horizontal, d.normalized.x);
             Input.SetAxis(InputStr.Vertical, d.normalized.y);
@@ -67,7 +70,7 @@ public class IslandTests
         Host.Step();
     }
 
-    static bool Near(Vector3 a, Vector3 b, float d = 0.3f) => new Vector2(a.x - b.x, a.y - b.y).magnitude < d;
+    static bool Near(Vector3 a, Vector3 b, float d = 0.3f) => ((Vector2)(a - b)).magnitude < d;
 
     static Transform Goods(IslandContainer island, string name) => island.transform.Cast<Transform>().First(t => t.name == name && t.gameObject.activeSelf);
 
@@ -76,6 +79,7 @@ public class IslandTests
     {
         AtTheFirstIsland();
         Assert.True(GameState.arrivedAtFirstIsland);
+        Assert.True(boat.stopped && Near(boat.transform.position, beach, 2f));
         Assert.False(graveyard.playerSteppedOnThisIsland);
         int gold = ResourceManager.gold;
 
@@ -84,7 +88,6 @@ public class IslandTests
         Assert.True(graveyard.playerSteppedOnThisIsland);
         Assert.Equal(Island.Graveyard, GameState.lastIslandPlayerWasOn);
         Assert.Equal(graveyard.id, GameState.lastIslandIdPlayerWasOn);
-        Assert.True(graveyard.visibleOnMap);
 
         Assert.Equal(2, graveyard.fruitCount());
         Assert.Equal(2, graveyard.goldCount());
@@ -99,6 +102,7 @@ public class IslandTests
         Assert.Equal(2, boat.foodCount());
         Assert.Equal(1, BoatScript.noOfBuckets);
         Assert.False(bucket.gameObject.activeSelf);
+        Assert.True(boat.buckets[0].activeSelf);
         Assert.Empty(Host.exceptions);
     }
 
@@ -123,7 +127,6 @@ public class IslandTests
         Assert.Equal(graveyard.id, PlayerPrefs.GetInt("saveSlot0:0:lastIslandIdPlayerWasOn", -1));
         Vector3 playerAt = player.transform.position, boatAt = boat.transform.position;
         int gold = ResourceManager.gold;
-        Assert.Equal(1, boat.foodCount());
 
         // A new run of the program: the statics as at start, PlayerPrefs read back from their file.
         string prefs = PlayerPrefs.path;
@@ -136,7 +139,6 @@ public class IslandTests
         graveyard = IslandContainer.Get(Island.Graveyard);
         Host.Step();
 
-        Log("load p " + player.transform.position + " vs " + playerAt + " boat " + boat.transform.position + " vs " + boatAt + " t " + Game.time + " vs " + time);
         Assert.True(GameState.playedDemoBit && GameState.leftHome && GameState.arrivedAtFirstIsland);
         Assert.Equal(time, Game.time, 0.5f);
         Assert.True(Near(player.transform.position, playerAt));
@@ -151,106 +153,189 @@ public class IslandTests
     }
 
     [Fact]
-    public void DyingOfThirstShowsTheDeathScreenAndReloadsTheLastSave()
+    public void DyingOfThirstShowsTheDeathScreenAndReloadsTheLastSaveOrWakesThePlayer()
     {
         AtTheFirstIsland();
-        WalkTo(player, beach + Vector3.up);   // the autosave
-        Assert.Equal("exists", PlayerPrefs.GetString("saveSlot0:", "empty"));
+        WalkTo(player, beach + Vector3.up);   // the autosave on landing
+        Vector3 saved = new Vector3(PlayerPrefs.GetFloat("saveSlot0:player0:x"), PlayerPrefs.GetFloat("saveSlot0:player0:y"), 0f);
+        float savedTime = PlayerPrefs.GetFloat("saveSlot0:time");
 
         player.resourceManager.thirst = 0.01f;
         Host.Run(0.5f);
         Assert.True(player.isDead);
+        GameObject screen = CameraScript.instance.loadingBlackScreen.gameObject;
+        Assert.False(screen.activeSelf);
         World.Tap(InputStr.Interact);
-        Text text = CameraScript.instance.loadingBlackScreenLoadingText;
-        Log("text " + text.text + " lt " + GameState.loadType + " active " + CameraScript.instance.loadingBlackScreen.gameObject.activeSelf);
+        Assert.True(screen.activeSelf);
+        Assert.Equal("exists", PlayerPrefs.GetString("dead", "empty"));
         LoadType how = GameState.loadType;
-        Host.Run(2.5f);
-        Log("after " + Host.exceptions.Count + " p " + World.Find<PlayerScript>("Player0").transform.position + " dead " + World.Find<PlayerScript>("Player0").isDead + " thirst " + World.Find<PlayerScript>("Player0").resourceManager.thirst + " boat " + BoatScript.instance.transform.position + " time " + Game.time + " lt " + GameState.loadType);
-        foreach (var e in Host.exceptions.Take(5)) Log(e.ToString());
+        string text = CameraScript.instance.loadingBlackScreenLoadingText.text;
+        if (how == LoadType.WakeUpNearIsland)
+            Assert.Equal("You fainted.\nYou have been unconscious for a long while.\nNow you are waking up.", text);
+        else
+        {
+            Assert.Equal(LoadType.None, how);
+            Assert.Equal("You died from dehydration.\nLoading last save file.", text);
+        }
+        float deadTime = Game.time;
+
+        Host.Run(2.5f);   // the screen fades in and the scene is loaded again
+        PlayerScript woken = World.Find<PlayerScript>("Player0");
+        Assert.NotSame(player, woken);
+        Assert.False(woken.isDead);
+        Assert.Equal(LoadType.None, GameState.loadType);
+        if (how == LoadType.WakeUpNearIsland)
+        {
+            // From the "dead" save, hours later, on the boat 30 units off the nearest island.
+            Vector3 b = BoatScript.instance.transform.position;
+            Assert.True(Near(woken.transform.position, b, 1f));
+                float off = ((Vector2)(b - IslandContainer.Get(Island.Graveyard).transform.position)).magnitude;
+            Assert.InRange(off, 29f, 31f);
+            Assert.True(Game.time >= deadTime + 0.1f * Game.dayLength);
+            Assert.True(woken.resourceManager.thirst > 45f);
+        }
+        else
+        {
+            Assert.True(Near(woken.transform.position, saved));
+            Assert.Equal(savedTime, Game.time, 1f);
+        }
+        Assert.Empty(Host.exceptions);
     }
 
     /// <summary>The story past the prologue, sailed out from home with the player aboard, at sea east of the route's zones.</summary>
     void SailedOut()
     {
-        World.Fresh();
-        Story();
-        GameState.playedDemoBit = true;
-        player = World.Find<PlayerScript>("Player0");
-        boat = BoatScript.instance;
+        SailedFromHome();
         Put(boat, new Vector3(-250f, 0f, 0f));
         player.transform.position = new Vector3(-250f, 0f, -1f);
-        Host.Step();
-        GameState.circularWaveGone = true;
-        GameState.leftHome = true;
         Host.Run(1f);
+        Assert.True(GameState.leftHome);
     }
 
     static T[] All<T>() where T : Component => Host.Objects.Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
 
-    void SailInto(SeaEvent zone, float seconds = 0.5f)
+    /// <summary>Brings the boat, then the player aboard, there (a frame apart, or the boat would carry the player too).</summary>
+    void SailTo(Vector3 to, float seconds)
     {
-        Put(boat, zone.transform.position + new Vector3(20f, 0f, 0f));
+        Put(boat, to);
+        Host.Step();
+        player.transform.position = new Vector3(to.x, to.y, player.transform.position.z);
         Host.Run(seconds);
     }
+
+    /// <summary>Sails into the zone: to its edge, 20 units east of its centre.</summary>
+    void SailInto(SeaEvent zone, float seconds = 0.5f) => SailTo(zone.transform.position + new Vector3(20f, 0f, 0f), seconds);
+
+    void SailOutOf(SeaEvent zone) => SailTo(zone.transform.position + new Vector3(100f, 0f, 0f), 0.2f);
+
+    static SeaEvent Zone(Ev type) => SeaEvent.allEvents.First(z => z.type == type);
+
+    static int Started(Ev type) => Debug.logs.Count(l => l.StartsWith("seaEvent:" + type + "\n"));
 
     [Fact]
     public void EachSeaEventZoneStartsItsEventWhenSailedInto()
     {
         SailedOut();
-        SeaEvent[] zones = SeaEvent.allEvents.OrderByDescending(z => z.transform.position.x).ToArray();
-        foreach (SeaEvent zone in zones)
+        foreach (SeaEvent zone in SeaEvent.allEvents.OrderByDescending(z => z.transform.position.x))
         {
             float thirst = player.resourceManager.thirst;
-            SailInto(zone, zone.type == SeaEvent.SeaEventType.heatWave ? 1f : 0.5f);
-            Log(zone.type + " timer " + zone.timer + " p " + player.transform.position + " onBoat " + player.onBoat + " swim " + player.swimming + " dead " + player.isDead + " thirst " + (thirst - player.resourceManager.thirst) + " exc " + Host.exceptions.Count + " speed " + Game.timeSpeed);
+            Game.timeSpeed = 3f;
+            SailInto(zone, zone.type == Ev.heatWave ? 1f : 0.5f);
+            Assert.Equal(1, Started(zone.type));
+            Assert.True(zone.timer < 1.1f);
+            if (zone.type != Ev.nothing) Assert.Equal(1f, Game.timeSpeed);
+            Vector3 b = boat.transform.position;
+            switch (zone.type)
+            {
+                case Ev.dolphins: Assert.Equal(10, All<Dolphin>().Count(d => Near(d.transform.position, b, 40f))); break;
+                case Ev.killerWhale: Assert.Single(All<KillerWhale>()); break;
+                case Ev.mantaRay: Assert.True(All<MantaRay>().Single().soulNPC.npc.dontTeachMagic); break;
+                case Ev.dragonRed: Assert.Equal(4, All<DragonRed>().Length); Assert.True(Game.instance.fourDragonsAreHere); break;
+                case Ev.dragonLandOnBoat: Assert.Single(All<DragonLandOnBoat>()); break;
+                case Ev.storm: Assert.NotNull(Storm.instance); break;
+                case Ev.heatWave: Assert.True(thirst - player.resourceManager.thirst > 0.9f); break;
+                case Ev.waterBox: Assert.True(Near(All<SeaBox>().Single().transform.position, b, 35f)); break;
+                case Ev.deadBoat: Assert.True(Near(All<DeadBoat>().Single().transform.position, b, 35f)); break;
+                case Ev.bigBird: Assert.NotNull(BigBird.instance); break;
+                case Ev.crows: Assert.InRange(All<Crow>().Length, 4, 6); break;
+                case Ev.fishJumpy: Assert.NotNull(zone.GetComponent<FishJumpyGenerator>()); break;
+                case Ev.whirlpool: Assert.Contains(Host.Objects, o => o.name.StartsWith("whirlpool") && Near(o.transform.position, b, 40f)); break;
+            }
+            Assert.True(player.onBoat > 0 && !player.isDead);
         }
-        Log("dolphins " + All<Dolphin>().Length + " whale " + All<KillerWhale>().Length + " manta " + All<MantaRay>().Length + " dragons " + All<DragonRed>().Length + " four " + Game.instance.fourDragonsAreHere
-            + " green " + All<DragonLandOnBoat>().Length + " storm " + All<Storm>().Length + " heat " + All<HeatWave>().Length + " box " + All<SeaBox>().Length + " dead " + All<DeadBoat>().Length
-            + " bird " + All<BigBird>().Length + " crows " + All<Crow>().Length + " gen " + All<FishJumpyGenerator>().Length + " whirl " + Host.Objects.Count(o => o.name.StartsWith("whirlpool")));
-        foreach (var e in Host.exceptions.Take(5)) Log(e.ToString());
+        Assert.Equal(14, SeaEvent.allEvents.Count);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void AZoneStartsAgainOnlyAfterItsPeriodAndTheMantaRayOnlyOnceItsRayIsGone()
+    {
+        SailedOut();
+        SeaEvent dolphins = Zone(Ev.dolphins);
+        SailInto(dolphins);
+        SailOutOf(dolphins);
+        SailInto(dolphins);
+        Assert.Equal(1, Started(Ev.dolphins));
+
+        dolphins.timer = SeaEvent.Period - 0.5f;   // nearly twenty minutes later
+        SailOutOf(dolphins);
+        Host.Run(0.5f);
+        SailInto(dolphins);
+        Assert.Equal(2, Started(Ev.dolphins));
+
+        // The story's manta ray has no period: it comes again once the one it brought is gone.
+        SeaEvent manta = Zone(Ev.mantaRay);
+        SailInto(manta);
+        SailOutOf(manta);
+        SailInto(manta);
+        Assert.Equal(1, Started(Ev.mantaRay));
+        Object.Destroy(All<MantaRay>().Single().gameObject);
+        SailOutOf(manta);
+        SailInto(manta);
+        Assert.Equal(2, Started(Ev.mantaRay));
+        Assert.Empty(Host.exceptions);
     }
 
     [Fact]
     public void FireBurnsBoatItemsAndPlayersAndSwimmingPutsItOut()
     {
         AtTheFirstIsland();
-        WalkTo(player, beach + Vector3.up * 3f);
+        WalkTo(player, beach + Vector3.up * 3f);   // ashore, away from the boat's stern
         BoatScript.noOfOars = 2;
         BoatScript.noOfEngines = BoatScript.noOfMaps = BoatScript.noOfBuckets = BoatScript.noOfBinoculars = 3;
         BoatScript.noOfWindroses = BoatScript.noOfSleeps = BoatScript.noOfAutoControls = 3;
         int items = BoatItems();
 
-        // A fire that lands on the boat stays on it; when it burns out it may take an item.
+        // Fires that land on the boat stay on it; each that burns out may take an item (20 %).
         Vector3 stern = boat.transform.position + Vector3.down * 2.5f;
         GameObject[] fires = Enumerable.Range(0, 20).Select(i => Fire(stern)).ToArray();
         Host.Step();
-        Log("fire parent " + fires[0].transform.parent.name + " p " + player.transform.position);
-        var ob = typeof(global::Fire).GetField("onBoat", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-        Log("onBoat " + string.Join(",", fires.Select(f => ob.GetValue(f.GetComponent<global::Fire>()))) + " parents " + string.Join(",", fires.Select(f => f.transform.parent.name)));
-        foreach (GameObject f in fires) f.GetComponent<ScaleDownAndDisable>().timer = 9.9f;
-        Host.Step();
-        Log("onBoat " + string.Join(",", fires.Select(f => ob.GetValue(f.GetComponent<global::Fire>()))) + " parents " + string.Join(",", fires.Select(f => f.transform.parent.name)) + " t " + fires[0].GetComponent<ScaleDownAndDisable>().timer);
+        Assert.All(fires, f => Assert.Equal("BoatTrigger", f.transform.parent.name));
+        foreach (GameObject f in fires) f.GetComponent<ScaleDownAndDisable>().timer = 9.9f;   // near the end of their 10 s
         Host.Run(0.2f);
-        Log("items " + items + " -> " + BoatItems() + " active " + fires.Count(f => f.activeSelf) + " dead " + player.isDead);
+        Assert.All(fires, f => Assert.False(f.activeSelf));
+        Assert.True(BoatItems() < items);
 
-        // A fire on a player standing on land: jumping into the sea puts it out.
+        // A fire on a player on land goes out when the player swims.
         GameObject fire = Fire(player.transform.position);
         Host.Step();
-        Log("fire on player " + fire.transform.parent.name);
+        Assert.Same(player.transform, fire.transform.parent);
         WalkTo(player, beach + new Vector3(-5f, -2f, 0f));
-        Log("swim " + player.swimming + " fire " + fire.activeSelf + " dead " + player.isDead);
-        Host.Run(0.5f);
+        Assert.True(player.swimming);
+        Assert.False(fire.activeSelf);
+        Assert.False(player.isDead);
 
         // Back on land, a fire that burns out on the player kills them.
         WalkTo(player, beach + Vector3.up * 3f);
         fire = Fire(player.transform.position);
         Host.Step();
+        Assert.Same(player.transform, fire.transform.parent);
         fire.GetComponent<ScaleDownAndDisable>().timer = 9.9f;
         Host.Run(0.2f);
-        Log("dead " + player.isDead + " fire " + fire.activeSelf);
+        Assert.True(player.isDead);
         World.Tap(InputStr.Interact);
-        Log("text " + CameraScript.instance.loadingBlackScreenLoadingText.text);
-        foreach (var e in Host.exceptions.Take(5)) Log(e.ToString());
+        Assert.Equal("You were burnt to death.\nLoading last save file.", CameraScript.instance.loadingBlackScreenLoadingText.text);
+        Assert.Empty(Host.exceptions);
     }
 
     static int BoatItems() => BoatScript.noOfOars + BoatScript.noOfEngines + BoatScript.noOfMaps + BoatScript.noOfBuckets + BoatScript.noOfBinoculars

@@ -6,9 +6,6 @@ using Xunit;
 
 public class SettingsTests
 {
-    // The stand-in keeps the screen from test to test; each starts from its default.
-    public SettingsTests() { Screen.SetResolution(1920, 1080, true); }
-
     /// <summary>Moves the menu's pointer down to the button with the vertical input, then presses Submit.</summary>
     static void Press(MenuHandler menu, string button)
     {
@@ -55,15 +52,11 @@ public class SettingsTests
 
         World.Fresh();
         Application.systemLanguage = SystemLanguage.Turkish;
-        try
-        {
-            Scenes.Register();
-            Host.LoadSceneNow(0);
-            Assert.Equal(Lang.TR, Game.lang);
-            Assert.False(Game.debugDisableTutorials);
-            Assert.Equal(new[] { 1f, 1f, 1f, 1f }, Volumes());
-        }
-        finally { Application.systemLanguage = SystemLanguage.English; }
+        Scenes.Register();
+        Host.LoadSceneNow(0);
+        Assert.Equal(Lang.TR, Game.lang);
+        Assert.False(Game.debugDisableTutorials);
+        Assert.Equal(new[] { 1f, 1f, 1f, 1f }, Volumes());
         Host.Step();
         World.Tap(InputStr.Submit);
         Assert.Equal(1, Scene());

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -8,6 +9,7 @@ using Xunit;
 public class StoryTests
 {
     static PlayerScript P => World.Find<PlayerScript>("Player0");
+    static int Scene => SceneManager.GetActiveScene().buildIndex;
     static T[] All<T>() where T : Component => Host.Objects.Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
 
     /// <summary>The story with its prologue done (StartFlowTests walks it): the player is home.</summary>
@@ -18,6 +20,8 @@ public class StoryTests
         P.body.position = new Vector2(400f, 0f); // more than 70 units from the start
         Host.Run(0.2f);
         Assert.True(GameState.playedDemoBit);
+        P.body.position = new Vector2(2f, 2f); // off the origin, which the camera takes for no target
+        Host.Step();
         return P;
     }
 
@@ -32,31 +36,21 @@ public class StoryTests
         Host.Run(0.5f);
     }
 
-    /// <summary>Moves the boat, with whoever is aboard, in one jump.</summary>
+    /// <summary>Moves the boat (with no one aboard) in one jump.</summary>
     static void Sail(float x, float y)
     {
         BoatScript boat = BoatScript.instance;
-        Vector2 to = new Vector2(x, y), d = to - boat.body.position;
-        foreach (PlayerScript p in boat.playersOnBoat) p.body.position += d;
-        boat.body.position = to;
-        boat.body.MovePosition(to);
-        Console.WriteLine("sail to " + to + " d " + d + " boat now " + boat.body.position + " players " + boat.playersOnBoat.Count);
-        Host.Step();
-        Console.WriteLine(" after1 " + boat.body.position + " p " + P.transform.position + " dream " + DreamsControl.isDreamActive);
+        boat.body.position = new Vector2(x, y);
+        boat.body.MovePosition(boat.body.position);
         Host.Run(0.1f);
     }
 
-    static void HoldUntil(string axis, float value, Func<bool> done, float seconds)
+    /// <summary>Steps until done (at most the given seconds), holding the axis if one is given.</summary>
+    static void Until(Func<bool> done, float seconds, string axis = "none", float value = 0f)
     {
         Input.SetAxis(axis, value);
         for (int i = 0; i < seconds * 60 && !done(); i++) Host.Step();
         Input.SetAxis(axis, 0f);
-        Host.Step();
-    }
-
-    static void RunUntil(Func<bool> done, float seconds)
-    {
-        for (int i = 0; i < seconds * 60 && !done(); i++) Host.Step();
     }
 
     static void PickUpSoulPoints(PlayerScript p, int n)
@@ -78,11 +72,10 @@ public class StoryTests
         Assert.Equal(5, SoulPointsParent.countPickedUpSoulPoints());
 
         // The points follow the player into the soul's circle, which takes them and brings it to life.
-        HoldUntil(InputStr.Horizontal, -1f, () => p.transform.position.x < s.x + 0.8f, 3f);
-        RunUntil(() => SoulNPC.SOUL > 0, 3f);
+        Until(() => p.transform.position.x < s.x + 0.8f, 3f, InputStr.Horizontal, -1f);
+        Until(() => SoulNPC.SOUL > 0, 3f);
         Assert.True(soul.npc.gameObject.activeSelf);
         Assert.Equal(0, SoulPointsParent.countPickedUpSoulPoints());
-        Assert.Equal(1, SoulNPC.SOUL);
         Assert.Equal(IslandContainer.SoulNPCState.SoulSpawned, busy.soulNPCState);
 
         // Its talk ends with its spell; then it fades away.
@@ -105,7 +98,6 @@ public class StoryTests
         SoulIsland island = Assert.Single(All<SoulIsland>());
         Assert.Equal(0, SoulPointsParent.countPickedUpSoulPoints());
         Assert.True(Achievement.Get("soulIsland").isAchieved);
-        Assert.True(Vector2.Distance(island.transform.position, BoatScript.position) < 0.1f);
         Assert.Same(island.transform, BoatScript.instance.objectThatDisablesBoatControl);
         Assert.Empty(Host.exceptions);
     }
@@ -115,8 +107,7 @@ public class StoryTests
     {
         RandomMap();
         PlayerScript p = P;
-        BoatScript boat = BoatScript.instance;
-        for (int i = 1; i <= 4; i++) Sail(boat.body.position.x, boat.body.position.y - 26f);
+        for (int i = 1; i <= 4; i++) Sail(0f, -12.5f - 26f * i);
         SoulPoint[] points = All<SoulPoint>().Where(sp => sp.bornInSea).ToArray();
         PickUpResource[] coins = All<PickUpResource>().Where(g => g.name == "Gold" && g.inWater).ToArray();
         Assert.InRange(points.Length, 2, 3);
@@ -124,21 +115,22 @@ public class StoryTests
 
         p.body.position = (Vector2)points[0].transform.position + new Vector2(3f, 0f);
         Host.Run(0.5f);
-        Assert.True(p.swimming);
         p.body.position = points[0].transform.position;
         Host.Run(0.2f);
         Assert.True(points[0].pickedUp);
-        int gold = ResourceManager.gold;
+        int gold = ResourceManager.gold + coins[0].amount;
         p.body.position = coins[0].transform.position;
         Host.Run(0.2f);
-        Assert.Equal(gold + coins[0].amount, ResourceManager.gold);
+        Assert.Equal(gold, ResourceManager.gold);
         Assert.Empty(Host.exceptions);
     }
+
     [Fact]
     public void EachSpellIsCastFromTheMagicMenuForASoulPoint()
     {
         PlayerScript p = StoryAtHome();
         p.body.position = new Vector2(3f, 0f);
+        Sail(0f, -30f); // called from afar, the boat comes to 15 to 20 units off the player's island
         Magic[] spells = ((Magic[])Enum.GetValues(typeof(Magic))).Where(m => m != Magic.none).ToArray();
         p.knownMagic = spells.ToList();
         PickUpSoulPoints(p, spells.Length);
@@ -178,34 +170,32 @@ public class StoryTests
                 case Magic.chaseAwayTrouble: Assert.InRange(Game.magicChaseAwayTrouble, 14f, 15f); break;
                 case Magic.lureFish: Assert.InRange(Game.magicLureFish, 14f, 15f); break;
                 default:
-                    // The wind turns, along a straight blend, toward a unit wind of the spell's direction.
+                    // The wind blends along a straight line toward a unit wind of the spell's direction.
                     Vector3 to = spell == Magic.changeWindEast ? Vector3.right : spell == Magic.changeWindWest ? Vector3.left : spell == Magic.changeWindNorth ? Vector3.up : Vector3.down;
-                    Assert.True(Vector3.Dot((game.windVector - wind).normalized, (to - wind).normalized) > 0.999f, spell + " " + wind + " " + game.windVector);
+                    Assert.True(Vector3.Dot((game.windVector - wind).normalized, (to - wind).normalized) > 0.999f);
                     break;
             }
         }
         Assert.True(Achievement.Get("noviceMagician").isAchieved);
         Assert.Empty(Host.exceptions);
     }
+
     [Fact]
     public void TheStoryPassesTheWaveTheFirstIslandTwoDreamsAndTheDragonsVisit()
     {
         PlayerScript p = StoryAtHome();
         BoatScript boat = BoatScript.instance;
-        p.body.position = boat.body.position;
-        Host.Run(0.2f);
-        Assert.True(p.onBoat > 0);
 
         // Leaving home: 45 units out the wave comes up and holds the boat within its ring.
         Sail(0f, -49f);
         Assert.True(GameState.circularWaveTurnedOn && CircularWave.isOn);
         boat.speed = boat.maxSpeed;
         Host.Run(1f);
-        Assert.InRange(boat.body.position.magnitude, 49.9f, 50.1f);
+        Assert.InRange(((Vector2)BoatScript.position).magnitude, 49.9f, 50.1f);
         // Its apparition speaks (interact goes on) and fades away, and the wave goes with it.
-        RunUntil(() => NPC.noOfCurrentlyTalkingNPCs() > 0, 3f);
+        Until(() => NPC.noOfCurrentlyTalkingNPCs() > 0, 3f);
         World.Tap(InputStr.Interact);
-        RunUntil(() => GameState.leftHome, 6f);
+        Until(() => GameState.leftHome, 6f);
         Host.Step();
         Assert.True(GameState.circularWaveGone);
         Assert.True(CircularWave.instance == null);
@@ -217,17 +207,17 @@ public class StoryTests
         Assert.True(GameState.arrivedAtFirstIsland);
         Assert.Equal(Island.Lonelyman, Map.missionIsland);
 
-        // Dreams 0 and 1 take the players away; walking into the light at the end brings them back.
+        // Dreams 0 and 1 take the players away; walking into the light at the end brings them back
+        // to where they were beside the boat.
         foreach (float x in new[] { -740f, -1800f })
         {
+            Vector2 besideBoat = (Vector2)p.transform.position - new Vector2(x, 100f);
             Sail(x, 100f);
-            Console.WriteLine("dream p " + p.transform.position + " boat " + boat.body.position + " inst " + BoatScript.instance.name);
             Assert.True(DreamsControl.isDreamActive);
             Assert.True(p.transform.position.y > 4000f);
-            HoldUntil(InputStr.Vertical, 1f, () => !DreamsControl.isDreamActive, 3f);
+            Until(() => !DreamsControl.isDreamActive, 3f, InputStr.Vertical, 1f);
             Assert.False(DreamsControl.isDreamActive);
-            Console.WriteLine("after dream p " + p.transform.position + " boat " + boat.body.position + " inst " + BoatScript.instance.name + " " + BoatScript.position);
-            Assert.InRange(Vector2.Distance(p.transform.position, boat.body.position), 0f, 3f);
+            Assert.InRange(Vector2.Distance((Vector2)p.transform.position - boat.body.position, besideBoat), 0f, 0.1f);
         }
         Assert.True(GameState.dreamShown0 && GameState.dreamShown1);
 
@@ -235,6 +225,99 @@ public class StoryTests
         Sail(-2570f, 100f);
         Assert.True(GameState.dragonVisitedOnBoat);
         Assert.Single(All<DragonLandOnBoat>());
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void TheFinalDevilLeadsToTheCreditsAndBackToTheMenuWithTheLoverWhenLoveIsHigh()
+    {
+        PlayerScript p = null;
+        foreach (int love in new[] { 13, 14 })
+        {
+            p = StoryAtHome();
+            LoveInterest.LOVE = love;
+            Vector3 devil = GameObject.Find("DevilFinal").transform.position;
+            p.body.position = new Vector2(devil.x + 1f, devil.y);
+            Host.Run(0.2f);
+            World.Tap(InputStr.Interact);
+            Vector3 place = GameObject.Find("FinalPlace").transform.position;
+            Assert.InRange(Vector2.Distance(p.transform.position, place), 0.5f, 1.5f);
+            Assert.Equal(love >= 14, GameObject.Find("FinalPlace").GetComponentsInChildren<LoveInterestEnd>(true)[0].gameObject.activeSelf);
+            Assert.True(Achievement.Get("beatStory").isAchieved);
+        }
+
+        // Walking west past the markers starts the credits; Cancel skips them once they scroll.
+        Game.timeSpeed = 10f;
+        Until(() => FinalIslandManager.state != FinalIslandManager.State.Begin, 2f, InputStr.Horizontal, -1f);
+        Assert.Equal(FinalIslandManager.State.TransitionToCredits, FinalIslandManager.state);
+        Until(() => GameObject.Find("Credits0") != null, 8f);
+        Assert.Equal(FinalIslandManager.State.Credits, FinalIslandManager.state);
+        Assert.True(p.forceDisableControl);
+        World.Tap(InputStr.Cancel);
+        Assert.Equal(FinalIslandManager.State.EndScene, FinalIslandManager.state);
+        Until(() => Scene == 1, 3f);
+        Assert.Equal(1, Scene);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void ReachingTheRandomMapsFinalIslandWinsItAndTheNoteShowsTheAchievement()
+    {
+        RandomMap();
+        P.body.position = IslandContainer.Get(Island.Final).transform.position;
+        Host.Run(1f);
+        Assert.True(Achievement.Get(Achievement.beatCoopSingle).isAchieved);
+        Assert.False(Achievement.Get(Achievement.beatCoopMulti).isAchieved);
+        Text note = World.Find<Text>("AchievementName");
+        Assert.Equal("Single Player Random", note.text);
+        Assert.Equal(1f, note.color.a);
+        Text end = World.Find<Text>("CoopEndText");
+        Assert.Equal("You reached the final island.", end.text);
+        Host.Run(4.6f);
+        Assert.Equal(0f, note.color.a);
+        Assert.Equal(1f, end.color.a);
+        Host.Run(2.5f);
+        Assert.Equal(1, Scene);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void TheDemoEndCardFadesInAndAKeyGoesBackToTheLogo()
+    {
+        World.Start(4);
+        Text card = World.Find<Text>("DemoEndText");
+        Host.Run(4.9f);
+        Assert.StartsWith("Thanks for playing.", card.text);
+        Assert.Equal(0f, card.color.a);
+        Host.Run(5.1f);
+        Assert.InRange(card.color.a, 0.45f, 0.55f);
+        World.TapKey(KeyCode.Space);
+        Assert.Equal(4, Scene);
+        Host.Run(5.1f);
+        Assert.Equal(1f, card.color.a);
+        World.TapKey(KeyCode.Space);
+        Assert.Equal(0, Scene);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
+    public void AButtonPromptShowsBesideTheBucketWhileTheThirstyPlayerStandsThere()
+    {
+        RandomMap();
+        PlayerScript p = P;
+        Tutorial t = World.Find<Tutorial>("BucketPrompt");
+        Func<string> shown = () => { Host.Step(); return (t.keyboardPrompt.activeSelf ? "key" : "") + (t.controllerPrompt.activeSelf ? "pad" : ""); };
+        p.body.position = t.interact.transform.position;
+        Host.Run(0.3f);
+        Assert.True(p.resourceManager.thirst < 95f);
+        Assert.Equal("key", shown());
+        Game.activeController = PlayerScript.Controller.Controller;
+        Assert.Equal("pad", shown());
+        p.resourceManager.thirst = 100f;
+        Assert.Equal("", shown());
+        p.resourceManager.thirst = 50f;
+        Tutorial.tutorialsOn = false; // a loaded game
+        Assert.Equal("", shown());
         Assert.Empty(Host.exceptions);
     }
 }

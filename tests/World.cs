@@ -18,6 +18,9 @@ static class World
         Debug.ClearForTests();
         Debug.logToConsole = false;
         Application.quitRequested = false;
+        Application.systemLanguage = SystemLanguage.English;
+        Screen.SetResolution(1920, 1080, true);
+        Cursor.visible = true;
         PlayerPrefs.ResetForTests(Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt"));
         UnityEngine.Random.InitState(7);
         Steamworks.SteamUserStats.ResetForTests();
