@@ -27,7 +27,7 @@ public static partial class Scenes
 
     static void Story()
     {
-        World w = GameWorld("Game", StoryStart, false);
+        World w = GameWorld(StoryStart, false);
         w.game.playerHomePos = Vector3.zero;
         w.game.playersMultiplePos = Vector3.zero;
 
@@ -92,7 +92,7 @@ public static partial class Scenes
     // 1000 units and more out.
     static void RandomMapScene()
     {
-        World w = GameWorld("Game", Vector3.zero, true);
+        World w = GameWorld(Vector3.zero, true);
         w.game.playerHomePos = Vector3.zero;
         w.game.playersMultiplePos = Vector3.zero;
 
@@ -163,10 +163,13 @@ public static partial class Scenes
     /// beach ambient; the camera with its map; the HUD; the pools; the players, boats and islands
     /// roots. Player, boat and island builders fill the roots.
     /// </summary>
-    static World GameWorld(string name, Vector3 start, bool random)
+    static World GameWorld(Vector3 start, bool random)
     {
         World w = new World();
-        GameObject root = Make.Obj(name, null, start.x, start.y, 0f);
+        // Game and GameState sit on the main camera, which carries them along: fish, rain ripples
+        // and jumping fish start 12 units in front of it (on the sea at z 2), the fish rate follows
+        // its distance from home, and the end of the prologue shifts it with the players.
+        GameObject root = MainCamera(start.x, start.y, 7f).gameObject;
         w.game = Make.Add<Game>(root);
         w.state = Make.Add<GameState>(root);
         WelnoriaAudioSource beach = Make.Add<WelnoriaAudioSource>(root);
@@ -331,7 +334,7 @@ public static partial class Scenes
     /// </summary>
     static void GameCamera(World w, Vector3 start)
     {
-        Camera camera = MainCamera(start.x, start.y, 7f);
+        Camera camera = w.game.GetComponent<Camera>();
         Make.Add<CameraFixer>(camera.gameObject);
         CameraScript cs = Make.Add<CameraScript>(camera.gameObject);
         cs.cameraSpeed = 2f;

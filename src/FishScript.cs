@@ -188,8 +188,6 @@ public class FishScript : MonoBehaviour {
 			} else {
 				angle += turningSpeed * 2 * Game.dt;
 				var vectorToPlace = BoatScript.instance.foodPlace() - transform.position;
-				// Measured in the plane: the fish is held at deadZ, below the food place.
-				vectorToPlace.z = 0f;
 				var distance = Geometry.lengthOfVector3(vectorToPlace);
 				// Moves 3 × dt of the remaining vector each frame, so it eases in toward the food
 				// place and snaps once it is closer than 3 × dt.

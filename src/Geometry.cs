@@ -35,13 +35,13 @@ public static class Geometry {
     }
 
     /// <summary>
-    /// v rescaled to the given length, z included. A zero vector stays zero.
+    /// v rescaled on the x-y plane to the given length, with z = 0. A zero vector stays zero.
     /// </summary>
     public static Vector3 normalizeVector3(Vector3 v, float length) {
         float l = lengthOfVector3(v);
         if (l == 0f)
             return Vector3.zero;
-        return new Vector3(v.x * length / l, v.y * length / l, v.z * length / l);
+        return new Vector3(v.x * length / l, v.y * length / l, 0f);
     }
 
     /// <summary>
@@ -88,10 +88,12 @@ public static class Geometry {
     }
 
     /// <summary>
-    /// Full length, z included.
+    /// Length on the x-y plane; z, the drawing depth, is left out: a caught fish (held at z -0.55)
+    /// and a picked fruit (at z -0.05) must both come within a few hundredths of the boat's one
+    /// food place.
     /// </summary>
     public static float lengthOfVector3(Vector3 v) {
-        return Mathf.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z);
+        return Mathf.Sqrt(v.x * v.x + v.y * v.y);
     }
 
     /// <summary>

@@ -21,6 +21,7 @@ public class GeometryTests
         Assert.Equal(135f, Geometry.angleOfVector3(v), 3);
         Assert.Equal(2f, Geometry.lengthOfVector3(v), 3);
         Assert.Equal(0f, v.z);
+        Assert.Equal(5f, Geometry.lengthOfVector3(new Vector3(3f, 4f, -10f)), 3); // depth left out
         Assert.Equal(3f, Geometry.lengthOfVector2(Geometry.normalizeVector2(new Vector2(0.1f, -0.2f), 3f)), 3);
         Assert.Equal(Vector2.zero, Geometry.normalizeVector2(Vector2.zero, 1f));
         float cheap = Geometry.lengthOfVector3Cheap(new Vector3(3f, 4f, 0f));
