@@ -287,20 +287,26 @@ public static partial class Scenes
 
     static GameObject MantaRayPrefab()
     {
+        // The ray itself is the root (MantaRay's transformm, which it scales, moves and at the end
+        // destroys); MantaRay rides on a child, which the camera follows on the trip.
         GameObject go = Make.Obj("mantaRay", null, 0f, 0f, 2f);
-        MantaRay m = Make.Add<MantaRay>(go);
-        GameObject body = Make.Obj("mantaRayBody", go.transform);
-        Make.Sprite(body, "mantaRay");
-        m.tint = Make.Add<TintScript>(body);
-        m.transformm = body.transform;
-        m.bodyy = Make.Body(body, true);
-        Make.Circle(go, 1f, true);
-        Make.Add<OnIslandScript>(go).dontCheckSwimming = true;
-        GameObject sparkles = Make.Obj("sparkles", body.transform);
-        for (int i = 0; i < 4; i++) Make.Sprite(Make.Obj("sparkle" + i, sparkles.transform, 0.3f * i - 0.45f, 0.2f, -0.1f), "sparkle");
+        Make.Sprite(go, "mantaRay");
+        Make.Circle(go, 0.1f, false);
+        Make.Add<MantaRayCollision>(go);
+        GameObject controller = Make.Obj("mantaRayRide", go.transform);
+        MantaRay m = Make.Add<MantaRay>(controller);
+        m.tint = Make.Add<TintScript>(go);
+        m.transformm = go.transform;
+        m.bodyy = Make.Body(go, true);
+        Make.Circle(controller, 0.1f, true);
+        Make.Add<OnIslandScript>(controller).dontCheckSwimming = true;
+        GameObject sparkles = Make.Obj("sparkles", go.transform);
+        for (int i = 0; i < 4; i++) Make.Sprite(Make.Obj("sparkle" + i, sparkles.transform, 0.03f * i - 0.045f, 0.02f, -0.1f), "sparkle");
         m.sparklesParent = sparkles.transform;
-        m.soulPointLocalPositions = new[] { new Vector3(0.3f, 0f, -0.1f), new Vector3(-0.3f, 0f, -0.1f), new Vector3(0f, 0.3f, -0.1f) };
+        m.soulPointLocalPositions = new[] { new Vector3(0.03f, 0f, -0.1f), new Vector3(-0.03f, 0f, -0.1f), new Vector3(0f, 0.03f, -0.1f) };
         m.soulNPC = SoulNPCObject("mantaRaySoul", go.transform);
+        m.soulNPC.transform.localScale = Vector3.one / 15f; // the ray is drawn 15 times its size when the soul shows
+        m.soulNPC.npc.magicToTeach = Magic.callDolphins;
         return go;
     }
 

@@ -289,7 +289,7 @@ public class IslandTests
         SailOutOf(manta);
         SailInto(manta);
         Assert.Equal(1, Started(Ev.mantaRay));
-        Object.Destroy(All<MantaRay>().Single().gameObject);
+        Object.Destroy(All<MantaRay>().Single().transformm.gameObject);
         SailOutOf(manta);
         SailInto(manta);
         Assert.Equal(2, Started(Ev.mantaRay));
