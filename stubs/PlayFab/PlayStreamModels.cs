@@ -2,7 +2,7 @@
 // to no server, creates no account and keeps everything in memory. Only what src calls, with the
 // SDK's names.
 // The base class and enums that src/PlayFab/PlayStreamModels/PlayStreamModels.cs needs; that file
-// uses the enums only as field types, so each holds just a few of the SDK's values.
+// uses the enums only as field types, so they hold no values.
 
 namespace PlayFab.PlayStreamModels
 {
@@ -13,78 +13,41 @@ namespace PlayFab.PlayStreamModels
 
     public enum AlertLevel
     {
-        Warning,
-        Alert,
-        Critical,
     }
 
     public enum AlertStates
     {
-        Triggered,
-        Recovered,
-        ManuallyClosed,
     }
 
     public enum MetricUnit
     {
-        Value,
-        Count,
-        Percent,
-        Milliseconds,
     }
 
     public enum Region
     {
-        USCentral,
-        USEast,
-        EUWest,
     }
 
     public enum NewsStatus
     {
-        None,
-        Unpublished,
-        Published,
-        Archived,
     }
 
     public enum StatisticResetIntervalOption
     {
-        Never,
-        Hour,
-        Day,
-        Week,
-        Month,
     }
 
     public enum ContinentCode
     {
-        AF,
-        AN,
-        AS,
-        EU,
-        NA,
-        OC,
-        SA,
     }
 
     public enum CountryCode
     {
-        AF,
-        AX,
-        AL,
     }
 
     public enum PushNotificationPlatform
     {
-        ApplePushNotificationService,
-        GoogleCloudMessaging,
     }
 
     public enum LoginIdentityProvider
     {
-        Unknown,
-        PlayFab,
-        Custom,
     }
 }

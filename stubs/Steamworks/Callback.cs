@@ -1,7 +1,6 @@
 // Stand-in for the Steamworks.NET client (the Steam API for C#), not the real SDK: it talks to no Steam
 // client and keeps everything in memory. Only what src/SteamScript.cs calls, with the SDK's names.
 
-using System;
 using System.Collections.Generic;
 
 namespace Steamworks

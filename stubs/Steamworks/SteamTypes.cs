@@ -13,9 +13,6 @@ namespace Steamworks
             m_AppId = value;
         }
 
-        public static explicit operator AppId_t(uint value) => new AppId_t(value);
-        public static explicit operator uint(AppId_t that) => that.m_AppId;
-
         public override string ToString() => m_AppId.ToString();
     }
 
@@ -36,8 +33,6 @@ namespace Steamworks
     /// <summary>Result codes, with the SDK's numbers.</summary>
     public enum EResult
     {
-        k_EResultNone = 0,
         k_EResultOK = 1,
-        k_EResultFail = 2,
     }
 }

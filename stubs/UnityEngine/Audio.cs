@@ -112,20 +112,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Playback position in seconds; setting it seeks.</summary>
-        public float time
-        {
-            get { Advance(); return m_position; }
-            set
-            {
-                Advance();
-                float length = m_clip != null ? m_clip.length : 0f;
-                m_position = Mathf.Clamp(value, 0f, length);
-                m_since = Time.time;
-            }
-        }
-
-        /// <summary>Starts the clip (from the start, or from a position set by time while stopped); resumes
+        /// <summary>Starts the clip from the start; resumes
         /// a paused source. Without a clip, or on a disabled source, nothing plays.</summary>
         public void Play()
         {

@@ -7,8 +7,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
-    public enum RigidbodySleepMode2D { NeverSleep, StartAwake, StartAsleep }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4 }
+    public enum RigidbodySleepMode2D { NeverSleep, StartAwake }
 
     public class Rigidbody2D : Component
     {
@@ -49,8 +49,6 @@ namespace UnityEngine
         internal Vector2 Center { get { Vector3 c = transform.TransformPoint(new Vector3(offset.x, offset.y, 0)); return new Vector2(c.x, c.y); } }
         internal float Angle { get { return transform.eulerAngles.z * Mathf.Deg2Rad; } }
         internal virtual float Reach { get { return 0; } }
-        /// <summary>Whether the world point lies inside the collider.</summary>
-        public bool OverlapPoint(Vector2 point) { return Physics2D.Overlaps(this, point); }
     }
 
     public class CircleCollider2D : Collider2D

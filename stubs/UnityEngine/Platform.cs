@@ -36,8 +36,7 @@ namespace UnityEngine
     // Values as Unity numbers them.
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Backspace = 8, Return = 13, Escape = 27, Space = 32,
         Minus = 45,
         Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
         Equals = 61,
@@ -46,7 +45,7 @@ namespace UnityEngine
         UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
         F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
         Numlock = 300,
-        Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6,
+        Mouse0 = 323,
     }
 
     // The old input manager. The host sets the state; a key or button set before a frame reads as
@@ -62,12 +61,9 @@ namespace UnityEngine
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetButton(string buttonName) => buttons.Contains(buttonName);
         public static bool GetButtonDown(string buttonName) => buttons.Contains(buttonName) && !buttonsBefore.Contains(buttonName);
-        public static bool GetButtonUp(string buttonName) => !buttons.Contains(buttonName) && buttonsBefore.Contains(buttonName);
         public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !keysBefore.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !keys.Contains(key) && keysBefore.Contains(key);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static Vector3 mousePosition => mouse;
         public static bool anyKey => keys.Count > 0 || buttons.Count > 0;
         public static bool anyKeyDown
@@ -142,7 +138,6 @@ namespace UnityEngine
         public static float GetFloat(string key) => GetFloat(key, 0f);
         public static string GetString(string key, string defaultValue) { Load(); return store.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static string GetString(string key) => GetString(key, "");
-        public static bool HasKey(string key) { Load(); return store.ContainsKey(key); }
         public static void DeleteKey(string key) { Load(); store.Remove(key); }
         public static void DeleteAll() { Load(); store.Clear(); }
 
@@ -212,7 +207,7 @@ namespace UnityEngine
         public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+    public enum ScreenOrientation { LandscapeLeft = 3 }
 
     // SetResolution takes effect at once (the engine applies it at the end of the frame).
     public static class Screen
@@ -241,10 +236,7 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown,
+        English, Turkish,
     }
 
     public static class Application
@@ -293,16 +285,13 @@ namespace UnityEngine
     public class SpaceAttribute : Attribute
     {
         public readonly float height;
-        public SpaceAttribute() { height = 8f; }
         public SpaceAttribute(float height) { this.height = height; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 }

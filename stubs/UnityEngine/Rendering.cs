@@ -28,7 +28,6 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string name, Color value) { colors[name] = value; }
         public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : new Color(0f, 0f, 0f, 0f); }
-        public bool HasProperty(string name) { return colors.ContainsKey(name); }
     }
 
     // Renderer.enabled is the renderer's own flag, not Behaviour's.
@@ -39,11 +38,6 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 
-        public Material sharedMaterial
-        {
-            get { if (m_Material == null) m_Material = new Material(); return m_Material; }
-            set { m_Material = value; }
-        }
         // One instance per renderer, made on first use, as the engine does (a copy keeps sharing until then).
         public Material material
         {
@@ -89,11 +83,6 @@ namespace UnityEngine
             if (index < 0 || index >= m_Positions.Count) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
             m_Positions[index] = position;
         }
-        public Vector3 GetPosition(int index)
-        {
-            if (index < 0 || index >= m_Positions.Count) { Debug.LogError("LineRenderer.GetPosition index out of bounds!"); return Vector3.zero; }
-            return m_Positions[index];
-        }
     }
 
     public class Animator : Behaviour
@@ -104,8 +93,6 @@ namespace UnityEngine
         private float m_Speed = 1f;
 
         public float speed { get { return m_Speed; } set { m_Speed = value; } }
-        // host: the state last asked for with Play.
-        public string currentState { get { return m_State; } }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { m_State = stateName; }
         public void SetFloat(string name, float value)
@@ -113,19 +100,12 @@ namespace UnityEngine
             int i = m_FloatNames.IndexOf(name);
             if (i < 0) { m_FloatNames.Add(name); m_FloatValues.Add(value); } else m_FloatValues[i] = value;
         }
-        public float GetFloat(string name)
-        {
-            int i = m_FloatNames.IndexOf(name);
-            return i < 0 ? 0f : m_FloatValues[i];
-        }
     }
 
     // Legacy text element (removed from later engine versions).
     public class GUIText : Behaviour
     {
-        private string m_Text = "";
         private int m_FontSize;
-        public string text { get { return m_Text; } set { m_Text = value; } }
         public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
     }
 
