@@ -103,10 +103,11 @@ public static partial class Scenes
         w.state.boatDemo = boat;
         w.state.boatFullBoat = boat;
 
-        IslandContainer home = Island(w.islands, "CoopHome", global::Island.CoopHome, 0, Vector3.zero, 10f);
+        // Ids 100 and up: RandomMap numbers the islands it makes from 0, and the ids key their saved state.
+        IslandContainer home = Island(w.islands, "CoopHome", global::Island.CoopHome, 100, Vector3.zero, 10f);
         Spring(home, 4f, 4f);
         // Kept for the Home lookups that every mode makes (graveyard position save, fish rate).
-        Island(w.islands, "Graveyard", global::Island.Graveyard, 1, new Vector3(60f, 60f, 0f), 8f);
+        Island(w.islands, "Graveyard", global::Island.Graveyard, 101, new Vector3(60f, 60f, 0f), 8f);
 
         RandomMap map = Make.Add<RandomMap>(w.game.gameObject);
         map.firstIsland = home.transform;
@@ -115,7 +116,6 @@ public static partial class Scenes
         map.seaEventManager = Make.Add<SeaEventManager>(seaEvents);
         map.unpopulatedIslands = new[] { IslandPrefab("UnpopulatedIsland", global::Island.randomNotDone, 12f), IslandPrefab("UnpopulatedIslandSmall", global::Island.randomNotDone, 7f) };
         map.useOnceIslands = new[] { IslandPrefab("UseOnceIsland", global::Island.randomNotDone, 10f) };
-        map.marketIslands = new GameObject[0];
         map.finalIsland = IslandPrefab("FinalIsland", global::Island.Final, 15f);
         map.numIslandsToGenerate = 8;
         map.numIslandsRandomAdd = 2;
@@ -129,7 +129,7 @@ public static partial class Scenes
             SeaEventPrefab("SeaEventWaterBox", SeaEvent.SeaEventType.waterBox, 40f),
             SeaEventPrefab("SeaEventDeadBoat", SeaEvent.SeaEventType.deadBoat, 40f),
         };
-        map.boatsToSell = new BoatScript[0];
+        RandomMarketAndManta(w, map);
 
         // Shown when one of several players dies while the others live on.
         GameObject died = Make.Ui("CoopPlayerDiedMenu", w.canvas, 0f, 0f, 400f, 200f);

@@ -294,12 +294,15 @@ public static partial class Scenes
         Make.Circle(go, 0.1f, false);
         Make.Add<MantaRayCollision>(go);
         GameObject controller = Make.Obj("mantaRayRide", go.transform);
+        // Before MantaRay: its Start runs first and makes its lists; MantaRay's Start then disables it
+        // until the ray has grown (a disabled script's Start waits until it is enabled, and the
+        // trigger messages it gets meanwhile would find no lists).
+        Make.Add<OnIslandScript>(controller).dontCheckSwimming = true;
         MantaRay m = Make.Add<MantaRay>(controller);
         m.tint = Make.Add<TintScript>(go);
         m.transformm = go.transform;
         m.bodyy = Make.Body(go, true);
         Make.Circle(controller, 0.1f, true);
-        Make.Add<OnIslandScript>(controller).dontCheckSwimming = true;
         GameObject sparkles = Make.Obj("sparkles", go.transform);
         for (int i = 0; i < 4; i++) Make.Sprite(Make.Obj("sparkle" + i, sparkles.transform, 0.03f * i - 0.045f, 0.02f, -0.1f), "sparkle");
         m.sparklesParent = sparkles.transform;

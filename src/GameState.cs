@@ -42,7 +42,6 @@ public class GameState : MonoBehaviour {
     SoulNPC.SOUL = 0;
     Tutorial.tutorialsOn = true;
     AllBoatsManager.initBoats(allBoatsManager);
-    IslandsControl.initIslands(allIslandsManager);
     randomMap = GetComponent<RandomMap>();
     // The mode and player count must be read from the save before any mode-specific setup below,
     // because everything after this point branches on Game.fullBoatMode and Menu.noOfPlayers.
@@ -102,6 +101,8 @@ public class GameState : MonoBehaviour {
       }
       Menu.noOfPlayers = 1;
     }
+    // After the random map is built, so its islands are registered too (their state is saved by id).
+    IslandsControl.initIslands(allIslandsManager);
     ResourceManager.isEnergyOn = Game.fullBoatMode;
     ResourceManager.isHungerOn = Game.fullBoatMode;
     ResourceManager.isThirstOn = Game.fullBoatMode;
