@@ -212,8 +212,6 @@ public class IslandTests
         Assert.True(GameState.leftHome);
     }
 
-    static T[] All<T>() where T : Component => Host.Objects.Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
-
     /// <summary>Brings the boat, then the player aboard, there (a frame apart, or the boat would carry the player too).</summary>
     void SailTo(Vector3 to, float seconds)
     {
@@ -247,17 +245,17 @@ public class IslandTests
             Vector3 b = boat.transform.position;
             switch (zone.type)
             {
-                case Ev.dolphins: Assert.Equal(10, All<Dolphin>().Count(d => Near(d.transform.position, b, 40f))); break;
-                case Ev.killerWhale: Assert.Single(All<KillerWhale>()); break;
-                case Ev.mantaRay: Assert.True(All<MantaRay>().Single().soulNPC.npc.dontTeachMagic); break;
-                case Ev.dragonRed: Assert.Equal(4, All<DragonRed>().Length); Assert.True(Game.instance.fourDragonsAreHere); break;
-                case Ev.dragonLandOnBoat: Assert.Single(All<DragonLandOnBoat>()); break;
+                case Ev.dolphins: Assert.Equal(10, World.All<Dolphin>().Count(d => Near(d.transform.position, b, 40f))); break;
+                case Ev.killerWhale: Assert.Single(World.All<KillerWhale>()); break;
+                case Ev.mantaRay: Assert.True(World.All<MantaRay>().Single().soulNPC.npc.dontTeachMagic); break;
+                case Ev.dragonRed: Assert.Equal(4, World.All<DragonRed>().Length); Assert.True(Game.instance.fourDragonsAreHere); break;
+                case Ev.dragonLandOnBoat: Assert.Single(World.All<DragonLandOnBoat>()); break;
                 case Ev.storm: Assert.NotNull(Storm.instance); break;
                 case Ev.heatWave: Assert.True(thirst - player.resourceManager.thirst > 0.9f); break;
-                case Ev.waterBox: Assert.True(Near(All<SeaBox>().Single().transform.position, b, 35f)); break;
-                case Ev.deadBoat: Assert.True(Near(All<DeadBoat>().Single().transform.position, b, 35f)); break;
+                case Ev.waterBox: Assert.True(Near(World.All<SeaBox>().Single().transform.position, b, 35f)); break;
+                case Ev.deadBoat: Assert.True(Near(World.All<DeadBoat>().Single().transform.position, b, 35f)); break;
                 case Ev.bigBird: Assert.NotNull(BigBird.instance); break;
-                case Ev.crows: Assert.InRange(All<Crow>().Length, 4, 6); break;
+                case Ev.crows: Assert.InRange(World.All<Crow>().Length, 4, 6); break;
                 case Ev.fishJumpy: Assert.NotNull(zone.GetComponent<FishJumpyGenerator>()); break;
                 case Ev.whirlpool: Assert.Contains(Host.Objects, o => o.name.StartsWith("whirlpool") && Near(o.transform.position, b, 40f)); break;
             }
@@ -289,7 +287,7 @@ public class IslandTests
         SailOutOf(manta);
         SailInto(manta);
         Assert.Equal(1, Started(Ev.mantaRay));
-        Object.Destroy(All<MantaRay>().Single().transformm.gameObject);
+        Object.Destroy(World.All<MantaRay>().Single().transformm.gameObject);
         SailOutOf(manta);
         SailInto(manta);
         Assert.Equal(2, Started(Ev.mantaRay));

@@ -9,23 +9,8 @@ using Xunit;
 /// </summary>
 public class RandomMapTests
 {
-    /// <summary>The random map as the menu starts it: full-boat mode, the first slot, that many players.</summary>
-    static PlayerScript StartRandom(int players = 1)
-    {
-        World.Fresh();
-        Game.fullBoatMode = true;
-        Menu.noOfPlayers = players;
-        GameState.saveSlot = "saveSlot0:";
-        Scenes.Register();
-        Host.LoadSceneNow(3);
-        Host.Run(0.2f);
-        return World.Find<PlayerScript>("Player0");
-    }
-
     static IslandContainer Generated(string name) =>
         IslandsControl.instance.transform.Cast<Transform>().Select(t => t.GetComponent<IslandContainer>()).First(c => c.name.StartsWith(name));
-
-    static T[] All<T>() where T : Component => Host.Objects.Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
 
     static float Flat(Vector3 a, Vector3 b) => new Vector2(a.x - b.x, a.y - b.y).magnitude;
 
@@ -48,12 +33,12 @@ public class RandomMapTests
     }
 
     static string Bubble(NPC npc) =>
-        All<NPCText>().Where(t => t.gameObject.activeSelf && t.npc == npc).Select(t => t.text.text).SingleOrDefault();
+        World.All<NPCText>().Where(t => t.gameObject.activeSelf && t.npc == npc).Select(t => t.text.text).SingleOrDefault();
 
     [Fact]
     public void J29_TheMantaRaysFreedSoulTeachesThenItCarriesTheBoatToTheClosestIsland()
     {
-        PlayerScript player = StartRandom();
+        PlayerScript player = World.StartRandom();
         BoatScript boat = BoatScript.instance;
         // At sea, 60 units off an island no one has stepped on (a trip under a second): the ray comes as
         // a manta-ray zone or the developer key brings it (whether the map has such a zone depends on
@@ -65,7 +50,7 @@ public class RandomMapTests
         Host.Run(0.3f);
         SeaEvent.randomInstance.callEvent(SeaEvent.SeaEventType.mantaRay);
         Host.Step();
-        MantaRay ray = All<MantaRay>().Single();
+        MantaRay ray = World.All<MantaRay>().Single();
         Assert.False(ray.soulNPC.npc.dontTeachMagic);   // in random mode its soul teaches
         Transform island = ray.island;
 
@@ -99,7 +84,7 @@ public class RandomMapTests
     [Fact]
     public void J30_AGeneratedMarketSellsItsBoatAndTheAutosaveKeepsTheSale()
     {
-        PlayerScript player = StartRandom();
+        PlayerScript player = World.StartRandom();
         IslandContainer market = Generated("MarketIsland");
         NPC seller = market.boatSeller;
         BoatScript forSale = World.Find<BoatScript>("BoatForSale");
@@ -172,7 +157,7 @@ public class RandomMapTests
     [Fact]
     public void J36_WhenAllCoopPlayersDieTheSaveIsReloadedAndASavedGhostWakesALonePlayer()
     {
-        PlayerScript a = StartRandom(2), b = World.Find<PlayerScript>("Player1");
+        PlayerScript a = World.StartRandom(2), b = World.Find<PlayerScript>("Player1");
         Game.time = 100f;
         Ashore(Generated("UseOnceIsland"), a, b);
         Vector3 aAt = a.transform.position, bAt = b.transform.position;
@@ -191,7 +176,7 @@ public class RandomMapTests
 
         // Alone, with a ghost saved, the player faints instead and wakes on the boat a little later
         // with the ghost beside; in random mode the ghost fades at once.
-        PlayerScript p = StartRandom();
+        PlayerScript p = World.StartRandom();
         Game.time = 100f;
         Ashore(Generated("UseOnceIsland"), p);
         GameState.numSavedGhosts = 1;
@@ -204,7 +189,7 @@ public class RandomMapTests
         Host.Run(2.5f);
         p = World.Find<PlayerScript>("Player0");
         BoatScript boat = BoatScript.instance;
-        DevilNPC ghost = All<DevilNPC>().Single(d => d.name.StartsWith("GhostSaver"));
+        DevilNPC ghost = World.All<DevilNPC>().Single(d => d.name.StartsWith("GhostSaver"));
         Assert.Same(boat.transform, ghost.transform.parent);
         Assert.Equal(0, GameState.numSavedGhosts);
         Assert.InRange(Game.time - dead, 0.01f * Game.dayLength, 0.04f * Game.dayLength + 3f);

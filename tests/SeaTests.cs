@@ -4,18 +4,6 @@ using Xunit;
 /// <summary>Jobs at sea (J12-J17): walk, swim, board and ride, sail, needs, eat and drink.</summary>
 public class SeaTests
 {
-    // The random map as the menu starts it: full-boat mode for the given number of players.
-    static PlayerScript StartRandom(int players = 1)
-    {
-        World.Fresh();
-        Game.fullBoatMode = true;
-        Menu.noOfPlayers = players;
-        Scenes.Register();
-        Host.LoadSceneNow(3);
-        Host.Run(0.2f);
-        return World.Find<PlayerScript>("Player0");
-    }
-
     // The story once the prologue is played: the player stands at home, the boat at the shore.
     static PlayerScript StartStoryAtHome()
     {
@@ -132,7 +120,7 @@ public class SeaTests
     [Fact]
     public void J14_APlayerBoardingAMovingBoatAgainIsNotThrownOff()
     {
-        PlayerScript a = StartRandom(2);
+        PlayerScript a = World.StartRandom(2);
         PlayerScript b = World.Find<PlayerScript>("Player1");
         BoatScript boat = BoatScript.instance;
         a.body.position = boat.transform.TransformPoint(new Vector3(0f, 0.5f, 0f));
@@ -155,7 +143,7 @@ public class SeaTests
     [Fact]
     public void J15_TheEngineAndTheHelmSailTheBoatAndTheWindDriftsIt()
     {
-        PlayerScript p = StartRandom();
+        PlayerScript p = World.StartRandom();
         BoatScript boat = BoatScript.instance;
         BoatScript.noOfEngines = 1; // found or bought
         BoatScript.noOfAutoControls = 1;
@@ -190,7 +178,7 @@ public class SeaTests
     [Fact]
     public void J16_NeedsRunDownWithGameTimeAndTheHudShowsThem()
     {
-        PlayerScript p = StartRandom();
+        PlayerScript p = World.StartRandom();
         ResourceManager r = p.resourceManager;
         float h = r.hunger, t = r.thirst, e = r.energy;
         Host.Run(2f);
@@ -218,7 +206,7 @@ public class SeaTests
     [Fact]
     public void J17_DrinkAtTheSpringAndTheBucketAndEatFoodOnTheBoat()
     {
-        PlayerScript p = StartRandom();
+        PlayerScript p = World.StartRandom();
         ResourceManager r = p.resourceManager;
         BoatScript boat = BoatScript.instance;
         p.body.position = GameObject.Find("WaterSupply").transform.position;

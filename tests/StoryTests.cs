@@ -10,8 +10,6 @@ public class StoryTests
 {
     static PlayerScript P => World.Find<PlayerScript>("Player0");
     static int Scene => SceneManager.GetActiveScene().buildIndex;
-    static T[] All<T>() where T : Component => Host.Objects.Select(g => g.GetComponent<T>()).Where(c => c != null).ToArray();
-
     /// <summary>The story with its prologue done (StartFlowTests walks it): the player is home.</summary>
     static PlayerScript StoryAtHome()
     {
@@ -93,9 +91,9 @@ public class StoryTests
     {
         PlayerScript p = StoryAtHome();
         PickUpSoulPoints(p, 24);
-        Assert.Empty(All<SoulIsland>());
+        Assert.Empty(World.All<SoulIsland>());
         PickUpSoulPoints(p, 1);
-        SoulIsland island = Assert.Single(All<SoulIsland>());
+        SoulIsland island = Assert.Single(World.All<SoulIsland>());
         Assert.Equal(0, SoulPointsParent.countPickedUpSoulPoints());
         Assert.True(Achievement.Get("soulIsland").isAchieved);
         Assert.Same(island.transform, BoatScript.instance.objectThatDisablesBoatControl);
@@ -108,8 +106,8 @@ public class StoryTests
         RandomMap();
         PlayerScript p = P;
         for (int i = 1; i <= 4; i++) Sail(0f, -12.5f - 26f * i);
-        SoulPoint[] points = All<SoulPoint>().Where(sp => sp.bornInSea).ToArray();
-        PickUpResource[] coins = All<PickUpResource>().Where(g => g.name == "Gold" && g.inWater).ToArray();
+        SoulPoint[] points = World.All<SoulPoint>().Where(sp => sp.bornInSea).ToArray();
+        PickUpResource[] coins = World.All<PickUpResource>().Where(g => g.name == "Gold" && g.inWater).ToArray();
         Assert.InRange(points.Length, 2, 3);
         Assert.InRange(coins.Length, 4, 5);
 
@@ -140,7 +138,7 @@ public class StoryTests
 
         for (int k = 0; k <= spells.Length; k++)
         {
-            int dolphins = All<Dolphin>().Length;
+            int dolphins = World.All<Dolphin>().Length;
             World.Tap(InputStr.magic);
             Assert.True(p.magicMenu.activeSelf);
             Assert.Equal(spells.Length + 1, p.magicMenu.GetComponent<MenuHandler>().buttons.Count);
@@ -157,14 +155,14 @@ public class StoryTests
                 // No soul point left: nothing is cast, the player is told.
                 Assert.Contains("NO SOUL POINTS!", game.alertText.text);
                 Assert.Equal(spells.Length, GameState.numSoulPointsSpentOnMagic);
-                Assert.Equal(0, All<Dolphin>().Length - dolphins);
+                Assert.Equal(0, World.All<Dolphin>().Length - dolphins);
                 break;
             }
             Assert.Equal(spells.Length - k - 1, SoulPointsParent.countPickedUpSoulPoints());
             switch (spell)
             {
                 case Magic.callBoat: Assert.InRange(Vector2.Distance(BoatScript.instance.body.position, home), 15f, 20f); break;
-                case Magic.callDolphins: Assert.Equal(10, All<Dolphin>().Length - dolphins); break;
+                case Magic.callDolphins: Assert.Equal(10, World.All<Dolphin>().Length - dolphins); break;
                 case Magic.noBreathing: Assert.InRange(p.noBreathingMagic, 0f, 1f); break;
                 case Magic.walkSpeed: Assert.InRange(p.moveFasterMagic, 0f, 1f); break;
                 case Magic.chaseAwayTrouble: Assert.InRange(Game.magicChaseAwayTrouble, 14f, 15f); break;
@@ -221,10 +219,10 @@ public class StoryTests
         }
         Assert.True(GameState.dreamShown0 && GameState.dreamShown1);
 
-        Assert.Empty(All<DragonLandOnBoat>());
+        Assert.Empty(World.All<DragonLandOnBoat>());
         Sail(-2570f, 100f);
         Assert.True(GameState.dragonVisitedOnBoat);
-        Assert.Single(All<DragonLandOnBoat>());
+        Assert.Single(World.All<DragonLandOnBoat>());
         Assert.Empty(Host.exceptions);
     }
 

@@ -36,6 +36,27 @@ static class World
         Host.LoadSceneNow(scene);
     }
 
+    /// <summary>The random map as the menu starts it: full-boat mode, the first slot, that many players.</summary>
+    public static PlayerScript StartRandom(int players = 1)
+    {
+        Fresh();
+        Game.fullBoatMode = true;
+        Menu.noOfPlayers = players;
+        GameState.saveSlot = "saveSlot0:";
+        Scenes.Register();
+        Host.LoadSceneNow(3);
+        Host.Run(0.2f);
+        return Find<PlayerScript>("Player0");
+    }
+
+    /// <summary>Every live component of a type.</summary>
+    public static T[] All<T>() where T : Component
+    {
+        List<T> all = new List<T>();
+        foreach (GameObject go in Host.Objects) { T c = go.GetComponent<T>(); if (c != null) all.Add(c); }
+        return all.ToArray();
+    }
+
     // The game keeps its state in statics; each test gets them back as they were before any ran.
     static void ResetStatics()
     {
