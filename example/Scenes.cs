@@ -39,6 +39,11 @@ public static partial class Scenes
 
         script.cameraFadeIn = Make.Obj("CameraFadeIn", null, 0f, 0f, -10f).AddComponent<Camera>();
         script.cameraEffect = Make.Obj("CameraEffect", null, 0f, 0f, -10f).AddComponent<Camera>();
+
+        // The platform services start with the first scene and keep themselves across loads.
+        Make.Add<SteamManager>(Make.Obj("SteamManager"));
+        Make.Add<SteamScript>(Make.Obj("SteamScript"));
+        Make.Add<PlayfabManager>(Make.Obj("PlayfabManager"));
     }
 
     // ---------------------------------------------------------------- scene 1: the main menu

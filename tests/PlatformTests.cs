@@ -1,27 +1,24 @@
 using Steamworks;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class PlatformTests
 {
     public PlatformTests() { World.Fresh(); }
 
-    static void Platform()
+    static void Boot()
     {
-        Host.RegisterScene(0, () =>
-        {
-            new GameObject("steam").AddComponent<SteamManager>();
-            new GameObject("steamScript").AddComponent<SteamScript>();
-        });
+        Scenes.Register();
         Host.LoadSceneNow(0);
     }
 
     [Fact]
-    public void AchievementsAreSavedAndSyncedBothWaysWithSteam()
+    public void AchievementsAreSavedAndSyncedBothWaysWithSteamAndTheOverlayPauses()
     {
         PlayerPrefs.SetInt("achievement:" + Achievement.fisherman, 1);
         SteamUserStats.SetAchievedOnSteam(Achievement.soulIsland);
-        Platform();
+        Boot();
         Host.Run(0.1f);
         SteamUserStats.GetAchievement(Achievement.fisherman, out bool onSteam);
         Assert.True(onSteam);
@@ -34,6 +31,11 @@ public class PlatformTests
         SteamUserStats.GetAchievement(Achievement.beatStory, out onSteam);
         Assert.True(onSteam);
         Assert.Contains(Debug.logs, l => l.Contains("Achievement 'beatStory' unlocked!"));
+
+        Host.LoadSceneNow(2);
+        Host.Run(0.2f);
+        Callback<GameOverlayActivated_t>.Dispatch(new GameOverlayActivated_t { m_bActive = 1 });
+        Assert.True(Game.paused);
         Assert.Empty(Host.exceptions);
     }
 
@@ -43,13 +45,11 @@ public class PlatformTests
         WelnoriaAnalytics.CustomEvent("before", new System.Collections.Generic.Dictionary<string, object> { { "a", 1 } });
         Assert.Empty(PlayFab.PlayFabClientAPI.WrittenEvents);
         Assert.Contains(Debug.logs, l => l.StartsWith("before"));
-        Host.RegisterScene(0, () => new GameObject("playfab").AddComponent<PlayfabManager>());
-        Host.RegisterScene(1, () => new GameObject("playfab").AddComponent<PlayfabManager>());
-        Host.LoadSceneNow(0);
+        Boot();
         Host.Step();
         Assert.True(PlayfabManager.loggedIn);
         Assert.Contains(PlayFab.PlayFabClientAPI.WrittenEvents, e => e.EventName == "sessionStarted");
-        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        Host.LoadSceneNow(0);
         Host.Run(0.1f);
         Assert.Single(PlayFab.PlayFabClientAPI.WrittenEvents);
         WelnoriaAnalytics.CustomEvent("after", new System.Collections.Generic.Dictionary<string, object> { { "b", 2 } });
