@@ -121,27 +121,6 @@ public class NpcTests
     }
 
     [Fact]
-    public void ASoulFreedWithFivePointsTeachesItsSpellAndFades()
-    {
-        SoulNPC soul = World.Find<SoulNPC>("BusySoul");
-        GoTo("BusySoul");
-        for (int i = 0; i < 5; i++) ObjectPool.soulPointPool.get(player.transform.position).GetComponent<SoulPoint>().PickUp(player);
-        Host.Run(1.2f);
-        NPC npc = GoTo("BusySoulPerson");
-        Assert.Equal("Hey it's you. You tried to save me one time.", Say(npc));
-        Assert.Equal("You learned Call Boat!", Say(npc, 4));
-        Assert.Contains(Magic.callBoat, player.knownMagic);
-        Assert.Equal(1, PlayerPrefs.GetInt(GameState.saveSlot + "player0:isMagicKnown:" + (int)Magic.callBoat, 0));
-        Assert.Null(Say(npc));
-        Assert.True(npc.taughtMagic);
-        Host.Run(2.6f);
-        Assert.True(soul == null);
-        Assert.Equal(IslandContainer.SoulNPCState.SoulSaved, IslandContainer.Get(Island.Busy).soulNPCState);
-        Assert.True(GameState.instance.tutorialMagic.activeSelf);
-        Assert.Empty(Host.exceptions);
-    }
-
-    [Fact]
     public void TheSpellThatCompletesEveryonesMagicGivesMasterMagician()
     {
         foreach (Magic m in System.Enum.GetValues(typeof(Magic)))

@@ -79,6 +79,7 @@ public class StoryTests
         // Its talk ends with its spell; then it fades away.
         for (int i = 0; i < 10 && !soul.npc.taughtMagic; i++) World.Tap(InputStr.Interact);
         Assert.True(p.doIKnowMagic(Magic.callBoat));
+        Assert.Equal(1, PlayerPrefs.GetInt(GameState.saveSlot + "player0:isMagicKnown:" + (int)Magic.callBoat, 0));
         Host.Run(3f);
         Assert.True(soul == null);
         Assert.Equal(IslandContainer.SoulNPCState.SoulSaved, busy.soulNPCState);
