@@ -18,15 +18,12 @@ public static partial class Scenes
     /// </summary>
     static GameObject FishingRodObject(Transform boat)
     {
-        GameObject go = Make.Obj("FishingRod", boat, 1.2f, -1.0f, -0.1f);
+        GameObject go = Sprite("FishingRod", "fishingRod", boat, 1.2f, -1.0f, -0.1f);
         go.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
-        Make.Sprite(go, "fishingRod");
         Make.Add<TintScript>(go);
         Make.Circle(go, 0.5f, true);
         Make.Add<Interact>(go);
-        WelnoriaAudioSource reel = Make.Add<WelnoriaAudioSource>(go);
-        reel.clips = Make.Clips("fishingRodReel", 1, 2f);
-        reel.playOnAwake = false;
+        Sounds(go, AudioType.Effect, Make.Clips("fishingRodReel", 1, 2f));
         FishingRod rod = Make.Add<FishingRod>(go);
         rod.line = go.AddComponent<LineRenderer>();
         rod.line.positionCount = 2;
@@ -46,8 +43,7 @@ public static partial class Scenes
     /// <summary>Binoculars: an Interact that opens the binocular view, looking along the boat's stern.</summary>
     static GameObject BinocularsObject(Transform boat)
     {
-        GameObject go = Make.Obj("Binoculars", boat, -2.5f, 0.6f, -0.1f);
-        Make.Sprite(go, "binoculars");
+        GameObject go = Sprite("Binoculars", "binoculars", boat, -2.5f, 0.6f, -0.1f);
         Make.Add<TintScript>(go);
         Make.Circle(go, 0.5f, true);
         Make.Add<Interact>(go);

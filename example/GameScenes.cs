@@ -27,27 +27,23 @@ public static partial class Scenes
 
     static void Story()
     {
-        World w = GameWorld(StoryStart, false);
+        World w = GameWorld(StoryStart);
         w.game.playerHomePos = Vector3.zero;
         w.game.playersMultiplePos = Vector3.zero;
 
         Player(w, 0, StoryStart);
-
-        BoatScript boat = Boat(w.boats, "Boat", 0, new Vector3(0f, -12.5f, 0f), 90f, true, false); // bucket and map hidden until found
-        w.state.boatHome = boat;
-        w.state.boatDemo = boat;
-        w.state.boatFullBoat = boat;
+        HomeBoat(w);
 
         IslandContainer demo = Island(w.islands, "FakeMainland", global::Island.FakeMainland, 0, StoryStart, 80f);
         demo.visibleOnMap = false;
-        Island(w.islands, "Home", global::Island.Home, 1, Vector3.zero, 10f);
+        IslandContainer home = Island(w.islands, "Home", global::Island.Home, 1, Vector3.zero, 10f);
         IslandGoods(Island(w.islands, "Graveyard", global::Island.Graveyard, 2, new Vector3(-200f, 20f, 0f), 12f));
-        Island(w.islands, "Final", global::Island.Final, 3, new Vector3(-4000f, 0f, 0f), 15f);
+        IslandContainer final = Island(w.islands, "Final", global::Island.Final, 3, new Vector3(-4000f, 0f, 0f), 15f);
         MarketIsland(w);
 
         CircularWaveAtHome();
         StorySeaEvents(w);
-        StoryPieces(w);
+        StoryPieces(w, home.transform, final.transform);
     }
 
     /// <summary>
@@ -56,8 +52,7 @@ public static partial class Scenes
     /// </summary>
     static void CircularWaveAtHome()
     {
-        GameObject wave = Make.Obj("CircularWave", null, 0f, 0f, 1f);
-        Make.Sprite(wave, "circularWave");
+        GameObject wave = Sprite("CircularWave", "circularWave", null, 0f, 0f, 1f);
         Make.Add<TintScript>(wave);
         CircularWave cw = Make.Add<CircularWave>(wave);
         cw.radius = 50f;
@@ -72,9 +67,7 @@ public static partial class Scenes
     static DevilNPC Apparition(string name, Transform parent, Vector3 position)
     {
         GameObject go = Make.Obj(name, parent, position.x, position.y, position.z);
-        Person person = PersonParts(go);
-        person.mainColor = Clr.redDark;
-        person.eyeColor = Clr.yellow;
+        DevilPerson(go);
         NPC npc = Make.Add<NPC>(go);
         npc.linesEN = new[] { "..." };
         npc.linesTR = new[] { "..." };
@@ -85,6 +78,15 @@ public static partial class Scenes
         return devil;
     }
 
+    /// <summary>The devil's look: a Person in dark red with yellow eyes.</summary>
+    static Person DevilPerson(GameObject go)
+    {
+        Person person = PersonParts(go);
+        person.mainColor = Clr.redDark;
+        person.eyeColor = Clr.yellow;
+        return person;
+    }
+
     // ---------------------------------------------------------------- scene 3: the random map
 
     // Random-map layout: the players and the boat start at the CoopHome island at the origin; the
@@ -92,16 +94,12 @@ public static partial class Scenes
     // 1000 units and more out.
     static void RandomMapScene()
     {
-        World w = GameWorld(Vector3.zero, true);
+        World w = GameWorld(Vector3.zero);
         w.game.playerHomePos = Vector3.zero;
         w.game.playersMultiplePos = Vector3.zero;
 
         for (int i = 0; i < 4; i++) Player(w, i, new Vector3(1.5f * i - 2.25f, 0f, 0f));
-
-        BoatScript boat = Boat(w.boats, "Boat", 0, new Vector3(0f, -12.5f, 0f), 90f, true, false);
-        w.state.boatHome = boat;
-        w.state.boatDemo = boat;
-        w.state.boatFullBoat = boat;
+        HomeBoat(w);
 
         // Ids 100 and up: RandomMap numbers the islands it makes from 0, and the ids key their saved state.
         IslandContainer home = Island(w.islands, "CoopHome", global::Island.CoopHome, 100, Vector3.zero, 10f);
@@ -128,8 +126,9 @@ public static partial class Scenes
             SeaEventPrefab("SeaEventDolphins", SeaEvent.SeaEventType.dolphins, 40f),
             SeaEventPrefab("SeaEventWaterBox", SeaEvent.SeaEventType.waterBox, 40f),
             SeaEventPrefab("SeaEventDeadBoat", SeaEvent.SeaEventType.deadBoat, 40f),
+            SeaEventPrefab("SeaEventMantaRay", SeaEvent.SeaEventType.mantaRay, 40f),
         };
-        RandomMarketAndManta(w, map);
+        RandomMarket(w, map);
 
         // Shown when one of several players dies while the others live on.
         GameObject died = Make.Ui("CoopPlayerDiedMenu", w.canvas, 0f, 0f, 400f, 200f);
@@ -163,7 +162,7 @@ public static partial class Scenes
     /// beach ambient; the camera with its map; the HUD; the pools; the players, boats and islands
     /// roots. Player, boat and island builders fill the roots.
     /// </summary>
-    static World GameWorld(Vector3 start, bool random)
+    static World GameWorld(Vector3 start)
     {
         World w = new World();
         // Game and GameState sit on the main camera, which carries them along: fish, rain ripples
@@ -172,12 +171,7 @@ public static partial class Scenes
         GameObject root = MainCamera(start.x, start.y, 7f).gameObject;
         w.game = Make.Add<Game>(root);
         w.state = Make.Add<GameState>(root);
-        WelnoriaAudioSource beach = Make.Add<WelnoriaAudioSource>(root);
-        beach.type = AudioType.Ambient;
-        beach.clips = new[] { Make.Clip("beachAmbient", 20f) };
-        beach.loop = true;
-        beach.volume = 0.5f;
-        w.game.atMenuScene = false;
+        Loop(root, AudioType.Ambient, "beachAmbient", 20f, volume: 0.5f);
         w.game.weatherColor = Color.white;
         w.game.seaColor = new Color(0.2f, 0.5f, 0.7f);
 
@@ -196,7 +190,7 @@ public static partial class Scenes
         Make.Add<UICanvas>(w.canvas.gameObject);
         Hud(w);
         w.magicMenus = Make.Ui("MagicMenus", w.canvas, 0f, 0f, 800f, 600f).transform;
-        GameCamera(w, start);
+        GameCamera(w);
         Pools();
         Effects(start);
         w.game.thunder = ThunderBolt();
@@ -206,9 +200,8 @@ public static partial class Scenes
     /// <summary>The lightning bolt a storm shows now and then (hidden until then).</summary>
     static Thunder ThunderBolt()
     {
-        GameObject go = Make.Obj("Thunder", null, 0f, 0f, -2f);
+        GameObject go = Sprite("Thunder", "thunder0", null, 0f, 0f, -2f);
         go.transform.localScale = new Vector3(3f, 3f, 1f);
-        Make.Sprite(go, "thunder0");
         TintScript tint = Make.Add<TintScript>(go);
         Make.Add<WelnoriaColorChanger>(go).period = 0.2f;
         Make.Add<WelnoriaAnimation>(go).sprites = Make.Arts("thunder", 3);
@@ -233,20 +226,20 @@ public static partial class Scenes
     static void Pools()
     {
         AudioPlayerPool();
-        Pool("FishPool", ObjectPool.PoolType.Fish, FishPrefab, 40);
-        ObjectPool soul = Pool("SoulPointPool", ObjectPool.PoolType.SoulPoint, SoulPointPrefab, 40);
+        Pool(Make.Obj("FishPool"), ObjectPool.PoolType.Fish, FishPrefab, 40);
+        ObjectPool soul = Pool(Make.Obj("SoulPointPool"), ObjectPool.PoolType.SoulPoint, SoulPointPrefab, 40);
         Make.Add<SoulPointsParent>(soul.gameObject);
-        Pool("FirePool", ObjectPool.PoolType.Fire, FirePrefab, 20);
-        Pool("SmokePool", ObjectPool.PoolType.Smoke, SmokePrefab, 20);
-        Pool("NPCTextPool", ObjectPool.PoolType.NPCText, NPCTextPrefab, 5);
-        Pool("SellerTextPool", ObjectPool.PoolType.SellerText, SellerTextPrefab, 5);
+        Pool(Make.Obj("FirePool"), ObjectPool.PoolType.Fire, FirePrefab, 20);
+        Pool(Make.Obj("SmokePool"), ObjectPool.PoolType.Smoke, SmokePrefab, 20);
+        Pool(Make.Obj("NPCTextPool"), ObjectPool.PoolType.NPCText, NPCTextPrefab, 5);
+        Pool(Make.Obj("SellerTextPool"), ObjectPool.PoolType.SellerText, SellerTextPrefab, 5);
         Make.Add<BoatSplashPool>(Make.Obj("BoatSplashPool"));
     }
 
     /// <summary>
     /// The HUD on the canvas: the alert text and its warning page, the time-speed and game-saved
     /// labels (each a shadow text with the text as its child), the water, sleep and money readouts,
-    /// the pause menu and the loading screen.
+    /// the pause menu, the time-speed buttons, the heat-wave tint and the loading screen.
     /// </summary>
     static void Hud(World w)
     {
@@ -276,7 +269,6 @@ public static partial class Scenes
         game.timeSinceLastSaveText = Make.Text("TimeSinceLastSaveText", pause.transform, "", 0f, -100f);
         game.menu = pause;
         PauseMenus(pause);
-        PauseSettingsButtons(pause);
         pause.SetActive(false);
 
         TimeSpeedButtonObject(canvas, "TimeSpeedDecrease", "-", false, -330f);
@@ -296,21 +288,23 @@ public static partial class Scenes
         Make.Add<TimeSpeedButton>(b.gameObject).isIncrease = increase;
     }
 
-    /// <summary>One resource readout: text, text shadow and, with bars, the bar front and back.</summary>
+    /// <summary>One resource readout: with bars, the bar back and front; then the text and its shadow.</summary>
     static void Readout(Transform parent, WelnoriaUI.Resource resource, string label, float y, WelnoriaUIManager player, bool bars)
     {
         string n = resource.ToString();
         n = char.ToUpperInvariant(n[0]) + n.Substring(1);
         Transform group = Make.Ui(n, parent, 0f, y, 200f, 30f).transform;
-        ReadoutPart(group, n + "Back", WelnoriaUI.Type.barBack, resource, player, bars ? "" : null);
-        ReadoutPart(group, n + "Front", WelnoriaUI.Type.barFront, resource, player, bars ? "" : null);
+        if (bars)
+        {
+            ReadoutPart(group, n + "Back", WelnoriaUI.Type.barBack, resource, player, "");
+            ReadoutPart(group, n + "Front", WelnoriaUI.Type.barFront, resource, player, "");
+        }
         ReadoutPart(group, n + "Text", WelnoriaUI.Type.text, resource, player, label);
         ReadoutPart(group, n + "TextShadow", WelnoriaUI.Type.textShadow, resource, player, label);
     }
 
     static void ReadoutPart(Transform parent, string name, WelnoriaUI.Type type, WelnoriaUI.Resource resource, WelnoriaUIManager player, string label)
     {
-        if (label == null) return;
         GameObject go = Make.Ui(name, parent, 0f, 0f, 150f, 20f);
         float shade = type == WelnoriaUI.Type.textShadow ? 0f : 1f;
         Color color = new Color(shade, shade, shade, 0f);
@@ -332,7 +326,7 @@ public static partial class Scenes
     /// The main camera with CameraFixer and CameraScript; its map (a child: the map scales against its
     /// parent), the binocular view, the white flash and the loading screen the dead screen fades.
     /// </summary>
-    static void GameCamera(World w, Vector3 start)
+    static void GameCamera(World w)
     {
         Camera camera = w.game.GetComponent<Camera>();
         Make.Add<CameraFixer>(camera.gameObject);
@@ -341,7 +335,6 @@ public static partial class Scenes
         cs.zoom = 7f;
         cs.minZoom = 3f;
         cs.maxZoom = 12f;
-        cs.maxY = 10000f;
 
         GameObject binoculars = Make.Ui("BinocularView", w.canvas, 0f, 0f, 800f, 600f);
         binoculars.AddComponent<Image>().color = new Color(0f, 0f, 0f, 0.8f);
@@ -352,8 +345,7 @@ public static partial class Scenes
         flash.gameObject.SetActive(false);
         cs.whiteFlash = flash;
 
-        Image loading = w.game.loadingBlackScreen.GetComponent<Image>();
-        cs.loadingBlackScreen = loading;
+        cs.loadingBlackScreen = w.game.loadingBlackScreen.GetComponent<Image>();
         cs.loadingBlackScreenLoadingText = w.game.loadingText;
         cs.loadingBlackScreenTipText = w.game.loadingTipText;
 
@@ -362,20 +354,15 @@ public static partial class Scenes
 
     static GameObject MapObject(Transform camera, Transform canvas)
     {
-        GameObject go = Make.Obj("Map", camera, 0f, 0f, 5f);
-        Make.Sprite(go, "mapBackground");
+        GameObject go = Sprite("Map", "mapBackground", camera, 0f, 0f, 5f);
         Map map = Make.Add<Map>(go);
-        GameObject sprite = Make.Obj("MapSprite", go.transform, 0f, 0f, 0.1f);
-        Make.Sprite(sprite, "mapSprite");
-        map.mapSprite = sprite.transform;
+        map.mapSprite = Sprite("MapSprite", "mapSprite", go.transform, 0f, 0f, 0.1f).transform;
         map.centerOfTheWorld = Make.Obj("CenterOfTheWorld").transform;
-        GameObject you = Make.Obj("You", go.transform, 0f, 0f, -0.1f);
-        Make.Sprite(you, "mapYou");
-        map.you = you.transform;
+        map.you = Sprite("You", "mapYou", go.transform, 0f, 0f, -0.1f).transform;
         map.mapIslandPrefab = MapIslandPrefab;
         GameObject texts = Make.Ui("MapCanvas", canvas, 0f, 0f, 800f, 600f);
         map.canvasParent = texts.transform;
-        map.textTitle = Make.Text("MapTitle", texts.transform, "Map", 0f, 250f);
+        Make.Text("MapTitle", texts.transform, "Map", 0f, 250f);
         map.textTutorial = Make.Text("MapTutorial", texts.transform, "", 0f, -250f);
         texts.SetActive(false);
         return go;
@@ -389,7 +376,7 @@ public static partial class Scenes
     /// </summary>
     static PlayerScript Player(World w, int i, Vector3 position)
     {
-        GameObject go = Make.Obj("Player" + i, w.players, 0f, 0f, -1f);
+        GameObject go = Make.Obj("Player" + i, w.players);
         go.transform.position = new Vector3(position.x, position.y, -1f);
         go.tag = "Player";
         Make.Body(go);
@@ -401,8 +388,6 @@ public static partial class Scenes
         Make.Add<ResourceManager>(go);
         PlayerScript player = Make.Add<PlayerScript>(go);
         player.SPEED = 4f;
-        player.controller = PlayerScript.Controller.Everything;
-        player.controllerId = 0;
         WelnoriaUIManager ui = Make.Add<WelnoriaUIManager>(go);
 
         Transform bars = Make.Ui("Player" + i + "Bars", w.canvas, 250f, 250f - 130f * i, 200f, 120f).transform;
@@ -431,24 +416,35 @@ public static partial class Scenes
     // ---------------------------------------------------------------- the boat
 
     /// <summary>
-    /// A boat under the boats root: body, hull collision box, the trigger that tells who is aboard,
-    /// a food spot, two oars, a ladder, a bed and (bucketAndMap) a bucket and a map. It lies
-    /// stopped until rowed out of the island that holds it.
+    /// The players' boat (id 0), lying at the south shore of the island at the origin, bow to the
+    /// south; GameState takes it as the boat of every mode. Its bucket and map show once found.
     /// </summary>
-    static BoatScript Boat(Transform boats, string name, int id, Vector3 position, float angle, bool bucketAndMap, bool moveAtStart)
+    static void HomeBoat(World w)
+    {
+        BoatScript boat = Boat(w.boats, "Boat", 0, new Vector3(0f, -12.5f, 0f), true);
+        w.state.boatHome = boat;
+        w.state.boatDemo = boat;
+        w.state.boatFullBoat = boat;
+    }
+
+    /// <summary>
+    /// A boat under the boats root, bow to the south: body, hull collision box, the trigger that
+    /// tells who is aboard, a food spot, two oars, a ladder, a bed, the engine, helm, rod and
+    /// binoculars and (bucketAndMap) a bucket and a map. It lies stopped until rowed out of the
+    /// island that holds it.
+    /// </summary>
+    static BoatScript Boat(Transform boats, string name, int id, Vector3 position, bool bucketAndMap)
     {
         GameObject go = Make.Obj(name, boats, position.x, position.y, 0f);
-        go.transform.eulerAngles = new Vector3(0f, 0f, angle);
+        go.transform.eulerAngles = new Vector3(0f, 0f, 90f);
         Make.Sprite(go, "boat");
-        Make.Body(go, false, 0f);
+        Make.Body(go);
         BoatScript boat = Make.Add<BoatScript>(go);
         boat.id = id;
-        boat.speed = 0f;
         boat.maxSpeed = 4f;
         boat.drag = 0.5f;
         boat.rotateDrag = 10f; // below one oar's turn (20/s), or a single oar could not turn the boat
         boat.maxRotate = 30f;
-        boat.moveAtStart = moveAtStart;
 
         GameObject trigger = Make.Obj("BoatTrigger", go.transform);
         trigger.tag = "BoatTrigger";
@@ -462,18 +458,12 @@ public static partial class Scenes
 
         boat.oars = new[] { Oar(go.transform, "OarLeft", 0.3f, 1.0f, true), Oar(go.transform, "OarRight", 0.3f, -1.0f, false) };
 
-        GameObject ladder = Make.Obj("Ladder", go.transform, -1.8f, -1.35f, -0.1f);
+        GameObject ladder = Usable("Ladder", "ladder", go.transform, -1.8f, -1.35f, 0.5f);
         ladder.transform.localEulerAngles = new Vector3(0f, 0f, 180f); // climbing up leads along its -y: into the boat
-        Make.Sprite(ladder, "ladder");
-        Make.Circle(ladder, 0.5f, true);
-        Make.Add<Interact>(ladder);
         Make.Add<LadderScript>(ladder);
         boat.ladders = new[] { ladder };
 
-        GameObject bed = Make.Obj("Bed", go.transform, 2.2f, 0f, -0.1f);
-        Make.Sprite(bed, "bed");
-        Make.Circle(bed, 0.6f, true);
-        Make.Add<Interact>(bed);
+        GameObject bed = Usable("Bed", "bed", go.transform, 2.2f, 0f, 0.6f);
         Make.Add<SleepScript>(bed);
         boat.sleeps = new[] { bed };
         EngineAndHelm(boat);
@@ -481,20 +471,12 @@ public static partial class Scenes
 
         if (bucketAndMap)
         {
-            GameObject bucket = Make.Obj("Bucket", go.transform, -1.2f, 0.9f, -0.1f);
-            Make.Sprite(bucket, "bucket");
-            Make.Circle(bucket, 0.5f, true);
-            Make.Add<Interact>(bucket);
+            GameObject bucket = Usable("Bucket", "bucket", go.transform, -1.2f, 0.9f, 0.5f);
             BucketScript b = Make.Add<BucketScript>(bucket);
-            GameObject water = Make.Obj("BucketWater", bucket.transform, 0f, 0f, -0.01f);
-            Make.Sprite(water, "bucketWater");
-            b.bucketWater = Make.Add<TintScript>(water);
+            b.bucketWater = Make.Add<TintScript>(Sprite("BucketWater", "bucketWater", bucket.transform, 0f, 0f, -0.01f));
             boat.buckets = new[] { bucket };
 
-            GameObject map = Make.Obj("MapItem", go.transform, -1.2f, -0.9f, -0.1f);
-            Make.Sprite(map, "mapItem");
-            Make.Circle(map, 0.5f, true);
-            Make.Add<Interact>(map);
+            GameObject map = Usable("MapItem", "mapItem", go.transform, -1.2f, -0.9f, 0.5f);
             Make.Add<MapItem>(map);
             boat.maps = new[] { map };
         }
@@ -509,8 +491,7 @@ public static partial class Scenes
         OarScript oar = Make.Add<OarScript>(go);
         oar.isUp = isUp;
         oar.sprites = Make.Arts("oar", 3);
-        GameObject blade = Make.Obj("oar", go.transform, 0f, isUp ? 0.6f : -0.6f, 0f);
-        Make.Sprite(blade, "oar1");
+        Sprite("oar", "oar1", go.transform, 0f, isUp ? 0.6f : -0.6f, 0f); // the blade
         return go;
     }
 
@@ -526,12 +507,10 @@ public static partial class Scenes
         IslandContainer container = Make.Add<IslandContainer>(go);
         container.islandType = type;
         container.id = id;
-        GameObject land = Make.Obj(name + "Land", go.transform);
+        GameObject land = Sprite(name + "Land", "island", go.transform);
         land.transform.localScale = Vector3.one * radius;
-        Make.Sprite(land, "island");
         Make.Circle(land, 1f, true);
-        IslandScript island = Make.Add<IslandScript>(land);
-        island.boatPushConstant = 1f;
+        Make.Add<IslandScript>(land);
         return container;
     }
 }

@@ -2,7 +2,6 @@
 // saved them in a scene or prefab (named objects under parents, components with their inspector fields,
 // blank placeholder art and sound).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;

@@ -4,12 +4,14 @@
 // with an Interact trigger and an NPC; the game's own lines for them are not in the code, so these
 // say short stand-in lines.
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
     /// <summary>Busy Island lies west of Home, beyond the wave ring, on the way out to sea.</summary>
     static readonly Vector3 BusyPos = new Vector3(-400f, 100f, 0f);
+
+    /// <summary>Where a market island's boat cage lies: at its south shore.</summary>
+    static readonly Vector3 BoatCagePos = new Vector3(0f, -16.5f, 0f);
 
     static void MarketIsland(World w)
     {
@@ -27,32 +29,31 @@ public static partial class Scenes
         oars.boatItemToSell.Add(BoatItem.oar);
         oars.costOfItem = 5;
 
-        // The boat for sale lies in its cage at the south shore, bow to the south, touching the
-        // island as the home boat does (so it stays stopped); it is one of the boats (a direct child
-        // of the boats root) and its seller is Game.NPCBoatSellers[id], which GameState saves.
-        GameObject cage = Make.Obj("BoatCage", t, 0f, -16.5f, 0f);
-        BoatScript forSale = Boat(w.boats, "BoatForSale", 1, cage.transform.position, 90f, false, false);
-        NPC boats = Townsperson(t, "BoatSeller", 0f, -10f, Clr.blue,
+        // The boat for sale lies in its cage, bow to the south, touching the island as the home boat
+        // does (so it stays stopped); it is one of the boats (a direct child of the boats root) and its
+        // seller is Game.NPCBoatSellers[id], which GameState saves.
+        BoatScript forSale = Boat(w.boats, "BoatForSale", 1, BusyPos + BoatCagePos, false);
+        NPC boats = BoatSeller(busy,
             new[] { "A fine boat, bigger than yours." },
             new[] { "Güzel bir sal, seninkinden büyük." });
-        boats.isSeller = true;
         boats.boatToSell = forSale.transform;
         boats.costOfItem = 30;
-        boats.id = 0;
-        busy.boatSeller = boats;
-        busy.boatCage = cage.transform;
         w.game.NPCBoatSellers = new[] { boats };
 
         Bartender(t, -5f, -3f);
         LostSoul(t, 6f, -4f, Magic.callBoat);
+    }
 
-        // The hint that the first soul to teach a spell shows when it has gone.
-        if (w.state.tutorialMagic == null)
-        {
-            Text hint = Make.Text("TutorialMagic", w.canvas, "Press M to use magic", 0f, -200f);
-            hint.gameObject.SetActive(false);
-            w.state.tutorialMagic = hint.gameObject;
-        }
+    /// <summary>A market island's boat seller (id 0) and the cage at the south shore that its boat lies in.</summary>
+    static NPC BoatSeller(IslandContainer island, string[] linesEN, string[] linesTR)
+    {
+        GameObject cage = Make.Obj("BoatCage", island.transform, BoatCagePos.x, BoatCagePos.y, BoatCagePos.z);
+        NPC seller = Townsperson(island.transform, "BoatSeller", 0f, -10f, Clr.blue, linesEN, linesTR);
+        seller.isSeller = true;
+        seller.id = 0;
+        island.boatSeller = seller;
+        island.boatCage = cage.transform;
+        return seller;
     }
 
     /// <summary>A person on the island who talks when a player at it presses interact.</summary>
@@ -62,7 +63,16 @@ public static partial class Scenes
         Person person = PersonParts(go);
         person.mainColor = color;
         person.eyeColor = Clr.nightBlueDark;
-        Make.Circle(go, 1.2f, true);
+        return Talker(go, 1.2f, linesEN, linesTR);
+    }
+
+    /// <summary>
+    /// Makes go a character who talks when a player at it presses interact: a trigger of that radius,
+    /// an Interact and an NPC with its lines.
+    /// </summary>
+    static NPC Talker(GameObject go, float radius, string[] linesEN, string[] linesTR)
+    {
+        Make.Circle(go, radius, true);
         Make.Add<Interact>(go);
         NPC npc = Make.Add<NPC>(go);
         npc.linesEN = linesEN;
@@ -82,22 +92,13 @@ public static partial class Scenes
         npc.isSeller = true;
         npc.resourceToSell.Add(ResourceType.thirst);
         npc.costOfItem = 2;
-        WelnoriaAudioSource music = Make.Add<WelnoriaAudioSource>(npc.gameObject);
-        music.type = AudioType.Music;
-        music.clips = new[] { Make.Clip("barMusic", 60f) };
-        music.loop = true;
-        music.volume = 0.6f;
-        music.playOnAwake = false;
+        WelnoriaAudioSource music = Loop(npc.gameObject, AudioType.Music, "barMusic", 60f, false, 0.6f);
         LoveInterest love = Make.Add<LoveInterest>(npc.gameObject);
         love.id = 0;
         love.music = music;
         love.drinkObjectsToEnable = new GameObject[5];
         for (int i = 0; i < 5; i++)
-        {
-            GameObject bottle = Make.Obj("Drink" + i, island, x + 1f + 0.3f * i, y + 1f, -1.5f);
-            Make.Sprite(bottle, "drinkBottle");
-            love.drinkObjectsToEnable[i] = bottle;
-        }
+            love.drinkObjectsToEnable[i] = Sprite("Drink" + i, "drinkBottle", island, x + 1f + 0.3f * i, y + 1f, -1.5f);
         return love;
     }
 

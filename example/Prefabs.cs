@@ -21,9 +21,9 @@ public static partial class Scenes
     static void RegisterResources()
     {
         prefabs.Clear();
-        Host.RegisterResource("gold1", Asset("gold1", () => GoldPrefab("gold1", 1)));
-        Host.RegisterResource("gold5", Asset("gold5", () => GoldPrefab("gold5", 5)));
-        Host.RegisterResource("Fruit", Asset("Fruit", FruitPrefab));
+        Host.RegisterResource("gold1", GoldPrefab(1));
+        Host.RegisterResource("gold5", GoldPrefab(5));
+        Host.RegisterResource("Fruit", FruitPrefab);
         Host.RegisterResource("ExclamationPoint", Asset("ExclamationPoint", () => Sprite("ExclamationPoint", "exclamationPoint")));
         Host.RegisterResource("sea animals/fish", FishPrefab);
         Host.RegisterResource("WaterRipple", Asset("WaterRipple", WaterRipplePrefab));
@@ -117,29 +117,29 @@ public static partial class Scenes
 
     // ---------------------------------------------------------------- small things
 
-    static GameObject Sprite(string name, string art)
+    /// <summary>A copy of prefab at a local position under parent.</summary>
+    static GameObject Copy(GameObject prefab, Transform parent, float x, float y, float z)
     {
-        GameObject go = Make.Obj(name);
-        Make.Sprite(go, art);
+        GameObject go = UnityEngine.Object.Instantiate(prefab, parent);
+        go.transform.localPosition = new Vector3(x, y, z);
         return go;
     }
 
-    /// <summary>A coin floating at sea or lying on an island: picked up into the gold count.</summary>
-    static GameObject GoldPrefab(string name, int amount)
+    /// <summary>A coin ("gold1", "gold5") floating at sea or lying on an island: picked up into the gold count.</summary>
+    static GameObject GoldPrefab(int amount) => Asset("gold" + amount, () =>
     {
-        GameObject go = Sprite(name, name);
+        GameObject go = Sprite("gold" + amount, "gold" + amount);
         Make.Add<TintScript>(go);
         Make.Circle(go, 0.5f, true);
         PickUpResource p = Make.Add<PickUpResource>(go);
         p.resource = ResourceType.money;
         p.amount = amount;
-        p.createRipples = true;
         p.rippleColor = Clr.yellow;
         Make.Add<Gold>(go);
         return go;
-    }
+    });
 
-    static GameObject FruitPrefab()
+    static GameObject FruitPrefab => Asset("Fruit", () =>
     {
         GameObject go = Sprite("Fruit", "fruit0");
         go.tag = "Food";
@@ -149,7 +149,7 @@ public static partial class Scenes
         Fruit f = Make.Add<Fruit>(go);
         f.fruitSprites = new List<UnityEngine.Sprite>(Make.Arts("fruit", 3));
         return go;
-    }
+    });
 
     /// <summary>A fish: three tinted parts (front, body, tail) and the sprite sets of its five kinds.</summary>
     static GameObject FishObject(string name, bool jumpOverBoat)
@@ -162,9 +162,7 @@ public static partial class Scenes
         string[] parts = { "head", "body", "tail" };
         for (int i = 0; i < 3; i++)
         {
-            GameObject part = Make.Obj(name + "_" + parts[i], go.transform, 0.15f - 0.15f * i, 0f, 0f);
-            Make.Sprite(part, "fish_" + parts[i] + "0");
-            fish.tints[i] = Make.Add<TintScript>(part);
+            fish.tints[i] = Make.Add<TintScript>(Sprite(name + "_" + parts[i], "fish_" + parts[i] + "0", go.transform, 0.15f - 0.15f * i, 0f, 0f));
         }
         fish.types0 = Make.Arts("fish_head", 5);
         fish.types1 = Make.Arts("fish_body", 5);
@@ -246,12 +244,9 @@ public static partial class Scenes
         Make.Body(go, true);
         Make.Circle(go, 1f, true);
         Make.Add<Interact>(go);
-        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
-        a.clips = Make.Clips("dolphinSplash", 2);
-        a.playOnAwake = false;
+        Sounds(go, AudioType.Effect, Make.Clips("dolphinSplash", 2));
         Dolphin d = Make.Add<Dolphin>(go);
-        GameObject sprite = Make.Obj("dolphinSprite", go.transform);
-        Make.Sprite(sprite, "dolphin");
+        GameObject sprite = Sprite("dolphinSprite", "dolphin", go.transform);
         Make.Add<TintScript>(sprite);
         d.sprite = sprite.transform;
         d.splashes = Splashes(go.transform, 3);
@@ -261,19 +256,13 @@ public static partial class Scenes
     static TintScript[] Splashes(Transform parent, int count)
     {
         TintScript[] s = new TintScript[count];
-        for (int i = 0; i < count; i++)
-        {
-            GameObject splash = Make.Obj("splash" + i, parent, 0f, 0f, -0.1f);
-            Make.Sprite(splash, "waterSplash");
-            s[i] = Make.Add<TintScript>(splash);
-        }
+        for (int i = 0; i < count; i++) s[i] = Make.Add<TintScript>(Sprite("splash" + i, "waterSplash", parent, 0f, 0f, -0.1f));
         return s;
     }
 
     static GameObject KillerWhalePrefab()
     {
-        GameObject go = Make.Obj("killerWhale", null, 0f, 0f, 0.5f);
-        Make.Sprite(go, "killerWhale");
+        GameObject go = Sprite("killerWhale", "killerWhale", null, 0f, 0f, 0.5f);
         Make.Add<TintScript>(go);
         Make.Body(go, false, 1f);
         Make.Box(go, 4f, 1.5f, false);
@@ -289,8 +278,7 @@ public static partial class Scenes
     {
         // The ray itself is the root (MantaRay's transformm, which it scales, moves and at the end
         // destroys); MantaRay rides on a child, which the camera follows on the trip.
-        GameObject go = Make.Obj("mantaRay", null, 0f, 0f, 2f);
-        Make.Sprite(go, "mantaRay");
+        GameObject go = Sprite("mantaRay", "mantaRay", null, 0f, 0f, 2f);
         Make.Circle(go, 0.1f, false);
         Make.Add<MantaRayCollision>(go);
         GameObject controller = Make.Obj("mantaRayRide", go.transform);
@@ -304,7 +292,7 @@ public static partial class Scenes
         m.bodyy = Make.Body(go, true);
         Make.Circle(controller, 0.1f, true);
         GameObject sparkles = Make.Obj("sparkles", go.transform);
-        for (int i = 0; i < 4; i++) Make.Sprite(Make.Obj("sparkle" + i, sparkles.transform, 0.03f * i - 0.045f, 0.02f, -0.1f), "sparkle");
+        for (int i = 0; i < 4; i++) Sprite("sparkle" + i, "sparkle", sparkles.transform, 0.03f * i - 0.045f, 0.02f, -0.1f);
         m.sparklesParent = sparkles.transform;
         m.soulPointLocalPositions = new[] { new Vector3(0.03f, 0f, -0.1f), new Vector3(-0.03f, 0f, -0.1f), new Vector3(0f, 0.03f, -0.1f) };
         m.soulNPC = SoulNPCObject("mantaRaySoul", go.transform);
@@ -322,28 +310,28 @@ public static partial class Scenes
         soul.aSoulFadeaway = Make.Clip("soulFadeaway", 2f);
         GameObject person = Make.Obj(name + "Person", go.transform);
         PersonParts(person);
-        Make.Circle(person, 1.5f, true);
-        Make.Add<Interact>(person);
-        soul.npc = Make.Add<NPC>(person);
-        GameObject circle = Make.Obj(name + "Circle", go.transform);
-        Make.Sprite(circle, "soulCircle");
+        soul.npc = Talker(person, 1.5f, new string[0], new string[0]);
+        SoulCircleObject(name + "Circle", go.transform, 0f);
+        return soul;
+    }
+
+    /// <summary>The circle that soul points are brought into, tinted as it fills.</summary>
+    static SoulCircle SoulCircleObject(string name, Transform parent, float z)
+    {
+        GameObject circle = Sprite(name, "soulCircle", parent, 0f, 0f, z);
         SoulCircle sc = Make.Add<SoulCircle>(circle);
         sc.tints = new[] { Make.Add<TintScript>(circle) };
-        return soul;
+        return sc;
     }
 
     static GameObject DragonRedPrefab()
     {
-        GameObject go = Make.Obj("dragonRed", null, 0f, 0f, -3f);
-        Make.Sprite(go, "dragonRed");
+        GameObject go = Sprite("dragonRed", "dragonRed", null, 0f, 0f, -3f);
         go.AddComponent<Animator>();
-        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
-        a.clips = Make.Clips("dragonFire", 1, 2f);
-        a.playOnAwake = false;
+        Sounds(go, AudioType.Effect, Make.Clips("dragonFire", 1, 2f));
         DragonRed d = Make.Add<DragonRed>(go);
         d.fireLocation = Make.Obj("fireLocation", go.transform, 2f, 0f, 0f).transform;
-        GameObject breath = Make.Obj("fireBreath", d.fireLocation);
-        Make.Sprite(breath, "fireBreath");
+        GameObject breath = Sprite("fireBreath", "fireBreath", d.fireLocation);
         WelnoriaAnimation anim = Make.Add<WelnoriaAnimation>(breath);
         anim.sprites = Make.Arts("fireBreath", 3);
         breath.SetActive(false);
@@ -353,38 +341,26 @@ public static partial class Scenes
 
     static GameObject DragonLandOnBoatPrefab()
     {
-        GameObject go = Make.Obj("dragonLandOnBoat", null, 0f, 0f, -3f);
-        Make.Sprite(go, "dragonGreen");
+        GameObject go = Sprite("dragonLandOnBoat", "dragonGreen", null, 0f, 0f, -3f);
         go.AddComponent<Animator>();
         Make.Circle(go, 2f, false);
         DragonLandOnBoat d = Make.Add<DragonLandOnBoat>(go);
-        GameObject head = Make.Obj("dragonHead", go.transform, 1.5f, 0f, -0.1f);
-        Make.Sprite(head, "dragonGreenHead");
-        Make.Circle(head, 2f, true);
-        Make.Add<Interact>(head);
-        d.npc = Make.Add<NPC>(head);
-        d.npc.linesEN = new[] { "..." };
-        d.npc.linesTR = new[] { "..." };
+        GameObject head = Sprite("dragonHead", "dragonGreenHead", go.transform, 1.5f, 0f, -0.1f);
+        d.npc = Talker(head, 2f, new[] { "..." }, new[] { "..." });
         return go;
     }
 
     static GameObject StormPrefab()
     {
         GameObject go = Make.Obj("storm", null, 0f, 0f, -4f);
-        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
-        a.type = AudioType.Ambient;
-        a.clips = Make.Clips("stormRain", 1, 10f);
-        a.loop = true;
-        ObjectPool rain = Make.Add<ObjectPool>(go);
-        rain.poolType = ObjectPool.PoolType.Other;
-        rain.NoOfObjects = 30;
-        rain.objectPrefab = Asset("StormRain", () =>
+        Loop(go, AudioType.Ambient, "stormRain", 10f);
+        Pool(go, ObjectPool.PoolType.Other, Asset("StormRain", () =>
         {
             GameObject drop = Sprite("StormRain", "stormRain");
             Make.Add<TintScript>(drop);
             Make.Add<StormRain>(drop);
             return drop;
-        });
+        }), 30);
         Make.Add<Storm>(go);
         return go;
     }
@@ -399,21 +375,14 @@ public static partial class Scenes
     /// <summary>A floating crate with fruit or water inside; a swimmer who climbs on opens its cap.</summary>
     static GameObject SeaBoxPrefab(string name, bool fruit)
     {
-        GameObject go = Make.Obj(name, null, 0f, 0f, 0.5f);
-        Make.Sprite(go, name);
+        GameObject go = Sprite(name, name, null, 0f, 0f, 0.5f);
         SeaBox box = Make.Add<SeaBox>(go);
         box.bodyy = Make.Body(go, true);
         Make.Box(go, 2f, 2f, true);
         Make.Add<OnIslandScript>(go);
-        GameObject cap = Make.Obj(name + "Cap", go.transform, 0f, 0f, -0.4f);
-        Make.Sprite(cap, name + "Cap");
-        box.cap = cap.transform;
+        box.cap = Sprite(name + "Cap", name + "Cap", go.transform, 0f, 0f, -0.4f).transform;
         GameObject inside = Make.Obj(name + "Inside", go.transform, 0f, 0f, -0.2f);
-        if (fruit)
-        {
-            GameObject f = UnityEngine.Object.Instantiate(Asset("Fruit", FruitPrefab), inside.transform);
-            f.transform.localPosition = Vector3.zero;
-        }
+        if (fruit) Copy(FruitPrefab, inside.transform, 0f, 0f, 0f);
         else
         {
             Make.Sprite(inside, "waterBottles");
@@ -432,21 +401,13 @@ public static partial class Scenes
         Make.Body(go, true);
         Make.Box(go, 6f, 3f, true);
         OnIslandScript onIsland = Make.Add<OnIslandScript>(go);
-        onIsland.dontCheckSwimming = false;
         DeadBoat d = Make.Add<DeadBoat>(go);
         d.onIslandScript = onIsland;
-        GameObject hull = Make.Obj("deadBoatHull", go.transform);
-        Make.Sprite(hull, "deadBoat");
-        GameObject plank = Make.Obj("deadBoatPlank", go.transform, 1f, 0f, -0.05f);
-        Make.Sprite(plank, "deadBoatPlank");
+        GameObject hull = Sprite("deadBoatHull", "deadBoat", go.transform);
+        GameObject plank = Sprite("deadBoatPlank", "deadBoatPlank", go.transform, 1f, 0f, -0.05f);
         d.bodyParts = new[] { Make.Add<TintScript>(hull), Make.Add<TintScript>(plank) };
-        GameObject fruit = UnityEngine.Object.Instantiate(Asset("Fruit", FruitPrefab), go.transform);
-        fruit.transform.localPosition = new Vector3(-1f, 0.5f, -0.1f);
-        d.fruits = new[] { fruit };
-        GameObject oar = Make.Obj("deadBoatOar", go.transform, 0.5f, -0.8f, -0.1f);
-        Make.Sprite(oar, "oar1");
-        Make.Circle(oar, 0.6f, true);
-        Make.Add<Interact>(oar);
+        d.fruits = new[] { Copy(FruitPrefab, go.transform, -1f, 0.5f, -0.1f) };
+        GameObject oar = Usable("deadBoatOar", "oar1", go.transform, 0.5f, -0.8f, 0.6f);
         AddToBoatItems item = Make.Add<AddToBoatItems>(oar);
         item.boatItem = BoatItem.oar;
         item.howManyBoatItems = 1;
@@ -457,25 +418,16 @@ public static partial class Scenes
 
     static GameObject BigBirdPrefab()
     {
-        GameObject go = Make.Obj("bigBird", null, 0f, 0f, -4f);
+        GameObject go = Sprite("bigBird", "bigBird", null, 0f, 0f, -4f);
         go.transform.localScale = new Vector3(3f, 3f, 1f);
-        Make.Sprite(go, "bigBird");
         BigBird b = Make.Add<BigBird>(go);
-        b.tail = Make.Obj("tail", go.transform, -1f, 0f, 0f).transform;
-        b.wingUp = Make.Obj("wingUp", go.transform, 0f, 0.5f, 0f).transform;
-        b.wingDown = Make.Obj("wingDown", go.transform, 0f, -0.5f, 0f).transform;
-        List<TintScript> tints = new List<TintScript>();
-        List<ColorPicker> pickers = new List<ColorPicker>();
-        foreach (Transform t in new[] { go.transform, b.tail, b.wingUp, b.wingDown })
-        {
-            if (t != go.transform) Make.Sprite(t.gameObject, "bigBird_" + t.name);
-            tints.Add(Make.Add<TintScript>(t.gameObject));
-            ColorPicker picker = Make.Add<ColorPicker>(t.gameObject);
-            picker.color = Clr.greyDark;
-            pickers.Add(picker);
-        }
-        b.tints = tints.ToArray();
-        b.colorPickers = pickers.ToArray();
+        GameObject tail = Sprite("tail", "bigBird_tail", go.transform, -1f, 0f, 0f);
+        GameObject wingUp = Sprite("wingUp", "bigBird_wingUp", go.transform, 0f, 0.5f, 0f);
+        GameObject wingDown = Sprite("wingDown", "bigBird_wingDown", go.transform, 0f, -0.5f, 0f);
+        b.tail = tail.transform;
+        b.wingUp = wingUp.transform;
+        b.wingDown = wingDown.transform;
+        b.tints = new[] { Make.Add<TintScript>(go), Make.Add<TintScript>(tail), Make.Add<TintScript>(wingUp), Make.Add<TintScript>(wingDown) };
         return go;
     }
 
@@ -483,35 +435,26 @@ public static partial class Scenes
     {
         GameObject go = Make.Obj("crow", null, 0f, 0f, -2f);
         Crow c = Make.Add<Crow>(go);
-        GameObject body = Make.Obj("crowBody", go.transform);
-        Make.Sprite(body, "crowBody");
-        c.body = body.transform;
-        GameObject wing = Make.Obj("crowWing", go.transform, 0f, 0f, -0.05f);
-        Make.Sprite(wing, "crowWing");
-        c.wing = wing.transform;
+        c.body = Sprite("crowBody", "crowBody", go.transform).transform;
+        c.wing = Sprite("crowWing", "crowWing", go.transform, 0f, 0f, -0.05f).transform;
         return go;
     }
 
     /// <summary>The island that rises when 25 soul points are gathered: the soul circle and a fade-in ring.</summary>
     static GameObject SoulIslandPrefab()
     {
-        GameObject go = Make.Obj("soulIsland", null, 0f, 0f, 1.5f);
+        GameObject go = Sprite("soulIsland", "soulIsland", null, 0f, 0f, 1.5f);
         go.transform.localScale = new Vector3(6f, 6f, 1f);
-        Make.Sprite(go, "soulIsland");
         Make.Add<TintScript>(go);
         Make.Circle(go, 1f, true);
         OnIslandScript onIsland = Make.Add<OnIslandScript>(go);
         onIsland.dontCheckSwimming = true;
         onIsland.enabled = false;
         SoulIsland s = Make.Add<SoulIsland>(go);
-        GameObject fade = Make.Obj("fadeInEffect", go.transform, 0f, 0f, -0.1f);
-        Make.Sprite(fade, "soulIslandFadeIn");
+        GameObject fade = Sprite("fadeInEffect", "soulIslandFadeIn", go.transform, 0f, 0f, -0.1f);
         Make.Add<TintScript>(fade);
         s.fadeInEffect = fade.transform;
-        GameObject circle = Make.Obj("soulCircle", go.transform, 0f, 0f, -0.2f);
-        Make.Sprite(circle, "soulCircle");
-        s.soulCircle = Make.Add<SoulCircle>(circle);
-        s.soulCircle.tints = new[] { Make.Add<TintScript>(circle) };
+        s.soulCircle = SoulCircleObject("soulCircle", go.transform, -0.2f);
         s.enableObject = Make.Obj("soulIslandContents", go.transform);
         s.enableObject.SetActive(false);
         return go;

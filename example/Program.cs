@@ -30,7 +30,8 @@
 //
 // Output, checked after every frame: "[scene N]" when a scene is loaded; "Name: text" when a UI text (a UnityEngine.UI.Text
 // that is active, enabled, not transparent and not empty) appears or changes, with the name of its
-// object (line breaks shown as " / "; a shadow text repeating one just printed is left out);
+// object (line breaks shown as " / "; a text repeating one printed in the same frame, such as a text
+// and its shadow, is printed once);
 // "!! Type: message (at Class.Method)" the first time each exception comes out of the scripts.
 using System;
 using System.Collections.Generic;
@@ -232,18 +233,16 @@ public static class Program
         Input.SetButton(InputStr.Mouse, mouseDown);
         Input.SetMouseButton(0, mouseDown);
 
-        SetKey(KeyCode.UpArrow, up); SetKey(KeyCode.DownArrow, down); SetKey(KeyCode.LeftArrow, left); SetKey(KeyCode.RightArrow, right);
-        SetKey(KeyCode.Return, enter); SetKey(KeyCode.Space, space); SetKey(KeyCode.Escape, held.Contains("esc"));
-        SetKey(KeyCode.Backspace, held.Contains("backspace"));
-        SetKey(KeyCode.Equals, held.Contains("+")); SetKey(KeyCode.Minus, held.Contains("-"));
-        for (char c = 'a'; c <= 'z'; c++) SetKey(KeyCode.A + (c - 'a'), held.Contains(c.ToString()));
-        for (char c = '0'; c <= '9'; c++) SetKey(KeyCode.Alpha0 + (c - '0'), held.Contains(c.ToString()));
-        for (int f = 1; f <= 12; f++) SetKey(KeyCode.F1 + (f - 1), held.Contains("f" + f));
+        Input.SetKey(KeyCode.UpArrow, up); Input.SetKey(KeyCode.DownArrow, down); Input.SetKey(KeyCode.LeftArrow, left); Input.SetKey(KeyCode.RightArrow, right);
+        Input.SetKey(KeyCode.Return, enter); Input.SetKey(KeyCode.Space, space); Input.SetKey(KeyCode.Escape, held.Contains("esc"));
+        Input.SetKey(KeyCode.Backspace, held.Contains("backspace"));
+        Input.SetKey(KeyCode.Equals, held.Contains("+")); Input.SetKey(KeyCode.Minus, held.Contains("-"));
+        for (char c = 'a'; c <= 'z'; c++) Input.SetKey(KeyCode.A + (c - 'a'), held.Contains(c.ToString()));
+        for (char c = '0'; c <= '9'; c++) Input.SetKey(KeyCode.Alpha0 + (c - '0'), held.Contains(c.ToString()));
+        for (int f = 1; f <= 12; f++) Input.SetKey(KeyCode.F1 + (f - 1), held.Contains("f" + f));
     }
 
     static float Axis(bool positive, bool negative) { return (positive ? 1f : 0f) - (negative ? 1f : 0f); }
-
-    static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
 
     // ---------------------------------------------------------------- what the screen shows
 

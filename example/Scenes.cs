@@ -1,6 +1,6 @@
-// The start: the scenes the game's code loads by build index (0 logo, 1 menu, 2 story, 3 random map),
-// built in code with the real components and their inspector fields, and the prefabs that Game.Awake
-// loads from Resources. Each builder makes the smallest set of objects that lets that scene's scripts
+// The start: the scenes the game's code loads by build index (0 logo, 1 menu, 2 story, 3 random map,
+// 4 the demo's end card), built in code with the real components and their inspector fields, and the
+// prefabs that Game.Awake loads from Resources. Each builder makes the smallest set of objects that lets that scene's scripts
 // run. Objects carry the names the code finds them by (Player0..3, audioResources) and plain names
 // elsewhere, so tests can find them with GameObject.Find.
 using UnityEngine;
@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    /// <summary>Registers the four scene builders and the Resources prefabs with the engine stand-in.</summary>
+    /// <summary>Registers the scene builders and the Resources prefabs with the engine stand-in.</summary>
     public static void Register()
     {
         Host.RegisterScene(0, Logo);
@@ -25,20 +25,14 @@ public static partial class Scenes
     {
         MainCamera(0f, 0f, 5f);
 
-        GameObject logo = Make.Obj("EvrazoLogo");
-        Make.Sprite(logo, "evrazoLogo");
+        GameObject logo = Sprite("EvrazoLogo", "evrazoLogo");
         EvrazoLogo script = Make.Add<EvrazoLogo>(logo);
 
         GameObject fadeIn = Make.Obj("LogoFadeIn", logo.transform, 0f, 0f, -0.1f);
         script.fadeInRenderer = Make.Sprite(fadeIn, "evrazoLogoFadeIn");
         GameObject effect = Make.Obj("LogoEffect", logo.transform, 0f, 0f, -0.2f);
         script.effectRenderer = Make.Sprite(effect, "evrazoLogoEffect");
-        GameObject blur = Make.Obj("LogoBlur", logo.transform, 0f, 0f, 0.1f);
-        Make.Sprite(blur, "evrazoLogoBlur");
-        script.logoBlur = blur.transform;
-
-        script.cameraFadeIn = Make.Obj("CameraFadeIn", null, 0f, 0f, -10f).AddComponent<Camera>();
-        script.cameraEffect = Make.Obj("CameraEffect", null, 0f, 0f, -10f).AddComponent<Camera>();
+        script.logoBlur = Sprite("LogoBlur", "evrazoLogoBlur", logo.transform, 0f, 0f, 0.1f).transform;
 
         // The platform services start with the first scene and keep themselves across loads.
         Make.Add<SteamManager>(Make.Obj("SteamManager"));
@@ -55,27 +49,22 @@ public static partial class Scenes
         AudioPlayerPool();
 
         // The spinning, drifting backdrop is the Game object itself on the menu scene.
-        GameObject gameObject = Make.Obj("Game");
-        Make.Sprite(gameObject, "menuBackdrop");
-        Game game = Make.Add<Game>(gameObject);
+        Game game = Make.Add<Game>(Sprite("Game", "menuBackdrop"));
         game.atMenuScene = true;
 
         Effects(Vector3.zero);
         Transform canvas = Canvas();
         LoadingScreen(canvas, game);
 
-        GameObject sceneHandlerObject = Make.Obj("MenuSceneHandler");
-        MenuSceneHandler sceneHandler = Make.Add<MenuSceneHandler>(sceneHandlerObject);
+        MenuSceneHandler sceneHandler = Make.Add<MenuSceneHandler>(Make.Obj("MenuSceneHandler"));
 
-        // Main menu: "Story Mode" first (the pointer starts on it), then "Start" (random mode).
+        // Main menu: "Story Mode" first (the pointer starts on it), then "Start" (random mode),
+        // "Saved Games" and "Settings".
         GameObject mainMenu = Make.Ui("MainMenu", canvas, 0f, -60f, 400f, 300f);
         MenuHandler mainHandler = Make.Add<MenuHandler>(mainMenu);
-        WelnoriaButton storyButton = Make.Button("StoryModeButton", mainMenu.transform, "", true, 0f, 40f);
-        Make.Add<StartGameButton>(storyButton.gameObject);
-        WelnoriaButton randomButton = Make.Button("StartButton", mainMenu.transform, "", true, 0f, -20f);
-        Make.Add<StartFullBoatButton>(randomButton.gameObject);
-        mainHandler.buttons.Add(storyButton);
-        mainHandler.buttons.Add(randomButton);
+        mainMenu.AddComponent<CanvasGroup>(); // hidden while a sub-menu is open
+        Make.Add<StartGameButton>(MenuButtonAt(mainHandler, "StoryModeButton", "", 40f).gameObject);
+        Make.Add<StartFullBoatButton>(MenuButtonAt(mainHandler, "StartButton", "", -20f).gameObject);
         SlotBrowser(canvas, game, mainHandler);
         SettingsMenu(canvas, mainHandler);
         MenuMusic();
@@ -84,8 +73,7 @@ public static partial class Scenes
         // Customization screen: hidden until a start button opens it.
         GameObject customization = Make.Obj("Customization");
         PlayerCustomizationScene customizationScene = Make.Add<PlayerCustomizationScene>(customization);
-        Transform customizationCanvas = Make.Ui("CustomizationCanvas", canvas, 0f, 0f, 800f, 600f).transform;
-        customizationCanvas.SetParent(customization.transform, false);
+        Transform customizationCanvas = Make.Ui("CustomizationCanvas", customization.transform, 0f, 0f, 800f, 600f).transform;
 
         Person story = MenuPerson("PlayerStory", customization.transform, 0f, 1f, Gender.male, Clr.blue);
         customizationScene.playerStory = story;
@@ -131,26 +119,30 @@ public static partial class Scenes
         PlayerCustomizationMenu menu = Make.Add<PlayerCustomizationMenu>(go);
         menu.person = person;
         float y = 200f;
-        menu.gender = Stepper("Gender", go.transform, handler, System.Enum.GetValues(typeof(Gender)).Length, ref y);
-        menu.bodyType = Stepper("BodyType", go.transform, handler, System.Enum.GetValues(typeof(BodyType)).Length, ref y);
-        menu.armType = Stepper("ArmType", go.transform, handler, System.Enum.GetValues(typeof(ArmType)).Length, ref y);
-        menu.mainColor = Stepper("MainColor", go.transform, handler, System.Enum.GetValues(typeof(Clr)).Length, ref y);
-        menu.eyeColor = Stepper("EyeColor", go.transform, handler, System.Enum.GetValues(typeof(Clr)).Length, ref y);
-        menu.armColor = Stepper("ArmColor", go.transform, handler, System.Enum.GetValues(typeof(Clr)).Length, ref y);
-        menu.arm2Color = Stepper("Arm2Color", go.transform, handler, System.Enum.GetValues(typeof(Clr)).Length, ref y);
+        int genders = System.Enum.GetValues(typeof(Gender)).Length, colors = System.Enum.GetValues(typeof(Clr)).Length;
+        menu.gender = Stepper("Gender", handler, genders, ref y);
+        menu.bodyType = Stepper("BodyType", handler, System.Enum.GetValues(typeof(BodyType)).Length, ref y);
+        menu.armType = Stepper("ArmType", handler, System.Enum.GetValues(typeof(ArmType)).Length, ref y);
+        menu.mainColor = Stepper("MainColor", handler, colors, ref y);
+        menu.eyeColor = Stepper("EyeColor", handler, colors, ref y);
+        menu.armColor = Stepper("ArmColor", handler, colors, ref y);
+        menu.arm2Color = Stepper("Arm2Color", handler, colors, ref y);
         if (withAttractedTo)
-            menu.attractedTo = Stepper("AttractedTo", go.transform, handler, System.Enum.GetValues(typeof(Gender)).Length, ref y);
-        menu.randomize = MenuButton("Randomize", go.transform, handler, "Randomize", ref y);
-        menu.defaultButton = MenuButton("Default", go.transform, handler, "Default", ref y);
-        menu.done = MenuButton("Done", go.transform, handler, "Done", ref y);
+            menu.attractedTo = Stepper("AttractedTo", handler, genders, ref y);
+        menu.randomize = MenuButton("Randomize", handler, "Randomize", ref y);
+        menu.defaultButton = MenuButton("Default", handler, "Default", ref y);
+        menu.done = MenuButton("Done", handler, "Done", ref y);
         handler.pointer = handler.buttons.Count - 1;
-        menu.back = MenuButton("Back", go.transform, handler, "Back", ref y);
+        menu.back = MenuButton("Back", handler, "Back", ref y);
         return menu;
     }
 
-    static WelnoriaPosNegButton Stepper(string name, Transform parent, MenuHandler handler, int count, ref float y)
+    // ---------------------------------------------------------------- menu pieces
+
+    /// <summary>A stepper (label, minus and plus) directly under the menu; its two arrows join the menu's buttons.</summary>
+    static WelnoriaPosNegButton Stepper(string name, MenuHandler handler, int count, ref float y)
     {
-        GameObject go = Make.Ui(name, parent, 0f, y, 200f, 30f);
+        GameObject go = Make.Ui(name, handler.transform, 0f, y, 200f, 30f);
         WelnoriaPosNegButton stepper = Make.Add<WelnoriaPosNegButton>(go);
         stepper.text = Make.Text(name + "Label", go.transform, "");
         stepper.minValue = 0;
@@ -165,12 +157,49 @@ public static partial class Scenes
         return stepper;
     }
 
-    static WelnoriaButton MenuButton(string name, Transform parent, MenuHandler handler, string label, ref float y)
+    /// <summary>The button "{name}Button" at y, stacked: y moves down for the next one.</summary>
+    static WelnoriaButton MenuButton(string name, MenuHandler handler, string label, ref float y)
     {
-        WelnoriaButton b = Make.Button(name + "Button", parent, label, true, 0f, y);
-        handler.buttons.Add(b);
+        WelnoriaButton b = MenuButtonAt(handler, name + "Button", label, y);
         y -= 45f;
         return b;
+    }
+
+    /// <summary>A menu button at y directly under the menu, added to its buttons.</summary>
+    static WelnoriaButton MenuButtonAt(MenuHandler menu, string name, string label, float y)
+    {
+        WelnoriaButton b = Make.Button(name, menu.transform, label, true, 0f, y);
+        menu.buttons.Add(b);
+        return b;
+    }
+
+    /// <summary>Gives a button its own title in each language (it shows the one of the game's language).</summary>
+    static WelnoriaButton Titled(WelnoriaButton b, string titleEN, string titleTR)
+    {
+        b.useTheseStrings = true;
+        b.titleEN = titleEN;
+        b.titleTR = titleTR;
+        return b;
+    }
+
+    /// <summary>
+    /// A sub-menu: active but hidden by its CanvasGroup and taking no input until another menu
+    /// opens it (see MenuHandler).
+    /// </summary>
+    static MenuHandler SubMenu(string name, Transform parent, float y, float height)
+    {
+        GameObject go = Make.Ui(name, parent, 0f, y, 400f, height);
+        go.AddComponent<CanvasGroup>().alpha = 0f;
+        MenuHandler handler = Make.Add<MenuHandler>(go);
+        handler.scriptsEnabled(false);
+        return handler;
+    }
+
+    /// <summary>Pressing button (one of menu's buttons) opens subMenu.</summary>
+    static void Opens(MenuHandler menu, WelnoriaButton button, GameObject subMenu)
+    {
+        System.Array.Resize(ref menu.buttonMenus, menu.buttons.Count);
+        menu.buttonMenus[menu.buttons.IndexOf(button)] = subMenu;
     }
 
     // ---------------------------------------------------------------- pieces several scenes share
@@ -196,7 +225,7 @@ public static partial class Scenes
     }
 
     /// <summary>The black loading screen with its two texts, hidden; Game shows it when a level loads.</summary>
-    static Image LoadingScreen(Transform canvas, Game game)
+    static void LoadingScreen(Transform canvas, Game game)
     {
         Image black = Make.Image("LoadingScreen", canvas, 0f, 0f, 800f, 600f);
         black.color = Color.black;
@@ -206,11 +235,10 @@ public static partial class Scenes
         game.loadingText = loading;
         game.loadingTipText = tip;
         black.gameObject.SetActive(false);
-        return black;
     }
 
     /// <summary>The "audioResources" object (AudioResources finds it by that name) with blank clips.</summary>
-    static AudioResources AudioResourcesObject()
+    static void AudioResourcesObject()
     {
         AudioResources a = Make.Add<AudioResources>(Make.Obj("audioResources"));
         a.splash = Make.Clips("splash", 3);
@@ -224,7 +252,6 @@ public static partial class Scenes
         a.waterGulp = Make.Clip("waterGulp");
         a.collectWater = Make.Clips("collectWater", 2);
         a.dragonLandOnBoat = Make.Clip("dragonLandOnBoat", 2f);
-        a.carHorn = Make.Clips("carHorn", 2);
         a.npcHuman = Make.Clip("npcHuman", 0.2f);
         a.npcDragon = Make.Clip("npcDragon", 0.2f);
         a.thunder = Make.Clips("thunder", 2, 2f);
@@ -237,18 +264,18 @@ public static partial class Scenes
         a.wingFlap = Make.Clip("wingFlap");
         a.bigBirdScream = Make.Clip("bigBirdScream", 1f);
         a.crow = Make.Clips("crow", 2);
-        return a;
     }
 
     /// <summary>The pool of one-off sound players that WelnoriaAudioSource.PlayInstance draws from.</summary>
-    static ObjectPool AudioPlayerPool()
+    static void AudioPlayerPool()
     {
-        return Pool("AudioPlayerPool", ObjectPool.PoolType.AudioPlayer, AudioPlayerPrefab, 30);
+        Pool(Make.Obj("AudioPlayerPool"), ObjectPool.PoolType.AudioPlayer, AudioPlayerPrefab, 30);
     }
 
-    static ObjectPool Pool(string name, ObjectPool.PoolType type, GameObject prefab, int count, Transform parent = null)
+    /// <summary>An ObjectPool on go that makes count copies of prefab.</summary>
+    static ObjectPool Pool(GameObject go, ObjectPool.PoolType type, GameObject prefab, int count)
     {
-        ObjectPool pool = Make.Add<ObjectPool>(Make.Obj(name, parent));
+        ObjectPool pool = Make.Add<ObjectPool>(go);
         pool.poolType = type;
         pool.objectPrefab = prefab;
         pool.NoOfObjects = count;
@@ -276,15 +303,58 @@ public static partial class Scenes
         person.personBodyFemale = Make.Arts("personBodyFemale", bodies);
         person.personArmMale = Make.Arts("personArmMale", arms);
         person.personArmFemale = Make.Arts("personArmFemale", arms);
-        person.voiceWelnoria = Make.Clip("voiceWelnoria", 0.3f);
         return person;
     }
 
     static GameObject PersonPart(string name, Transform parent, float x, float y, float z)
     {
-        GameObject part = Make.Obj(name, parent, x, y, z);
-        Make.Sprite(part, "person_" + name);
+        GameObject part = Sprite(name, "person_" + name, parent, x, y, z);
         Make.Add<TintScript>(part);
         return part;
+    }
+
+    /// <summary>A GameObject showing the placeholder sprite art, at a local position under parent.</summary>
+    static GameObject Sprite(string name, string art, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
+    {
+        GameObject go = Make.Obj(name, parent, x, y, z);
+        Make.Sprite(go, art);
+        return go;
+    }
+
+    /// <summary>
+    /// A thing a player uses with interact, just in front of its parent: its sprite, a trigger of that
+    /// radius and an Interact.
+    /// </summary>
+    static GameObject Usable(string name, string art, Transform parent, float x, float y, float radius)
+    {
+        GameObject go = Sprite(name, art, parent, x, y, -0.1f);
+        Make.Circle(go, radius, true);
+        Make.Add<Interact>(go);
+        return go;
+    }
+
+    /// <summary>
+    /// A looping track on go, one clip of that length; it plays from the start unless playOnAwake is
+    /// false (then its script plays it).
+    /// </summary>
+    static WelnoriaAudioSource Loop(GameObject go, AudioType type, string clip, float seconds, bool playOnAwake = true, float volume = 1f)
+    {
+        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
+        a.type = type;
+        a.clips = new[] { Make.Clip(clip, seconds) };
+        a.loop = true;
+        a.playOnAwake = playOnAwake;
+        a.volume = volume;
+        return a;
+    }
+
+    /// <summary>Sounds of that type on go that its script plays (not on awake).</summary>
+    static WelnoriaAudioSource Sounds(GameObject go, AudioType type, AudioClip[] clips)
+    {
+        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
+        a.type = type;
+        a.clips = clips;
+        a.playOnAwake = false;
+        return a;
     }
 }

@@ -13,18 +13,12 @@ public static partial class Scenes
     {
         Transform t = boat.transform;
 
-        GameObject engine = Make.Obj("Engine", t, 2.7f, -0.9f, -0.1f);
-        Make.Sprite(engine, "engine0");
-        Make.Circle(engine, 0.5f, true);
-        Make.Add<Interact>(engine);
+        GameObject engine = Usable("Engine", "engine0", t, 2.7f, -0.9f, 0.5f);
         Make.Add<WelnoriaAnimation>(engine).sprites = Make.Arts("engine", 3);
         Make.Add<Engine>(engine).speed = 2f;
         boat.engines = new[] { engine };
 
-        GameObject helm = Make.Obj("AutoControl", t, 2.7f, 0.9f, -0.1f);
-        Make.Sprite(helm, "autoControl0");
-        Make.Circle(helm, 0.5f, true);
-        Make.Add<Interact>(helm);
+        GameObject helm = Usable("AutoControl", "autoControl0", t, 2.7f, 0.9f, 0.5f);
         Make.Add<WelnoriaAnimation>(helm).sprites = Make.Arts("autoControl", 2);
         Make.Add<BoatAutoControl>(helm);
         boat.autoControls = new[] { helm };
@@ -33,10 +27,6 @@ public static partial class Scenes
     /// <summary>A spring on the island: holding interact drinks and fills the boat's bucket.</summary>
     static void Spring(IslandContainer island, float x, float y)
     {
-        GameObject go = Make.Obj("WaterSupply", island.transform, x, y, -0.1f);
-        Make.Sprite(go, "waterSupply");
-        Make.Circle(go, 0.8f, true);
-        Make.Add<Interact>(go);
-        Make.Add<WaterSupply>(go);
+        Make.Add<WaterSupply>(Usable("WaterSupply", "waterSupply", island.transform, x, y, 0.8f));
     }
 }

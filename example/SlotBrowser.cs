@@ -4,7 +4,6 @@
 // another menu is shown, as MenuHandler expects, and turn the same preview figures, which are the
 // menu scene's Game.players (SaveSlotsButton loads their looks through GameState.LoadAppearances).
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes
 {
@@ -24,17 +23,15 @@ public static partial class Scenes
             p.gameObject.SetActive(false);
         }
 
-        mainHandler.gameObject.AddComponent<CanvasGroup>();
-        MenuHandler slots = SubMenu("SaveSlotsMenu", canvas);
-        MenuHandler rollBacks = SubMenu("RollBackMenu", canvas);
+        MenuHandler slots = SubMenu("SaveSlotsMenu", canvas, -60f, 400f);
+        MenuHandler rollBacks = SubMenu("RollBackMenu", canvas, -60f, 400f);
 
         SaveSlotsButton slotList = SlotList("SaveSlots", slots, persons);
         slotList.startButton = LoadButton("Load", slots);
-        RollBackSavedGameButton rollBack = Make.Add<RollBackSavedGameButton>(MenuButtonIn(slots, "RollBack", -100f).gameObject);
-        slotList.rollBackButton = rollBack.GetComponent<WelnoriaButton>();
-        DeleteSavedGameButton delete = Make.Add<DeleteSavedGameButton>(MenuButtonIn(slots, "Delete", -150f).gameObject);
-        delete.saveSlotsButton = slotList;
-        slotList.deleteButton = delete.GetComponent<WelnoriaButton>();
+        slotList.rollBackButton = MenuButtonAt(slots, "RollBackButton", "", -100f);
+        RollBackSavedGameButton rollBack = Make.Add<RollBackSavedGameButton>(slotList.rollBackButton.gameObject);
+        slotList.deleteButton = MenuButtonAt(slots, "DeleteButton", "", -150f);
+        Make.Add<DeleteSavedGameButton>(slotList.deleteButton.gameObject).saveSlotsButton = slotList;
         slots.backButton = BackButton(slots, -200f);
         slots.pointer = 2;
 
@@ -46,30 +43,15 @@ public static partial class Scenes
         rollBack.rollBackSaveSlotsButton = rollBackList;
         rollBack.menu = rollBacks.gameObject;
 
-        WelnoriaButton open = Make.Button("SavedGamesButton", mainHandler.transform, "", true, 0f, -80f);
-        open.useTheseStrings = true;
-        open.titleEN = "Saved Games";
-        open.titleTR = "Kayıtlı Oyunlar";
-        mainHandler.buttons.Add(open);
-        System.Array.Resize(ref mainHandler.buttonMenus, mainHandler.buttons.Count);
-        mainHandler.buttonMenus[mainHandler.buttons.Count - 1] = slots.gameObject;
-    }
-
-    /// <summary>A hidden menu that takes no input until another menu opens it.</summary>
-    static MenuHandler SubMenu(string name, Transform canvas)
-    {
-        GameObject go = Make.Ui(name, canvas, 0f, -60f, 400f, 400f);
-        go.AddComponent<CanvasGroup>().alpha = 0f;
-        MenuHandler handler = Make.Add<MenuHandler>(go);
-        handler.scriptsEnabled(false);
-        return handler;
+        WelnoriaButton open = Titled(MenuButtonAt(mainHandler, "SavedGamesButton", "", -80f), "Saved Games", "Kayıtlı Oyunlar");
+        Opens(mainHandler, open, slots.gameObject);
     }
 
     /// <summary>The slot stepper with its SaveSlotsButton and the text under it; its arrows are buttons 0 and 1.</summary>
     static SaveSlotsButton SlotList(string name, MenuHandler menu, Person[] persons)
     {
         float y = 100f;
-        WelnoriaPosNegButton stepper = Stepper(name, menu.transform, menu, 1, ref y);
+        WelnoriaPosNegButton stepper = Stepper(name, menu, 1, ref y);
         SaveSlotsButton list = Make.Add<SaveSlotsButton>(stepper.gameObject);
         list.shortText = Make.Text(name + "ShortText", menu.transform, "", 0f, 30f);
         list.persons = persons;
@@ -78,22 +60,13 @@ public static partial class Scenes
 
     static WelnoriaButton LoadButton(string name, MenuHandler menu)
     {
-        WelnoriaButton b = MenuButtonIn(menu, name, -50f);
+        WelnoriaButton b = MenuButtonAt(menu, name + "Button", "", -50f);
         Make.Add<StartSavedGameButton>(b.gameObject);
         return b;
     }
 
     static WelnoriaButton BackButton(MenuHandler menu, float y)
     {
-        WelnoriaButton b = MenuButtonIn(menu, menu.name + "Back", y);
-        b.text.text = "Back";
-        return b;
-    }
-
-    static WelnoriaButton MenuButtonIn(MenuHandler menu, string name, float y)
-    {
-        WelnoriaButton b = Make.Button(name + "Button", menu.transform, "", true, 0f, y);
-        menu.buttons.Add(b);
-        return b;
+        return MenuButtonAt(menu, menu.name + "BackButton", "Back", y);
     }
 }

@@ -12,13 +12,12 @@ public static partial class Scenes
     static readonly Vector3 DreamPlaces = new Vector3(0f, 5000f, 0f);
     static readonly Vector3 FinalPlace = new Vector3(-4000f, -3000f, 0f);
 
-    /// <summary>The story scene's extra pieces (hooked at the end of Story).</summary>
-    static void StoryPieces(World w)
+    /// <summary>The story scene's extra pieces (hooked at the end of Story), at the Home and Final islands.</summary>
+    static void StoryPieces(World w, Transform home, Transform final)
     {
         SharedPieces(w);
 
-        Transform final = Child(w.islands, "Final");
-        GameObject devilFinal = FinalDevil(w, final);
+        GameObject devilFinal = FinalDevil(w, home, final);
         DevilNPC demoDevil = Apparition("DemoEndDevil", final, new Vector3(12f, 0f, -1.2f));
         demoDevil.needPlayerToShowUp = true;
         Make.Circle(demoDevil.gameObject, 3f, true);
@@ -27,12 +26,7 @@ public static partial class Scenes
         DreamsControl dreams = Make.Add<DreamsControl>(Make.Obj("DreamsControl"));
         dreams.dreams = new GameObject[4];
         dreams.dreamStartPoints = new Transform[4];
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject dream = DreamPlace("Dream" + i, DreamPlaces + new Vector3(0f, 1000f * i, 0f));
-            dreams.dreams[i] = dream;
-            dreams.dreamStartPoints[i] = Child(dream.transform, "Dream" + i + "Start");
-        }
+        for (int i = 0; i < 3; i++) DreamPlace(dreams, i, DreamPlaces + new Vector3(0f, 1000f * i, 0f));
         dreams.dreams[3] = Dream3(final, devilFinal);
     }
 
@@ -62,12 +56,9 @@ public static partial class Scenes
         a.textName = Make.Text("AchievementName", panel.transform, "", 0f, 15f);
         a.textDesc = Make.Text("AchievementDesc", panel.transform, "", 0f, -15f);
 
-        if (w.state.tutorialMagic == null)
-        {
-            Text magic = Make.Text("TutorialMagic", w.canvas, "Press M to use magic", 0f, -200f);
-            w.state.tutorialMagic = magic.gameObject;
-            magic.gameObject.SetActive(false);
-        }
+        Text magic = Make.Text("TutorialMagic", w.canvas, "Press M to use magic", 0f, -200f);
+        w.state.tutorialMagic = magic.gameObject;
+        magic.gameObject.SetActive(false);
 
         foreach (Interact item in w.boats.GetComponentsInChildren<Interact>(true))
         {
@@ -76,32 +67,29 @@ public static partial class Scenes
             GameObject prompt = Make.Obj(item.name + "Prompt", item.transform, 0f, 0.8f, -0.5f);
             Tutorial t = Make.Add<Tutorial>(prompt);
             t.interact = item;
-            t.keyboardPrompt = Make.Obj("KeyboardPrompt", prompt.transform);
-            Make.Sprite(t.keyboardPrompt, "promptSpace");
-            t.controllerPrompt = Make.Obj("ControllerPrompt", prompt.transform);
-            Make.Sprite(t.controllerPrompt, "promptA");
+            t.keyboardPrompt = Sprite("KeyboardPrompt", "promptSpace", prompt.transform);
+            t.controllerPrompt = Sprite("ControllerPrompt", "promptA", prompt.transform);
             t.keyboardPrompt.SetActive(false);
             t.controllerPrompt.SetActive(false);
         }
     }
 
     /// <summary>
-    /// A dream's set piece (inactive): ground to stand on, where the players wake, and a light to
-    /// the north that ends the dream when a player walks into it.
+    /// Dream i's set piece (inactive): ground to stand on, where the players wake (its start point),
+    /// and a light to the north that ends the dream when a player walks into it.
     /// </summary>
-    static GameObject DreamPlace(string name, Vector3 position)
+    static void DreamPlace(DreamsControl dreams, int i, Vector3 position)
     {
-        GameObject dream = Make.Obj(name, null, position.x, position.y, 1f);
-        Make.Sprite(dream, "dreamGround");
+        string name = "Dream" + i;
+        GameObject dream = Sprite(name, "dreamGround", null, position.x, position.y, 1f);
         Make.Circle(dream, 8f, true);
         Make.Add<OnIslandScript>(dream).dontCheckSwimming = true;
-        Make.Obj(name + "Start", dream.transform, 0f, -3f, 0f);
-        GameObject end = Make.Obj(name + "End", dream.transform, 0f, 3f, -0.1f);
-        Make.Sprite(end, "dreamLight");
+        dreams.dreamStartPoints[i] = Make.Obj(name + "Start", dream.transform, 0f, -3f, 0f).transform;
+        GameObject end = Sprite(name + "End", "dreamLight", dream.transform, 0f, 3f, -0.1f);
         Make.Circle(end, 1f, true);
         Make.Add<TriggerEndDream>(end);
         dream.SetActive(false);
-        return dream;
+        dreams.dreams[i] = dream;
     }
 
     /// <summary>
@@ -124,17 +112,14 @@ public static partial class Scenes
         c.rocks = new DreamRock[5];
         for (int i = 0; i < 5; i++)
         {
-            GameObject rock = Make.Obj("DreamRock" + i, dream.transform, i % 2 == 0 ? -2f : 2f, 16f + 5f * i, -0.1f);
-            Make.Sprite(rock, "dreamRock");
+            GameObject rock = Sprite("DreamRock" + i, "dreamRock", dream.transform, i % 2 == 0 ? -2f : 2f, 16f + 5f * i, -0.1f);
             DreamRock r = c.rocks[i] = Make.Add<DreamRock>(rock);
             r.tints = new[] { Make.Add<TintScript>(rock) };
             r.sparklesParent = Make.Obj("Sparkles", rock.transform).transform;
-            Make.Sprite(Make.Obj("Sparkle", r.sparklesParent, 0.3f, 0.3f, -0.1f), "sparkle");
+            Sprite("Sparkle", "sparkle", r.sparklesParent, 0.3f, 0.3f, -0.1f);
             rock.SetActive(false);
         }
-        c.audiosToSilence = new WelnoriaAudioSource[0];
-        GameObject end = Make.Obj("Dream3End", dream.transform, 0f, 42f, -0.1f);
-        Make.Sprite(end, "dreamLight");
+        GameObject end = Sprite("Dream3End", "dreamLight", dream.transform, 0f, 42f, -0.1f);
         Make.Box(end, 30f, 2f, true);
         Make.Add<TriggerEndDream>(end);
         dream.SetActive(false);
@@ -143,50 +128,41 @@ public static partial class Scenes
 
     /// <summary>
     /// The final devil on the Final island; talking to it takes the player to the final place,
-    /// where the lover may wait and walking west starts the credits (FinalIslandManager).
+    /// where the lover may wait and walking west starts the credits (FinalIslandManager). The home
+    /// island carries the music it plays.
     /// </summary>
-    static GameObject FinalDevil(World w, Transform final)
+    static GameObject FinalDevil(World w, Transform home, Transform final)
     {
-        GameObject place = Make.Obj("FinalPlace", null, FinalPlace.x, FinalPlace.y, 1f);
-        Make.Sprite(place, "finalGround");
+        GameObject place = Sprite("FinalPlace", "finalGround", null, FinalPlace.x, FinalPlace.y, 1f);
         Make.Circle(place, 20f, true);
         Make.Add<OnIslandScript>(place).dontCheckSwimming = true;
-        GameObject bg = Make.Obj("FinalBackground", place.transform, 0f, 0f, 2f);
+        GameObject bg = Sprite("FinalBackground", "finalBackground", place.transform, 0f, 0f, 2f);
         bg.transform.localScale = new Vector3(200f, 200f, 1f);
-        Make.Sprite(bg, "finalBackground");
-        GameObject trees = Make.Obj("FinalTrees", place.transform, 4f, 4f, -0.1f);
-        Make.Sprite(trees, "finalTrees");
+        GameObject trees = Sprite("FinalTrees", "finalTrees", place.transform, 4f, 4f, -0.1f);
 
         GameObject lover = Make.Obj("Lover", place.transform, -1.5f, 1.5f, -1.2f);
-        Make.Circle(lover, 1.5f, true);
-        Make.Add<Interact>(lover);
         PersonParts(lover).mainColor = Clr.pink;
-        NPC npc = Make.Add<NPC>(lover);
-        npc.linesEN = new[] { "..." };
-        npc.linesTR = new[] { "..." };
+        NPC npc = Talker(lover, 1.5f, new[] { "..." }, new[] { "..." });
         npc.talkOnlyOnce = true;
         LoveInterestEnd loverEnd = Make.Add<LoveInterestEnd>(lover);
         loverEnd.npc = npc;
-        loverEnd.music = Music(lover, "loverEnding", 60f);
+        loverEnd.music = Loop(lover, AudioType.Music, "loverEnding", 60f, false);
         lover.SetActive(false);
 
         GameObject devil = Make.Obj("DevilFinal", final, -8f, 0f, -1.2f);
         Make.Circle(devil, 1.5f, true);
         Make.Add<Interact>(devil);
-        Person person = PersonParts(devil);
-        person.mainColor = Clr.redDark;
-        person.eyeColor = Clr.yellow;
+        DevilPerson(devil);
         DevilFinal d = Make.Add<DevilFinal>(devil);
         d.finalIsland = place.transform;
         d.lover = lover;
-        d.homeMusic = Music(Child(w.islands, "Home").gameObject, "homeMusic", 60f);
+        d.homeMusic = Loop(home.gameObject, AudioType.Music, "homeMusic", 60f, false);
 
         FinalIslandManager m = Make.Add<FinalIslandManager>(place);
         m.minX = Make.Obj("FinalMinX", place.transform, -3f, 0f, 0f);
         m.maxX = Make.Obj("FinalMaxX", place.transform, -6f, 0f, 0f);
         m.bg = Make.Add<TintScript>(bg);
-        GameObject stars = Make.Obj("CreditsStars", null, 0f, 0f, -2f);
-        Make.Sprite(stars, "creditsStars");
+        GameObject stars = Sprite("CreditsStars", "creditsStars", null, 0f, 0f, -2f);
         stars.SetActive(false);
         m.enableOnEnd = new[] { stars };
         m.disableOnEnd = new[] { trees };
@@ -195,21 +171,14 @@ public static partial class Scenes
         m.image.color = new Color(0f, 0f, 0f, 0f);
         m.credits0 = Credits("Credits0", w.canvas, "Credits");
         m.credits1 = Credits("Credits1", w.canvas, "The End");
-        m.lastScene = Make.Obj("FinalLastScene", place.transform, -8f, 0f, -0.1f);
-        Make.Sprite(m.lastScene, "finalLastScene");
+        m.lastScene = Sprite("FinalLastScene", "finalLastScene", place.transform, -8f, 0f, -0.1f);
         m.lastScene.SetActive(false);
-        m.enableToEndAfterCredits = Make.Obj("FinalLight", null, FinalPlace.x - 8f, FinalPlace.y, -0.2f);
-        Make.Sprite(m.enableToEndAfterCredits, "finalLight");
+        m.enableToEndAfterCredits = Sprite("FinalLight", "finalLight", null, FinalPlace.x - 8f, FinalPlace.y, -0.2f);
         m.enableToEndAfterCredits.SetActive(false);
-        Music(place, "creditsMusic", 120f);
-        m.audioDreamBreathe = Music(Make.Obj("DreamBreathe", place.transform), "dreamBreathe", 10f);
-        m.audioDreamBreathe.type = AudioType.Ambient;
-        m.audioDreamBreathe.playOnAwake = true;
+        Loop(place, AudioType.Music, "creditsMusic", 120f, false);
+        m.audioDreamBreathe = Loop(Make.Obj("DreamBreathe", place.transform), AudioType.Ambient, "dreamBreathe", 10f);
 
-        ObjectPool strips = Make.Add<ObjectPool>(place);
-        strips.poolType = ObjectPool.PoolType.Other;
-        strips.NoOfObjects = 40;
-        strips.objectPrefab = Asset("Strip", () =>
+        Pool(place, ObjectPool.PoolType.Other, Asset("Strip", () =>
         {
             GameObject strip = Sprite("Strip", "strip");
             Make.Add<TintScript>(strip);
@@ -218,24 +187,8 @@ public static partial class Scenes
             s.xOffset = 15f;
             s.yOffset = 8f;
             return strip;
-        });
+        }), 40);
         return devil;
-    }
-
-    static Transform Child(Transform parent, string name)
-    {
-        foreach (Transform t in parent) if (t.name == name) return t;
-        return null;
-    }
-
-    static WelnoriaAudioSource Music(GameObject go, string clip, float seconds)
-    {
-        WelnoriaAudioSource a = Make.Add<WelnoriaAudioSource>(go);
-        a.type = AudioType.Music;
-        a.clips = new[] { Make.Clip(clip, seconds) };
-        a.loop = true;
-        a.playOnAwake = false;
-        return a;
     }
 
     static RectTransform Credits(string name, Transform canvas, string text)

@@ -13,21 +13,12 @@ public static partial class Scenes
     static void IslandGoods(IslandContainer island)
     {
         Transform t = island.transform;
-        foreach (Vector2 p in new[] { new Vector2(0.2f, -10f), new Vector2(-0.2f, -8f) })
-        {
-            GameObject fruit = Object.Instantiate(Asset("Fruit", FruitPrefab), t);
-            fruit.name = "Fruit";
-            fruit.transform.localPosition = new Vector3(p.x, p.y, -0.1f);
-        }
-        GameObject gold1 = Object.Instantiate(Asset("gold1", () => GoldPrefab("gold1", 1)), t);
-        gold1.name = "Gold";
-        gold1.transform.localPosition = new Vector3(-0.2f, -9f, -0.1f);
-        GameObject gold5 = Object.Instantiate(Asset("gold5", () => GoldPrefab("gold5", 5)), t);
-        gold5.name = "Gold";
-        gold5.transform.localPosition = new Vector3(0.2f, -7f, -0.1f);
+        Copy(FruitPrefab, t, 0.2f, -10f, -0.1f).name = "Fruit";
+        Copy(FruitPrefab, t, -0.2f, -8f, -0.1f).name = "Fruit";
+        Copy(GoldPrefab(1), t, -0.2f, -9f, -0.1f).name = "Gold";
+        Copy(GoldPrefab(5), t, 0.2f, -7f, -0.1f).name = "Gold";
 
-        GameObject bucket = Make.Obj("FoundBucket", t, 0f, -5.5f, -0.1f);
-        Make.Sprite(bucket, "bucket");
+        GameObject bucket = Sprite("FoundBucket", "bucket", t, 0f, -5.5f, -0.1f);
         Make.Add<TintScript>(bucket);
         Make.Circle(bucket, 0.5f, true);
         Make.Add<Interact>(bucket);
@@ -64,11 +55,7 @@ public static partial class Scenes
     {
         GameObject go = Make.Obj("SeaEvent_" + type, parent, position.x, position.y, 0f);
         Make.Circle(go, 30f, true);
-        WelnoriaAudioSource music = Make.Add<WelnoriaAudioSource>(go);
-        music.type = AudioType.Music;
-        music.clips = new[] { Make.Clip("music_" + type, 30f) };
-        music.playOnAwake = false;
-        music.volume = 0.8f;
+        Sounds(go, AudioType.Music, new[] { Make.Clip("music_" + type, 30f) }).volume = 0.8f;
         SeaEvent e = Make.Add<SeaEvent>(go);
         e.type = type;
         e.id = id;
