@@ -39,7 +39,6 @@ public class CircularWave : MonoBehaviour {
 
     void Awake() {
         instance = this;
-        state = State.Off;
     }
 
     void Start() {
@@ -50,7 +49,6 @@ public class CircularWave : MonoBehaviour {
     void Update() {
         switch (state) {
         case State.Off:
-            alpha = 0f;
             if (isOn) {
                 state = State.On;
                 enableObject.SetActive(true);

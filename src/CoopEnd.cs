@@ -56,7 +56,6 @@ public class CoopEnd : MonoBehaviour {
 
     void End() {
         ending = true;
-        timer = 0f;
         CameraScript.flashColor(Color.white);
         Achievement.Get(Game.noOfPlayers > 1 ? Achievement.beatCoopMulti : Achievement.beatCoopSingle).Achieve(false);
         if (Game.lang == Lang.TR) {

@@ -13,7 +13,7 @@ public class DreamsControl : MonoBehaviour {
     /// </summary>
     public static bool isDreamActive;
     static DreamsControl instance;
-    static int currentDream = -1;
+    static int currentDream;
 
     /// <summary>
     /// One set piece per dream number, each inactive in the scene.
@@ -32,13 +32,11 @@ public class DreamsControl : MonoBehaviour {
         instance = this;
         // The flag is static, so a dream cut short by a scene change must not outlive its scene.
         isDreamActive = false;
-        currentDream = -1;
     }
 
     void OnDestroy() {
         if (instance == this) {
             isDreamActive = false;
-            currentDream = -1;
         }
     }
 
@@ -72,7 +70,6 @@ public class DreamsControl : MonoBehaviour {
         }
         CameraScript.flashColor(Color.white);
         isDreamActive = false;
-        currentDream = -1;
     }
 
     /// <summary>

@@ -19,8 +19,7 @@ public static class Geometry {
     /// As createVector2, with z = 0, so a depth can be added with Vector3.forward.
     /// </summary>
     public static Vector3 createVector3(float angle, float length) {
-        float radians = angle * Mathf.Deg2Rad;
-        return new Vector3(Mathf.Cos(radians) * length, Mathf.Sin(radians) * length, 0f);
+        return createVector2(angle, length);
     }
 
     /// <summary>
@@ -38,10 +37,7 @@ public static class Geometry {
     /// v rescaled on the x-y plane to the given length, with z = 0. A zero vector stays zero.
     /// </summary>
     public static Vector3 normalizeVector3(Vector3 v, float length) {
-        float l = lengthOfVector3(v);
-        if (l == 0f)
-            return Vector3.zero;
-        return new Vector3(v.x * length / l, v.y * length / l, 0f);
+        return normalizeVector2(v, length);
     }
 
     /// <summary>
@@ -58,7 +54,7 @@ public static class Geometry {
     /// Direction of v on the x-y plane in degrees, in [0, 360); z is ignored.
     /// </summary>
     public static float angleOfVector3(Vector3 v) {
-        return angleOfVector2(new Vector2(v.x, v.y));
+        return angleOfVector2(v);
     }
 
     /// <summary>
@@ -93,7 +89,7 @@ public static class Geometry {
     /// food place.
     /// </summary>
     public static float lengthOfVector3(Vector3 v) {
-        return Mathf.Sqrt(v.x * v.x + v.y * v.y);
+        return lengthOfVector2(v);
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
-using UnityEngine;
+using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Drives the menu buttons of one menu object: a pointer moved by the vertical input of the
@@ -65,6 +66,11 @@ public class MenuHandler : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
+        clearPresses();
+    }
+
+    private void clearPresses()
+    {
         for (int i = 0; i < buttons.Count; i++)
         {
             buttons[i].pressed = false;
@@ -123,8 +129,8 @@ public class MenuHandler : MonoBehaviour
             mouseHolding = hovered != -1 && hovered == pointer && Game.mouse;
         }
 
-        bool pressedNow = (!skip && justPressed()) || mouseClicked;
-        bool pressingNow = holding() || mouseHolding;
+        bool pressedNow = (!skip && interactButton(Input.GetButtonDown)) || mouseClicked;
+        bool pressingNow = interactButton(Input.GetButton) || mouseHolding;
 
         int pressedIndex = -1;
         for (int i = 0; i < buttons.Count; i++)
@@ -132,16 +138,12 @@ public class MenuHandler : MonoBehaviour
             WelnoriaButton button = buttons[i];
             bool pointed = i == pointer && button.pressable();
             button.menuButtonOver = i == pointer;
-            // pressed plays the press sound on every true assignment, so it is set true only on
-            // the frame of the press.
-            if (pointed && pressedNow)
+            // pressed plays the press sound on every true assignment, so it is true only on the
+            // frame of the press.
+            button.pressed = pointed && pressedNow;
+            if (button.pressed)
             {
-                button.pressed = true;
                 pressedIndex = i;
-            }
-            else if (button.pressed)
-            {
-                button.pressed = false;
             }
             button.pressing = pointed && pressingNow;
         }
@@ -166,10 +168,6 @@ public class MenuHandler : MonoBehaviour
     private void step(int dir)
     {
         int count = buttons.Count;
-        if (count == 0)
-        {
-            return;
-        }
         int p = pointer;
         if (p < 0 || p >= count)
         {
@@ -220,44 +218,27 @@ public class MenuHandler : MonoBehaviour
         return 0f;
     }
 
-    private bool justPressed()
+    /// <summary>
+    /// The press buttons of this menu's controller, read with button (Input.GetButtonDown for a
+    /// new press, Input.GetButton for a held one), split by device as verticalAxis is.
+    /// </summary>
+    private bool interactButton(Func<string, bool> button)
     {
         if (controller == PlayerScript.Controller.Everything)
         {
-            return Input.GetButtonDown(InputStr.Interact) || Input.GetButtonDown(InputStr.Submit) || Input.GetButtonDown(InputStr.interactJoystick);
+            return button(InputStr.Interact) || button(InputStr.Submit) || button(InputStr.interactJoystick);
         }
         if (controller == PlayerScript.Controller.Keyboard)
         {
             if (Menu.numberOfKeyboardPlayers < 2)
             {
-                return Input.GetButtonDown(InputStr.Interact) || Input.GetButtonDown(InputStr.Submit);
+                return button(InputStr.Interact) || button(InputStr.Submit);
             }
-            return Input.GetButtonDown(InputStr.InteractKeyboard(controllerId));
+            return button(InputStr.InteractKeyboard(controllerId));
         }
         if (controller == PlayerScript.Controller.Controller)
         {
-            return Input.GetButtonDown(InputStr.InteractJoystick(controllerId));
-        }
-        return false;
-    }
-
-    private bool holding()
-    {
-        if (controller == PlayerScript.Controller.Everything)
-        {
-            return Input.GetButton(InputStr.Interact) || Input.GetButton(InputStr.Submit) || Input.GetButton(InputStr.interactJoystick);
-        }
-        if (controller == PlayerScript.Controller.Keyboard)
-        {
-            if (Menu.numberOfKeyboardPlayers < 2)
-            {
-                return Input.GetButton(InputStr.Interact) || Input.GetButton(InputStr.Submit);
-            }
-            return Input.GetButton(InputStr.InteractKeyboard(controllerId));
-        }
-        if (controller == PlayerScript.Controller.Controller)
-        {
-            return Input.GetButton(InputStr.InteractJoystick(controllerId));
+            return button(InputStr.InteractJoystick(controllerId));
         }
         return false;
     }
@@ -273,10 +254,8 @@ public class MenuHandler : MonoBehaviour
         for (int i = 0; i < buttons.Count; i++)
         {
             buttons[i].enabled = enabled;
-            buttons[i].pressed = false;
-            buttons[i].pressing = false;
-            buttons[i].menuButtonOver = false;
         }
+        clearPresses();
     }
 
     /// <summary>
@@ -286,11 +265,8 @@ public class MenuHandler : MonoBehaviour
     public void OpenMenu(GameObject menu)
     {
         MenuHandler next = menu.GetComponent<MenuHandler>();
-        scriptsEnabled(false);
-        GetComponent<CanvasGroup>().alpha = 0f;
-        menu.GetComponent<CanvasGroup>().alpha = 1f;
         next.previousMenu = this;
-        next.scriptsEnabled(true);
+        switchTo(next);
     }
 
     /// <summary>
@@ -299,13 +275,17 @@ public class MenuHandler : MonoBehaviour
     /// </summary>
     public void Back()
     {
-        if (previousMenu == null)
+        if (previousMenu != null)
         {
-            return;
+            switchTo(previousMenu);
         }
+    }
+
+    private void switchTo(MenuHandler next)
+    {
         scriptsEnabled(false);
         GetComponent<CanvasGroup>().alpha = 0f;
-        previousMenu.GetComponent<CanvasGroup>().alpha = 1f;
-        previousMenu.scriptsEnabled(true);
+        next.GetComponent<CanvasGroup>().alpha = 1f;
+        next.scriptsEnabled(true);
     }
 }

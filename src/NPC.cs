@@ -106,7 +106,6 @@ public class NPC : MonoBehaviour {
     NPCText bubble;
     bool bubbleFromPool;
 
-    bool captured;
     bool captureBefore;
     bool wasPressing;
     bool interactArmed = true;
@@ -265,7 +264,6 @@ public class NPC : MonoBehaviour {
 
         // The bound player stays at the NPC until the talk ends.
         if (interact != null && player != null) {
-            captured = true;
             captureBefore = interact.capturePlayer;
             interact.capturePlayer = true;
         }
@@ -354,8 +352,7 @@ public class NPC : MonoBehaviour {
     void endTalk(bool completed) {
         releaseBubble();
         currentlyTalkingNPCs.Remove(this);
-        if (captured) {
-            captured = false;
+        if (interact != null && talkingPlayer != null) {
             interact.capturePlayer = captureBefore;
         }
         if (loveInterest != null) {
@@ -406,58 +403,56 @@ public class NPC : MonoBehaviour {
         linesDone();
     }
 
+    /// <summary>
+    /// Sells what the offer is for: the boat while unsold, else the boat items (if they all fit on
+    /// the players' boat), else the resources.
+    /// </summary>
     bool sell(PlayerScript buyer) {
-        if (boatToSell != null && !soldBoat) {
-            if (ResourceManager.gold < costOfItem) {
-                showMessage("You don't have enough gold.", "Yeterince altının yok.");
-                return false;
-            }
-            pay(buyer);
-            soldBoat = true;
-            // The bought boat becomes the players' boat.
-            BoatScript.instance = boatToSell.GetComponent<BoatScript>();
-            return true;
+        bool sellsBoat = boatToSell != null && !soldBoat;
+        if (!sellsBoat && !boatItemsFit()) {
+            showMessage("There is no room for it on your boat.", "Salında buna yer yok.");
+            return false;
         }
-
-        if (boatItemToSell.Count > 0) {
-            for (int i = 0; i < boatItemToSell.Count; i++) {
-                int count = 0;
-                for (int j = 0; j < boatItemToSell.Count; j++) {
-                    if (boatItemToSell[j] == boatItemToSell[i]) {
-                        count++;
-                    }
-                }
-                if (!BoatScript.instance.newItemWillFitBoat(boatItemToSell[i], count)) {
-                    showMessage("There is no room for it on your boat.", "Salında buna yer yok.");
-                    return false;
-                }
-            }
-            if (ResourceManager.gold < costOfItem) {
-                showMessage("You don't have enough gold.", "Yeterince altının yok.");
-                return false;
-            }
-            pay(buyer);
-            for (int i = 0; i < boatItemToSell.Count; i++) {
-                BoatScript.addToItems(boatItemToSell[i], 1);
-            }
-            return true;
-        }
-
         if (ResourceManager.gold < costOfItem) {
             showMessage("You don't have enough gold.", "Yeterince altının yok.");
             return false;
         }
-        pay(buyer);
-        for (int i = 0; i < resourceToSell.Count; i++) {
-            buyer.resourceManager.add(resourceToSell[i], ResourceAmountPerSale);
+        if (costOfItem > 0) {
+            buyer.resourceManager.add(ResourceType.money, -costOfItem);
+        }
+
+        if (sellsBoat) {
+            soldBoat = true;
+            // The bought boat becomes the players' boat.
+            BoatScript.instance = boatToSell.GetComponent<BoatScript>();
+        } else if (boatItemToSell.Count > 0) {
+            for (int i = 0; i < boatItemToSell.Count; i++) {
+                BoatScript.addToItems(boatItemToSell[i], 1);
+            }
+        } else {
+            for (int i = 0; i < resourceToSell.Count; i++) {
+                buyer.resourceManager.add(resourceToSell[i], ResourceAmountPerSale);
+            }
         }
         return true;
     }
 
-    void pay(PlayerScript buyer) {
-        if (costOfItem > 0) {
-            buyer.resourceManager.add(ResourceType.money, -costOfItem);
+    /// <summary>
+    /// Whether the boat has room for every item sold, counting the copies of each item together.
+    /// </summary>
+    bool boatItemsFit() {
+        for (int i = 0; i < boatItemToSell.Count; i++) {
+            int count = 0;
+            for (int j = 0; j < boatItemToSell.Count; j++) {
+                if (boatItemToSell[j] == boatItemToSell[i]) {
+                    count++;
+                }
+            }
+            if (!BoatScript.instance.newItemWillFitBoat(boatItemToSell[i], count)) {
+                return false;
+            }
         }
+        return true;
     }
 
     void showMessage(string en, string tr) {
@@ -545,7 +540,7 @@ public class NPC : MonoBehaviour {
             selectedYes = false;
         }
 
-        if (Cursor.visible && MousePosition.xScreen != lastMouseXScreen && bubble != null) {
+        if (Cursor.visible && MousePosition.xScreen != lastMouseXScreen) {
             lastMouseXScreen = MousePosition.xScreen;
             selectedYes = MousePosition.x < bubble.transform.position.x;
         }

@@ -150,9 +150,7 @@ public class SpriteEffect : MonoBehaviour {
         for (int i = 0; i < count; i++) {
             GameObject go = new GameObject(effect + " of " + source.gameObject.name);
             go.transform.SetParent(source.transform, false);
-            SpriteRenderer copy = go.AddComponent<SpriteRenderer>();
-            copy.sprite = source.sprite;
-            copies.Add(copy);
+            copies.Add(go.AddComponent<SpriteRenderer>());
         }
     }
 

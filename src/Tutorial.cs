@@ -32,13 +32,7 @@ public class Tutorial : MonoBehaviour {
             }
             gamepad = controller == PlayerScript.Controller.Controller;
         }
-        setActive(keyboardPrompt, show && !gamepad);
-        setActive(controllerPrompt, show && gamepad);
-    }
-
-    static void setActive(GameObject prompt, bool active) {
-        if (prompt.activeSelf != active) {
-            prompt.SetActive(active);
-        }
+        keyboardPrompt.SetActive(show && !gamepad);
+        controllerPrompt.SetActive(show && gamepad);
     }
 }

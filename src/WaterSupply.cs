@@ -20,7 +20,7 @@ public class WaterSupply : MonoBehaviour {
     void Update() {
         if (interact.player != null) {
             // The prompt shows while there is something to do: drink, or fill the bucket.
-            interact.tutorialOn = interact.player.resourceManager.thirst < 95 || (BoatScript.noOfBuckets > 0 && ResourceManager.water < 100);
+            interact.tutorialOn = interact.player.resourceManager.thirst < 95 || bucketCanFill();
             if (interact.ing) {
                 use(interact.player);
             }
@@ -29,10 +29,14 @@ public class WaterSupply : MonoBehaviour {
 
     void use(PlayerScript player) {
         player.drinkWaterFromSupply();
-        if (BoatScript.noOfBuckets > 0 && ResourceManager.water < 100) {
+        if (bucketCanFill()) {
             player.resourceManager.add(ResourceType.water, FillRate * Game.dt);
             player.playCollectWaterSound();
         }
+    }
+
+    static bool bucketCanFill() {
+        return BoatScript.noOfBuckets > 0 && ResourceManager.water < 100;
     }
 
     /// <summary>

@@ -25,20 +25,19 @@ public class WelnoriaColorChanger : MonoBehaviour {
     }
 
     void Update() {
-        timer += Game.dt;
         // Wrapping keeps the timer small, so the hue does not lose precision over a long game.
-        if (timer >= period)
-            timer %= period;
+        timer = (timer + Game.dt) % period;
         tint.changingColor = getColor(timer / period, MinChannel);
     }
 
     /// <summary>
     /// A fully bright colour on the hue circle, where position runs red (0), yellow, green, cyan,
-    /// blue, magenta and back to red at 1; whole turns are ignored, so 1.5 is cyan. Every channel
-    /// lies between min and 1: 0 gives the pure colours, higher values paler ones.
+    /// blue, magenta and back to red at 1; whole turns are ignored, so 1.5 is cyan (position is
+    /// never negative). Every channel lies between min and 1: 0 gives the pure colours, higher
+    /// values paler ones.
     /// </summary>
     public static Color getColor(float position, float min) {
-        float h = (position % 1f + 1f) % 1f * 6f;
+        float h = position % 1f * 6f;
         int sector = Mathf.FloorToInt(h);
         float f = h - sector;
         float up = min + (1f - min) * f;
