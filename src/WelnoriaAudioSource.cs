@@ -46,7 +46,7 @@ public class WelnoriaAudioSource : MonoBehaviour {
     public bool loop;
     public bool playOnAwake = true;
 
-    public AudioSource audioSource { get; private set; }
+    public AudioSource audioSource;
 
     public bool isPlaying {
         get { return audioSource.isPlaying; }

@@ -15,7 +15,7 @@ static class World
     {
         Host.Reset();
         Input.ResetAll();
-        Debug.ClearForTests();
+        Debug.logs.Clear();
         Debug.logToConsole = false;
         Application.quitRequested = false;
         Application.systemLanguage = SystemLanguage.English;

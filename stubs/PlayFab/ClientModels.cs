@@ -27,6 +27,5 @@ namespace PlayFab.ClientModels
 
     public class WriteEventResponse
     {
-        public string EventId;
     }
 }

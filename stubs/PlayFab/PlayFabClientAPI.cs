@@ -55,7 +55,7 @@ namespace PlayFab
 
         /// <summary>
         /// Records the event (a copy of its name and body) in WrittenEvents and answers the result
-        /// callback, if one is given, with the event's index as id.
+        /// callback, if one is given.
         /// </summary>
         public static void WritePlayerEvent(WriteClientPlayerEventRequest request, Action<WriteEventResponse> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
         {
@@ -64,7 +64,7 @@ namespace PlayFab
                 EventName = request.EventName,
                 Body = request.Body == null ? null : new Dictionary<string, object>(request.Body),
             });
-            resultCallback?.Invoke(new WriteEventResponse { EventId = (WrittenEvents.Count - 1).ToString("X16") });
+            resultCallback?.Invoke(new WriteEventResponse());
         }
     }
 }

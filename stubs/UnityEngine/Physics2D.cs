@@ -68,9 +68,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public Collider2D otherCollider;
         public Rigidbody2D rigidbody;
-        public Vector2 relativeVelocity;
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
         public Transform transform { get { return gameObject.transform; } }
     }
@@ -158,12 +156,7 @@ namespace UnityEngine
             if (self.m_destroyed || !self.m_gameObject.activeInHierarchy) return;
             string message = (trigger ? "OnTrigger" : "OnCollision") + phase;
             object arg = other;
-            if (!trigger)
-            {
-                Rigidbody2D orb = other.m_destroyed ? null : other.attachedRigidbody, srb = self.attachedRigidbody;
-                arg = new Collision2D { collider = other, otherCollider = self, rigidbody = orb,
-                    relativeVelocity = (orb != null ? orb.velocity : Vector2.zero) - (srb != null ? srb.velocity : Vector2.zero) };
-            }
+            if (!trigger) arg = new Collision2D { collider = other, rigidbody = other.m_destroyed ? null : other.attachedRigidbody };
             Host.SendToObject(self.m_gameObject, message, arg);
             Rigidbody2D rb = self.attachedRigidbody;
             if (rb != null && rb.m_gameObject != self.m_gameObject) Host.SendToObject(rb.m_gameObject, message, arg);

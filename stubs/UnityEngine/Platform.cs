@@ -13,22 +13,18 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        // host: messages kept for tests; logToConsole off silences the console echo.
+        // host: Log messages kept for tests; logToConsole off silences the console echo.
         public static readonly List<string> logs = new List<string>();
-        public static readonly List<string> warnings = new List<string>();
-        public static readonly List<string> errors = new List<string>();
         public static bool logToConsole = true;
 
         public static void Log(object message) => Write(logs, "Log", message);
-        public static void LogWarning(object message) => Write(warnings, "Warning", message);
-        public static void LogError(object message) => Write(errors, "Error", message);
-
-        public static void ClearForTests() { logs.Clear(); warnings.Clear(); errors.Clear(); }
+        public static void LogWarning(object message) => Write(null, "Warning", message);
+        public static void LogError(object message) => Write(null, "Error", message);
 
         private static void Write(List<string> list, string kind, object message)
         {
             string text = message == null ? "Null" : message.ToString();
-            list.Add(text);
+            list?.Add(text);
             if (logToConsole) Console.Error.WriteLine("[Unity " + kind + "] " + text);
         }
     }
