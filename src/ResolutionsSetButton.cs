@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Selector cycling through Screen.resolutions and showing the chosen one; it only shows the
-/// choice.
+/// Selector cycling through Screen.resolutions, showing the chosen one and applying it.
 /// </summary>
 public class ResolutionsSetButton : MonoBehaviour
 {
@@ -45,6 +44,7 @@ public class ResolutionsSetButton : MonoBehaviour
                 {
                     resIndex += Screen.resolutions.Length;
                 }
+                Screen.SetResolution(Screen.resolutions[resIndex].width, Screen.resolutions[resIndex].height, Screen.fullScreen);
             }
             if (button.positiveButton.pressed)
             {
@@ -53,6 +53,7 @@ public class ResolutionsSetButton : MonoBehaviour
                 {
                     resIndex = 0;
                 }
+                Screen.SetResolution(Screen.resolutions[resIndex].width, Screen.resolutions[resIndex].height, Screen.fullScreen);
             }
             if (Game.lang == Lang.EN)
             {

@@ -64,7 +64,7 @@ public class SettingsTests
     }
 
     // J10 a, c, d in a game: F10/F9 step through the resolutions (wrapping), F12 toggles full screen;
-    // in the pause menu's settings the resolution stepper only shows its choice, the interface zoom
+    // in the pause menu's settings the resolution stepper shows and applies its choice, the interface zoom
     // scales the canvas and is saved, and turning camera zoom off makes the zoom keys do nothing.
     [Fact]
     public void ResolutionKeysAndThePauseMenuSettingsWorkInAGame()
@@ -90,7 +90,7 @@ public class SettingsTests
         Assert.True(settings.scriptEnabled);
         Press(settings, "ResolutionPlus");
         Assert.Equal("Resolution:\n" + list[0].width + "x" + list[0].height, World.Find<Text>("ResolutionLabel").text);
-        Assert.Equal(list[list.Length - 1].width, Screen.width);
+        Assert.Equal((list[0].width, list[0].height), (Screen.width, Screen.height));
 
         Press(settings, "InterfaceZoomPlus");
         Assert.Equal(900f, World.Find<CanvasScaler>("Canvas").referenceResolution.x);
@@ -113,7 +113,8 @@ public class SettingsTests
 
     // J10 b, c and J11 in the main menu: the volume steppers change the volume of the playing music and
     // of a playing effect (a button's press sound, which then ends by itself); the interface zoom is only
-    // stored there; quitting saves the global settings, and the next run's logo loads them.
+    // stored there; the resolution stepper applies its choice; quitting saves the global settings, and
+    // the next run's logo loads them.
     [Fact]
     public void MainMenuSettingsApplyAtOnceAndQuitSavesThemForTheNextRun()
     {
@@ -145,6 +146,10 @@ public class SettingsTests
         Assert.Equal(700, PlayerPrefs.GetInt("canvasWidth", 0));
         Assert.Equal("Interface Zoom:\n114%", World.Find<Text>("InterfaceZoomLabel").text);
         Assert.StartsWith("Interface zoom is only applied in game.", World.Find<Text>("InterfaceZoomShortText").text);
+        Press(settings, "ResolutionPlus");
+        Press(settings, "ResolutionPlus");
+        Assert.Equal("Resolution:\n1366x768", World.Find<Text>("ResolutionLabel").text);
+        Assert.Equal((1366, 768), (Screen.width, Screen.height));
         Assert.Empty(Host.exceptions);
 
         Host.Broadcast("OnApplicationQuit");
@@ -152,7 +157,7 @@ public class SettingsTests
         Assert.Equal(0.75f, PlayerPrefs.GetFloat("audioLevel:sfxVolume", 0f));
         Assert.Equal(1, PlayerPrefs.GetInt("lang", -1));
         Assert.Equal(0, PlayerPrefs.GetInt("debugDisableTutorials", -1));
-        Assert.Equal(1920, PlayerPrefs.GetInt("graphicOption:resolutionWidth", 0));
+        Assert.Equal(1366, PlayerPrefs.GetInt("graphicOption:resolutionWidth", 0));
 
         string file = PlayerPrefs.path;
         World.Fresh();
@@ -161,6 +166,7 @@ public class SettingsTests
         Scenes.Register();
         Host.LoadSceneNow(0);
         Assert.Equal(new[] { 1f, 0.75f, 1f, 0.75f }, Volumes());
+        Assert.Equal((1366, 768), (Screen.width, Screen.height));
         Assert.Empty(Host.exceptions);
     }
 
