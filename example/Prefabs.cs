@@ -151,10 +151,11 @@ public static partial class Scenes
         return go;
     });
 
-    /// <summary>A fish: three tinted parts (front, body, tail) and the sprite sets of its five kinds.</summary>
+    /// <summary>A fish, tagged Food: three tinted parts (front, body, tail) and the sprite sets of its five kinds.</summary>
     static GameObject FishObject(string name, bool jumpOverBoat)
     {
         GameObject go = Make.Obj(name);
+        go.tag = "Food";
         Make.Circle(go, 0.3f, true);
         FishScript fish = Make.Add<FishScript>(go);
         fish.jumpOverBoat = jumpOverBoat;

@@ -73,6 +73,24 @@ public class BoatLifeTests
         Assert.True(fish.isFood);
         Assert.True(Flat(fish.transform.position, boat.foodPlace()) < 0.1f);   // hopping on the spot
         Assert.NotNull(fish.GetComponent<Interact>());           // edible
+
+        // A second catch: both fish count as the boat's food, and a save and load keeps them.
+        Game.timeSpeed = 1f;
+        World.Tap(InputStr.Interact);
+        World.Tap(InputStr.Interact);
+        Host.Run(2f);
+        FishScript second = FishScript.create(1);
+        hook = rod.fishCatchingCollisionBox.transform.position;
+        second.transform.position = new Vector3(hook.x, hook.y, second.transform.position.z);
+        Host.Run(0.1f);
+        World.Tap(InputStr.Interact);
+        Game.timeSpeed = 4f;
+        Host.Run(3f);
+        Assert.Equal(2, boat.foodCount());
+        GameState.Save();
+        GameState.Load();
+        Host.Step();
+        Assert.Equal((2, 2), (boat.foodCount(), boat.fishCount));
         Assert.Empty(Host.exceptions);
     }
 
