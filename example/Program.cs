@@ -1,12 +1,14 @@
 // The start: a console program that does the engine's part. It registers the scene builders and the
-// Resources prefabs (Scenes.Register), loads scene 0, then steps frames of 1/60 s, feeding typed keys
+// Resources prefabs (Scenes.Register), loads scene 0 (or the one given), then steps frames of 1/60 s, feeding typed keys
 // to the game's input names (InputStr) and printing what the UI's texts show whenever it changes.
 //
-// Run: dotnet run --project example [-- --log]      (--log also shows the engine log on stderr)
+// Run: dotnet run --project example [-- [N] [--log]]   (N: the build index to open first instead of 0,
+// e.g. 4 the demo end card, 5 the text menu; --log also shows the engine log on stderr)
 //
 // Keys (both modes): up/down/left/right arrows and w/a/s/d walk (Horizontal/Vertical; the arrows also
 // drive the second keyboard player's axes, WASD the first's); enter = Submit + Interact; space =
-// Interact; esc = Cancel (skip the logo, back out of customization, pause/unpause); m = Magic;
+// Interact; u = the second keyboard player's interact and i its magic (InteractKeyboard(1), Magic(1));
+// esc = Cancel (skip the logo, back out of customization, pause/unpause); m = Magic;
 // o/p = zoom in/out (ZoomKeyboard); + and - = faster/slower time (TimeSpeedKeyboard); f9, f10, f12 and
 // any other letter or digit are passed on as raw keys.
 //
@@ -62,7 +64,9 @@ public static class Program
         Console.OutputEncoding = System.Text.Encoding.UTF8;
 
         Scenes.Register();
-        Host.LoadSceneNow(0);
+        int first = 0;
+        foreach (string a in args) if (int.TryParse(a, out int n)) first = n;
+        Host.LoadSceneNow(first);
         Report();
 
         if (Console.IsInputRedirected) RunScript(Console.In);
@@ -79,7 +83,7 @@ public static class Program
     static void RunInteractive()
     {
         Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop = true; };
-        Console.WriteLine("Keys: arrows/WASD walk, Enter submit+interact, Space interact, Esc cancel/pause, M magic, O/P zoom, +/- time. Ctrl+C quits.");
+        Console.WriteLine("Keys: arrows/WASD walk, Enter submit+interact, Space interact, Esc cancel/pause, M magic, U/I second keyboard player's interact/magic, O/P zoom, +/- time. Ctrl+C quits.");
         Stopwatch clock = Stopwatch.StartNew();
         double next = 0;
         while (!stop && !Application.quitRequested)
@@ -227,9 +231,11 @@ public static class Program
         Input.SetButton(InputStr.Submit, enter);
         Input.SetButton(InputStr.Interact, enter || space);
         Input.SetButton(InputStr.InteractKeyboard(0), space);
+        Input.SetButton(InputStr.InteractKeyboard(1), held.Contains("u"));
         Input.SetButton(InputStr.Cancel, held.Contains("esc"));
         Input.SetButton(InputStr.magic, held.Contains("m"));
         Input.SetButton(InputStr.Magic(0), held.Contains("m"));
+        Input.SetButton(InputStr.Magic(1), held.Contains("i"));
         Input.SetButton(InputStr.Mouse, mouseDown);
         Input.SetMouseButton(0, mouseDown);
 

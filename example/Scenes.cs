@@ -1,5 +1,5 @@
 // The start: the scenes the game's code loads by build index (0 logo, 1 menu, 2 story, 3 random map,
-// 4 the demo's end card), built in code with the real components and their inspector fields, and the
+// 4 the demo's end card, 5 the older build's text menu), built in code with the real components and their inspector fields, and the
 // prefabs that Game.Awake loads from Resources. Each builder makes the smallest set of objects that lets that scene's scripts
 // run. Objects carry the names the code finds them by (Player0..3, audioResources) and plain names
 // elsewhere, so tests can find them with GameObject.Find.
@@ -16,6 +16,7 @@ public static partial class Scenes
         Host.RegisterScene(2, Story);
         Host.RegisterScene(3, RandomMapScene);
         Host.RegisterScene(4, DemoEndScene);
+        Host.RegisterScene(5, TextMenuScene);
         RegisterResources();
     }
 

@@ -63,6 +63,34 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
+    // The older build's text menu (scene 5): three players, "Start full boat mode", then the main
+    // menu's Start; Done by the first keyboard, the mouse and the second keyboard starts the random map.
+    [Fact]
+    public void TheTextMenuStartsARandomMapForThreePlayers()
+    {
+        World.Start(5);
+        Host.Step();
+        Down(2);
+        World.TapKey(KeyCode.Return);
+        World.TapKey(KeyCode.Return);
+        Up();
+        World.TapKey(KeyCode.Return);
+        Host.Run(0.05f);
+        Host.Step();
+        Down();
+        World.Tap(InputStr.Submit);
+        World.Tap(InputStr.InteractKeyboard(0));
+        Input.SetMousePosition(World.Find<PlayerCustomizationScene>("Customization").menus[1].done.transform.position);
+        Host.Step();
+        World.Tap(InputStr.Mouse);
+        World.Tap(InputStr.InteractKeyboard(1));
+        Host.Run(0.05f);
+        Assert.Equal(3, Scene);
+        for (int i = 0; i < 3; i++) Assert.NotNull(World.Find<PlayerScript>("Player" + i));
+        Assert.Null(World.Find<PlayerScript>("Player3"));
+        Assert.Empty(Host.exceptions);
+    }
+
     // J05: the main colour's ">" (11 buttons above Done) turns the figure and its parts to the next
     // palette colour; Cancel leaves the screen, and Done carries the look into the game.
     [Fact]
