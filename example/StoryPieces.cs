@@ -1,7 +1,8 @@
 // The start: the story's set pieces that the game scenes lacked (the four dreams, the demo's last
-// devil, the final island with its devil, lover and credits), the random map's end, the pieces both
-// game scenes share (the achievement note, the magic hint, the button prompts beside the boat's items)
-// and the demo's end card, a scene of its own (build index 4) that a demo build ends with.
+// devil, the green dragon's ride home, the final devil met there, the final place with the lover and
+// credits), the random map's end, the pieces both game scenes share (the achievement note, the magic
+// hint, the button prompts beside the boat's items) and the demo's end card, a scene of its own
+// (build index 4) that a demo build ends with.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,7 +18,8 @@ public static partial class Scenes
     {
         SharedPieces(w);
 
-        GameObject devilFinal = FinalDevil(w, home, final);
+        GameObject devilFinal = FinalDevil(w, home);
+        DragonRideHome(home, final, devilFinal);
         DevilNPC demoDevil = Apparition("DemoEndDevil", final, new Vector3(12f, 0f, -1.2f));
         demoDevil.needPlayerToShowUp = true;
         Make.Circle(demoDevil.gameObject, 3f, true);
@@ -127,11 +129,41 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The final devil on the Final island; talking to it takes the player to the final place,
-    /// where the lover may wait and walking west starts the credits (FinalIslandManager). The home
-    /// island carries the music it plays.
+    /// The green dragon waits on a moored boat north of the Final island, where the players wake from
+    /// the last dream; walking into it flies them home along its path (SplineSolver), switching the
+    /// home island to its end look, which holds the final devil, and fading in the home music.
     /// </summary>
-    static GameObject FinalDevil(World w, Transform home, Transform final)
+    static void DragonRideHome(Transform home, Transform final, GameObject devilFinal)
+    {
+        GameObject boat = Sprite("DragonBoat", "boat", null, final.position.x, final.position.y + 47f, 0f);
+        GameObject go = Sprite("DragonRide", "dragonGreen", boat.transform, 0f, 0f, -1.3f);
+        go.AddComponent<Animator>();
+        Make.Circle(go, 2f, true);
+        DragonRide ride = Make.Add<DragonRide>(go);
+        Loop(go, AudioType.Effect, "dragonRide", 10f, false);
+        ride.puppet = PersonParts(Make.Obj("DragonRidePuppet", go.transform, 0f, 0f, -0.1f));
+        ride.puppet.gameObject.SetActive(false);
+
+        SplineSolver path = Make.Add<SplineSolver>(go);
+        Transform landing = Make.Obj("DragonLanding", home, 0f, 5f, 0f).transform;
+        Transform mid = Make.Obj("DragonRideMid", null, (final.position.x + home.position.x) / 2f, 300f, 0f).transform;
+        path.transforms.AddRange(new[] { boat.transform, boat.transform, mid, landing, landing });
+        path.finishPeriod = 2f;
+        path.zBegin = -1.3f;
+
+        ride.homeIslandBeginning = Sprite("HomeBeginning", "homeBeginning", home);
+        ride.homeIslandEnd = Sprite("HomeEnd", "homeEnd", home);
+        ride.homeIslandEnd.SetActive(false);
+        devilFinal.transform.SetParent(ride.homeIslandEnd.transform);
+        ride.homeMusic = devilFinal.GetComponent<DevilFinal>().homeMusic;
+    }
+
+    /// <summary>
+    /// The final devil at the Home island, beside where the dragon lands; talking to it takes the
+    /// player to the final place, where the lover may wait and walking west starts the credits
+    /// (FinalIslandManager). The home island carries the music it plays.
+    /// </summary>
+    static GameObject FinalDevil(World w, Transform home)
     {
         GameObject place = Sprite("FinalPlace", "finalGround", null, FinalPlace.x, FinalPlace.y, 1f);
         Make.Circle(place, 20f, true);
@@ -149,7 +181,7 @@ public static partial class Scenes
         loverEnd.music = Loop(lover, AudioType.Music, "loverEnding", 60f, false);
         lover.SetActive(false);
 
-        GameObject devil = Make.Obj("DevilFinal", final, -8f, 0f, -1.2f);
+        GameObject devil = Make.Obj("DevilFinal", home, 3f, 5f, -1.2f);
         Make.Circle(devil, 1.5f, true);
         Make.Add<Interact>(devil);
         DevilPerson(devil);

@@ -228,6 +228,27 @@ public class StoryTests
     }
 
     [Fact]
+    public void TheGreenDragonWaitingNorthOfTheFinalIslandFliesThePlayerHome()
+    {
+        PlayerScript p = StoryAtHome();
+        DragonRide ride = World.Find<DragonRide>("DragonRide");
+        p.body.position = (Vector2)ride.transform.position - new Vector2(0f, 4f); // woken from the last dream
+        Until(() => ride.state != DragonRide.State.WaitForPlayer, 3f, InputStr.Vertical, 1f);
+        Assert.Equal(DragonRide.State.GettingReadyForTakeOff, ride.state);
+        Until(() => ride.state != DragonRide.State.GettingReadyForTakeOff, 4f);
+        Assert.Equal(DragonRide.State.Spline, ride.state);
+        Until(() => ride.state != DragonRide.State.Spline, 10f);
+        Assert.Equal(DragonRide.State.Finish, ride.state);
+        Vector2 end = ride.GetComponent<SplineSolver>().transforms[4].position;
+        Assert.InRange(Vector2.Distance(p.transform.position, end), 0f, 0.1f);
+        Assert.True(ride.homeIslandEnd.activeSelf && !ride.homeIslandBeginning.activeSelf);
+        World.Axis(InputStr.Horizontal, 1f, 0.5f);
+        Assert.True(p.transform.position.x > end.x + 1f);
+        Assert.True(ride.homeMusic.isPlaying);
+        Assert.Empty(Host.exceptions);
+    }
+
+    [Fact]
     public void TheFinalDevilLeadsToTheCreditsAndBackToTheMenuWithTheLoverWhenLoveIsHigh()
     {
         PlayerScript p = null;
@@ -235,6 +256,7 @@ public class StoryTests
         {
             p = StoryAtHome();
             LoveInterest.LOVE = love;
+            World.Find<DragonRide>("DragonRide").homeIslandEnd.SetActive(true); // the ride home shows him
             Vector3 devil = GameObject.Find("DevilFinal").transform.position;
             p.body.position = new Vector2(devil.x + 1f, devil.y);
             Host.Run(0.2f);
