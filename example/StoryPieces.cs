@@ -9,9 +9,9 @@ using UnityEngine.UI;
 public static partial class Scenes
 {
     // Where the dreams take the players (far from the story's course) and where the final devil takes
-    // them, south of the Final island.
+    // them, west of all the rest of the world: its ending starts when player 0 is west of its markers.
     static readonly Vector3 DreamPlaces = new Vector3(0f, 5000f, 0f);
-    static readonly Vector3 FinalPlace = new Vector3(-4000f, -3000f, 0f);
+    static readonly Vector3 FinalPlace = new Vector3(-6000f, -3000f, 0f);
 
     /// <summary>The story scene's extra pieces (hooked at the end of Story), at the Home and Final islands.</summary>
     static void StoryPieces(World w, Transform home, Transform final)

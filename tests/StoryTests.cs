@@ -256,6 +256,9 @@ public class StoryTests
         {
             p = StoryAtHome();
             LoveInterest.LOVE = love;
+            p.body.position = IslandContainer.Get(Island.Final).transform.position; // the Final island's west shore is no ending
+            Until(() => false, 3f, InputStr.Horizontal, -1f);
+            Assert.Equal(FinalIslandManager.State.Begin, FinalIslandManager.state);
             World.Find<DragonRide>("DragonRide").homeIslandEnd.SetActive(true); // the ride home shows him
             Vector3 devil = GameObject.Find("DevilFinal").transform.position;
             p.body.position = new Vector2(devil.x + 1f, devil.y);
