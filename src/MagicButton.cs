@@ -86,9 +86,6 @@ public class MagicButton : MonoBehaviour {
 				} else {
 					BoatScript.instance.body.position = new Vector2( player.transform.position.x, player.transform.position.y );
 				}
-				// The boat queues its own move every frame from where it stands; the jump is queued
-				// too, so a move the boat queued earlier this frame cannot take it back.
-				BoatScript.instance.body.MovePosition( BoatScript.instance.body.position );
 			}
 			CameraScript.flashColor( Color.white );
 			CameraScript.AddScreenShake( 0.5f, 0.5f ); 

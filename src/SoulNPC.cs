@@ -100,6 +100,7 @@ public class SoulNPC : MonoBehaviour {
 				// Incremented only after both languages are read, so the EN and TR lines come from
 				// the same monologue.
 				SOUL++;
+				GameState.numSavedGhosts++;
 			}
 		}
 

@@ -84,7 +84,33 @@ public class StoryTests
         Assert.True(soul == null);
         Assert.Equal(IslandContainer.SoulNPCState.SoulSaved, busy.soulNPCState);
         Assert.True(GameState.instance.tutorialMagic.activeSelf);
+
+        // A freed soul is a saved ghost: a faint with the boat far off (saved so) wakes the player on the
+        // boat beside the ghost; with the red dragons about, on the boat at the final manta ray instead.
+        GameState.circularWaveGone = true; // met on the way out
+        GameState.Save();
+        Faint(p);
+        Assert.Equal("You fainted.\nYou have been unconscious only for a short while.\nNow you are waking up.", CameraScript.instance.loadingBlackScreenLoadingText.text);
+        Host.Run(2.5f);
+        Transform boat = BoatScript.instance.transform;
+        Assert.InRange(Vector2.Distance(P.transform.position, boat.position), 0f, 1f);
+        Assert.Same(boat, World.All<DevilNPC>().Single(d => d.name.StartsWith("GhostSaver")).transform.parent);
+        Assert.Equal(0, GameState.numSavedGhosts);
+        P.body.position = s;
+        Game.instance.fourDragonsAreHere = true;
+        Faint(P);
+        Host.Run(2.5f);
+        Vector2 manta = GameState.instance.finalMantaRay.transform.position;
+        Assert.InRange(Vector2.Distance(BoatScript.instance.transform.position, manta) + Vector2.Distance(P.transform.position, manta), 0f, 1f);
+        Assert.Equal((1, 1, 1), (BoatScript.noOfLadders, BoatScript.noOfOars, BoatScript.noOfSleeps));
         Assert.Empty(Host.exceptions);
+    }
+
+    static void Faint(PlayerScript p)
+    {
+        p.resourceManager.hunger = 0f;
+        Host.Run(0.2f);
+        World.Tap(InputStr.Interact);
     }
 
     [Fact]

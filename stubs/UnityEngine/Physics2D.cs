@@ -23,7 +23,7 @@ namespace UnityEngine
         public RigidbodySleepMode2D sleepMode = RigidbodySleepMode2D.StartAwake;
         public Vector2 centerOfMass;
         internal Vector2 force;
-        internal Vector2? moveTo;
+        internal Vector2? moveBy;
 
         public Vector2 position
         {
@@ -35,7 +35,10 @@ namespace UnityEngine
             get { return transform.eulerAngles.z; }
             set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); }
         }
-        public void MovePosition(Vector2 position) { moveTo = position; }
+        // As the engine's documentation has it, the velocity that reaches the position is worked out
+        // here and used in the next physics step (the last call wins): a position set in between moves
+        // the body first, and the move is made from there.
+        public void MovePosition(Vector2 position) { moveBy = position - this.position; }
         public void AddForce(Vector2 force) { this.force += force; }
     }
 
@@ -88,8 +91,8 @@ namespace UnityEngine
             foreach (Rigidbody2D rb in bodies.ToArray())
             {
                 if (rb.m_destroyed || !rb.m_gameObject.activeInHierarchy) continue;
-                bool moved = rb.moveTo.HasValue;
-                if (moved) { rb.position = rb.moveTo.Value; rb.moveTo = null; }
+                bool moved = rb.moveBy.HasValue;
+                if (moved) { rb.position = rb.position + rb.moveBy.Value; rb.moveBy = null; }
                 else if (!rb.isKinematic)
                 {
                     rb.velocity += (rb.force / rb.mass + gravity * rb.gravityScale) * dt;
