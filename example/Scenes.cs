@@ -59,7 +59,7 @@ public static partial class Scenes
         MenuSceneHandler sceneHandler = Make.Add<MenuSceneHandler>(Make.Obj("MenuSceneHandler"));
 
         // Main menu: "Story Mode" first (the pointer starts on it), then "Start" (random mode),
-        // "Saved Games" and "Settings".
+        // "Saved Games", "Settings" and "Demo Day" (a second way into a story game).
         GameObject mainMenu = Make.Ui("MainMenu", canvas, 0f, -60f, 400f, 300f);
         MenuHandler mainHandler = Make.Add<MenuHandler>(mainMenu);
         mainMenu.AddComponent<CanvasGroup>(); // hidden while a sub-menu is open
@@ -67,7 +67,10 @@ public static partial class Scenes
         Make.Add<StartFullBoatButton>(MenuButtonAt(mainHandler, "StartButton", "", -20f).gameObject);
         SlotBrowser(canvas, game, mainHandler);
         SettingsMenu(canvas, mainHandler);
+        Make.Add<StartDemoButton>(MenuButtonAt(mainHandler, "DemoDayButton", "", -200f).gameObject);
         MenuMusic();
+        MenuTitle();
+        MenuDecoration(canvas);
         sceneHandler.mainMenu = mainMenu;
 
         // Customization screen: hidden until a start button opens it.
@@ -93,6 +96,68 @@ public static partial class Scenes
         sceneHandler.customizationMenu = customization;
         sceneHandler.playerCustomizationScene = customizationScene;
         customization.SetActive(false);
+    }
+
+    /// <summary>
+    /// The title drawn from line segments: each letter a row of points (TintScripts under TitleAnim, x and
+    /// y digits on a 0.4 grid, one letter a unit), with the black bars it collapses, erased by a key;
+    /// and the sprite Title that fades while a key is held.
+    /// </summary>
+    static void MenuTitle()
+    {
+        TitleAnim title = Make.Add<TitleAnim>(Make.Obj("TitleAnim"));
+        title.eraseWhenAnyKeyPressed = true;
+        title.scaleY = 0.1f;
+        title.colorFilter = title.alpha = 1f;
+        title.extraScaleX = 0.1f;
+        int letter = 0;
+        TintScript[] Letter(string points)
+        {
+            string[] p = points.Split(' ');
+            TintScript[] lines = new TintScript[p.Length];
+            for (int i = 0; i < p.Length; i++)
+                lines[i] = Make.Add<TintScript>(Sprite("Title" + letter + "_" + i, "titleLine", title.transform, -6.4f + letter + 0.4f * (p[i][0] - '0'), 2.5f + 0.4f * (p[i][1] - '0')));
+            letter++;
+            return lines;
+        }
+        title.linesS0 = Letter("22 02 01 21 20 00");
+        title.linesO = Letter("00 20 22 02");
+        title.linesU = Letter("02 00 20 22");
+        title.linesL = Letter("02 00 20");
+        title.linesS1 = Letter("22 02 01 21 20 00");
+        title.linesE = Letter("22 02 01 11 01 00 20");
+        title.linesA = Letter("00 02 22 20 21 01");
+        title.linesR = Letter("00 02 22 21 01 20");
+        title.linesC = Letter("22 02 00 20");
+        title.linesH = Letter("02 00 01 21 22 20");
+        title.linesI = Letter("10 12");
+        title.linesN = Letter("00 02 20 22");
+        title.linesG = Letter("22 02 00 20 21 11");
+        title.blacks = new Transform[2];
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject bar = Sprite("TitleBlack" + i, "titleBlack", title.transform, 0f, i == 0 ? 5f : -5f);
+            bar.GetComponent<SpriteRenderer>().color = Color.black;
+            bar.transform.localScale = new Vector3(20f, 2f, 1f);
+            title.blacks[i] = bar.transform;
+        }
+        GameObject sprite = Sprite("Title", "title", null, 0f, 1.5f);
+        Make.Add<TintScript>(sprite);
+        Make.Add<Title>(sprite);
+    }
+
+    /// <summary>Two bands behind the title whose height breathes (MenuMask), each with stars spinning in it (MenuStar).</summary>
+    static void MenuDecoration(Transform canvas)
+    {
+        for (int i = 0; i < 2; i++)
+        {
+            MenuMask mask = Make.Add<MenuMask>(Make.Image("MenuMask" + i, canvas, 0f, 200f - 60f * i, 240f, 40f).gameObject);
+            mask.goingUp = i == 0;
+            mask.period = 3f;
+            mask.timeOffset = 1.5f * i;
+            for (int j = 0; j < 3; j++)
+                Make.Add<MenuStar>(Make.Image("MenuStar" + i + j, mask.transform, 0f, 0f, 10f, 10f).gameObject).clrs = new[] { Clr.blue, Clr.yellow, Clr.red, Clr.green };
+        }
     }
 
     /// <summary>A figure on the customization screen: a Person with its body parts, turning slowly.</summary>
