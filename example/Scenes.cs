@@ -14,7 +14,9 @@ public static partial class Scenes
         Host.RegisterScene(0, Logo);
         Host.RegisterScene(1, Menu);
         Host.RegisterScene(2, Story);
-        Host.RegisterScene(3, RandomMapScene);
+        // The game scene's title too, which sets TitleAnim.isOn again after the menu's: in random mode home
+        // is left from the start, so it drops itself at Start.
+        Host.RegisterScene(3, () => { RandomMapScene(); Make.Add<TitleAnim>(Make.Obj("TitleAnim")).eraseWhenAnyKeyPressed = true; });
         Host.RegisterScene(4, DemoEndScene);
         RegisterResources();
     }
@@ -152,7 +154,6 @@ public static partial class Scenes
         for (int i = 0; i < 2; i++)
         {
             MenuMask mask = Make.Add<MenuMask>(Make.Image("MenuMask" + i, canvas, 0f, 200f - 60f * i, 240f, 40f).gameObject);
-            mask.goingUp = i == 0;
             mask.period = 3f;
             mask.timeOffset = 1.5f * i;
             for (int j = 0; j < 3; j++)

@@ -64,7 +64,8 @@ public class MenuTests
     }
 
     // J05: the main colour's ">" (11 buttons above Done) turns the figure and its parts to the next
-    // palette colour; Cancel leaves the screen, and Done carries the look into the game.
+    // palette colour; Cancel leaves the screen, Demo Day (the last button, up from Story Mode) opens it
+    // again, and Done carries the look into the game.
     [Fact]
     public void TheSteppersChangeThePlayersLook()
     {
@@ -88,6 +89,7 @@ public class MenuTests
 
         World.Tap(InputStr.Cancel);
         Assert.True(World.Find<MenuSceneHandler>("MenuSceneHandler").mainMenu.activeSelf);
+        Up();
         World.Tap(InputStr.Submit);
         Down(11);
         World.Tap(InputStr.Submit);
