@@ -172,6 +172,7 @@ public static partial class Scenes
         w.game = Make.Add<Game>(root);
         w.state = Make.Add<GameState>(root);
         Loop(root, AudioType.Ambient, "beachAmbient", 20f, volume: 0.5f);
+        GameTitle(); // shown at a new story's start; it drops itself once home has been left
         w.game.weatherColor = Color.white;
         w.game.seaColor = new Color(0.2f, 0.5f, 0.7f);
 

@@ -14,9 +14,7 @@ public static partial class Scenes
         Host.RegisterScene(0, Logo);
         Host.RegisterScene(1, Menu);
         Host.RegisterScene(2, Story);
-        // The game scene's title too, which sets TitleAnim.isOn again after the menu's: in random mode home
-        // is left from the start, so it drops itself at Start.
-        Host.RegisterScene(3, () => { RandomMapScene(); Make.Add<TitleAnim>(Make.Obj("TitleAnim")).eraseWhenAnyKeyPressed = true; });
+        Host.RegisterScene(3, RandomMapScene);
         Host.RegisterScene(4, DemoEndScene);
         Host.RegisterScene(5, TextMenuScene);
         RegisterResources();
@@ -72,7 +70,7 @@ public static partial class Scenes
         SettingsMenu(canvas, mainHandler);
         Make.Add<StartDemoButton>(MenuButtonAt(mainHandler, "DemoDayButton", "", -200f).gameObject);
         MenuMusic();
-        MenuTitle();
+        GameTitle();
         MenuDecoration(canvas);
         sceneHandler.mainMenu = mainMenu;
 
@@ -106,7 +104,7 @@ public static partial class Scenes
     /// y digits on a 0.4 grid, one letter a unit), with the black bars it collapses, erased by a key;
     /// and the sprite Title that fades while a key is held.
     /// </summary>
-    static void MenuTitle()
+    static void GameTitle()
     {
         TitleAnim title = Make.Add<TitleAnim>(Make.Obj("TitleAnim"));
         title.eraseWhenAnyKeyPressed = true;

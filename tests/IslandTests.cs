@@ -16,6 +16,7 @@ public class IslandTests
     static void Story()
     {
         GameState.saveSlot = "saveSlot0:";
+        Game.debugModeTitleOff = true; // the title would hide the HUD's texts until a key after 5 s
         Scenes.Register();
         Host.LoadSceneNow(2);
         Host.Step();
