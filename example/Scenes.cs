@@ -100,9 +100,9 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The title drawn from line segments: each letter a row of points (TintScripts under TitleAnim, x and
-    /// y digits on a 0.4 grid, one letter a unit), with the black bars it collapses, erased by a key;
-    /// and the sprite Title that fades while a key is held.
+    /// The title drawn from line segments (TintScripts under TitleAnim; placeholder strokes, each letter a
+    /// short row of points, one letter a unit), with the black bars it collapses, erased by a key; and the
+    /// sprite Title that fades while a key is held.
     /// </summary>
     static void GameTitle()
     {
@@ -111,29 +111,26 @@ public static partial class Scenes
         title.scaleY = 0.1f;
         title.colorFilter = title.alpha = 1f;
         title.extraScaleX = 0.1f;
-        int letter = 0;
-        TintScript[] Letter(string points)
+        TintScript[] Letter(int letter)
         {
-            string[] p = points.Split(' ');
-            TintScript[] lines = new TintScript[p.Length];
-            for (int i = 0; i < p.Length; i++)
-                lines[i] = Make.Add<TintScript>(Sprite("Title" + letter + "_" + i, "titleLine", title.transform, -6.4f + letter + 0.4f * (p[i][0] - '0'), 2.5f + 0.4f * (p[i][1] - '0')));
-            letter++;
+            TintScript[] lines = new TintScript[3];
+            for (int i = 0; i < 3; i++)
+                lines[i] = Make.Add<TintScript>(Sprite("Title" + letter + "_" + i, "titleLine", title.transform, -6.4f + letter + 0.4f * i, 3f));
             return lines;
         }
-        title.linesS0 = Letter("22 02 01 21 20 00");
-        title.linesO = Letter("00 20 22 02");
-        title.linesU = Letter("02 00 20 22");
-        title.linesL = Letter("02 00 20");
-        title.linesS1 = Letter("22 02 01 21 20 00");
-        title.linesE = Letter("22 02 01 11 01 00 20");
-        title.linesA = Letter("00 02 22 20 21 01");
-        title.linesR = Letter("00 02 22 21 01 20");
-        title.linesC = Letter("22 02 00 20");
-        title.linesH = Letter("02 00 01 21 22 20");
-        title.linesI = Letter("10 12");
-        title.linesN = Letter("00 02 20 22");
-        title.linesG = Letter("22 02 00 20 21 11");
+        title.linesS0 = Letter(0);
+        title.linesO = Letter(1);
+        title.linesU = Letter(2);
+        title.linesL = Letter(3);
+        title.linesS1 = Letter(4);
+        title.linesE = Letter(5);
+        title.linesA = Letter(6);
+        title.linesR = Letter(7);
+        title.linesC = Letter(8);
+        title.linesH = Letter(9);
+        title.linesI = Letter(10);
+        title.linesN = Letter(11);
+        title.linesG = Letter(12);
         title.blacks = new Transform[2];
         for (int i = 0; i < 2; i++)
         {

@@ -63,6 +63,21 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
+    // The title draws its strokes over 5 s, then a key erases it in 3 s.
+    [Fact]
+    public void TheTitleDrawsItselfAndGoesOnAKey()
+    {
+        StartMenu();
+        Host.Run(5.1f);
+        Assert.True(TitleAnim.isOn);
+        Assert.True(GameObject.Find("Title12_1").transform.localScale.x > 0f);
+        World.TapKey(KeyCode.X);
+        Host.Run(3f);
+        Assert.False(TitleAnim.isOn);
+        Assert.Null(GameObject.Find("TitleAnim"));
+        Assert.Empty(Host.exceptions);
+    }
+
     // The older build's text menu (scene 5): three players, "Start full boat mode", then the main
     // menu's Start; Done by the first keyboard, the mouse and the second keyboard starts the random map.
     [Fact]
