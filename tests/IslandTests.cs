@@ -48,11 +48,10 @@ public class IslandTests
         boat = BoatScript.instance;
     }
 
-    /// <summary>Moves the boat there (its body's MovePosition, asked for each frame, would undo a bare move).</summary>
+    /// <summary>Moves the boat there.</summary>
     static void Put(BoatScript b, Vector3 p)
     {
         b.transform.position = new Vector3(p.x, p.y, b.transform.position.z);
-        b.GetComponent<Rigidbody2D>().MovePosition(p);
     }
 
     /// <summary>Walks the player with the move axes until within 0.2 of the target (at most 10 s).</summary>

@@ -17,7 +17,6 @@ public class RandomMapTests
     static void Move(BoatScript boat, Vector3 to)
     {
         boat.transform.position = new Vector3(to.x, to.y, boat.transform.position.z);
-        boat.body.MovePosition(to);
     }
 
     static void Place(PlayerScript p, Vector3 at) => p.transform.position = new Vector3(at.x, at.y, p.transform.position.z);

@@ -39,7 +39,6 @@ public class StoryTests
     {
         BoatScript boat = BoatScript.instance;
         boat.body.position = new Vector2(x, y);
-        boat.body.MovePosition(boat.body.position);
         Host.Run(0.1f);
     }
 
