@@ -35,7 +35,13 @@ public static partial class Scenes
         script.effectRenderer = Make.Sprite(effect, "evrazoLogoEffect");
         script.logoBlur = Sprite("LogoBlur", "evrazoLogoBlur", logo.transform, 0f, 0f, 0.1f).transform;
 
-        // The platform services start with the first scene and keep themselves across loads.
+        PlatformServices();
+    }
+
+    // The platform services start with the first scene (0, or 5 in the older build) and keep their
+    // first instance across loads.
+    static void PlatformServices()
+    {
         Make.Add<SteamManager>(Make.Obj("SteamManager"));
         Make.Add<SteamScript>(Make.Obj("SteamScript"));
         Make.Add<PlayfabManager>(Make.Obj("PlayfabManager"));

@@ -8,6 +8,7 @@ public static partial class Scenes
     static void TextMenuScene()
     {
         MainCamera(0f, 0f, 5f);
+        PlatformServices();
         Transform canvas = Canvas();
         Text text = Make.Text("MenuText", canvas, "", -200f, 0f);
         Make.Add<Menu>(text.gameObject).infoText = Make.Text("InfoText", canvas, "", 200f, 0f);

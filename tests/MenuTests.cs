@@ -103,6 +103,8 @@ public class MenuTests
         Assert.Equal(3, Scene);
         for (int i = 0; i < 3; i++) Assert.NotNull(World.Find<PlayerScript>("Player" + i));
         Assert.Null(World.Find<PlayerScript>("Player3"));
+        Assert.True(PlayfabManager.loggedIn && SteamManager.Initialized);
+        Assert.Contains(PlayFab.PlayFabClientAPI.WrittenEvents, e => e.EventName == "gameCreated");
         Assert.Empty(Host.exceptions);
     }
 
