@@ -134,6 +134,7 @@ public static partial class Scenes
         PickUpResource p = Make.Add<PickUpResource>(go);
         p.resource = ResourceType.money;
         p.amount = amount;
+        p.createRipples = true;
         p.rippleColor = Clr.yellow;
         Make.Add<Gold>(go);
         return go;

@@ -161,7 +161,7 @@ public class BigBird : MonoBehaviour
             Vector3 goTarget = divePos + (Easing.SineEaseIn(timer, 0f, 1f, period) * (player.transform.position - divePos));
             goTarget.z = transform.position.z;
             Vector3 goEulers = new Vector3(0f, 0f, Geometry.angleOfVector3(goTarget - transform.position));
-            rotateSpeed = Geometry.differenceOfAnglesNegative(transform.eulerAngles.z, transform.eulerAngles.z) / Game.dt;
+            rotateSpeed = Game.dt > 0f ? Geometry.differenceOfAnglesNegative(goEulers.z, transform.eulerAngles.z) / Game.dt : 0f;
             transform.eulerAngles = goEulers;
             transform.position = goTarget;
             if (timer >= period)

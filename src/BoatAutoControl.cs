@@ -58,9 +58,9 @@ public class BoatAutoControl : MonoBehaviour {
 					else if(diff >= MinMouseRotateAngle){
 						hori = 1;
 					}
-					// With engines, or when noOfEngines is zero, forward thrust is kept while
-					// within 60 degrees; oar-only boats row forward only inside the dead zone.
-					if(engines.Count > 0 || BoatScript.noOfEngines == 0){
+					// With engines, forward thrust is kept while within 60 degrees; oar-only boats
+					// (no engines, or noOfEngines zero) row forward only inside the dead zone.
+					if(engines.Count > 0 && BoatScript.noOfEngines != 0){
 						if(diff > -MaxMouseRotateAngle && diff < MaxMouseRotateAngle){
 							verti = 1;
 						}

@@ -106,7 +106,7 @@ public class DragonLandOnBoat : MonoBehaviour {
 					coll.enabled = false;
 				}
 				else {
-					npc.transform.localEulerAngles -= Vector3.forward * Game.dt * angleHeadWhenTalked / 3;
+					npc.transform.localEulerAngles -= Vector3.forward * Game.dt * angleHeadWhenTalked / 2;
 				}
 			}
 			else {

@@ -28,7 +28,11 @@ public class Fire : MonoBehaviour {
 
     void OnEnable()
     {
+        // A pooled fire starts each life anew: nothing it was stuck to before is burnt by it again.
         timer = 0f;
+        onBoat = false;
+        player = null;
+        playerBurnt = false;
         if (parent != null)
         {
             transform.parent = parent;
@@ -118,7 +122,7 @@ public class Fire : MonoBehaviour {
             //player trigger
             if (other.GetComponent<PlayerScript>() != null && !other.GetComponent<PlayerScript>().swimming)
             {
-                // Each fire burns only one player in its life; playerBurnt is never reset here.
+                // Each fire burns only one player in its life; playerBurnt is reset only by OnEnable.
                 if (!playerBurnt)
                 {
                     transform.parent = other.transform;

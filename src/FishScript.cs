@@ -48,14 +48,6 @@ public class FishScript : MonoBehaviour {
 	/// jump-over-boat branch here reads the current position.
 	/// </summary>
 	public void Init() {
-        // A fish that jumps over the boat is never tracked in allFishes, so every later removal
-        // also checks jumpOverBoat.
-        if (!isDead && !isFood && !jumpOverBoat) {
-			if (allFishes == null) {
-				allFishes = new List<FishScript>();
-			}
-			allFishes.Add(this);
-		}
         removeInteract();
 
 		// Starts fully transparent so that Update fades the fish in at one alpha unit per second.
@@ -81,6 +73,16 @@ public class FishScript : MonoBehaviour {
         jumpedOverBoat = false;
 
         fadingOut = false;
+
+        // Checked after the flags above are cleared, so a fish caught or eaten in an earlier life
+        // is tracked again. A fish that jumps over the boat is never tracked in allFishes, so every
+        // later removal also checks jumpOverBoat.
+        if (!isDead && !isFood && !jumpOverBoat) {
+			if (allFishes == null) {
+				allFishes = new List<FishScript>();
+			}
+			allFishes.Add(this);
+		}
 
         if (jumpOverBoat) {
             jumpOverBoatTimer = 0;
@@ -156,10 +158,10 @@ public class FishScript : MonoBehaviour {
                     }
                 } else {
                     timeCounter += Game.dt;
-                    // Wandering cycle: straight until periodWithoutTurning, then turning until
-                    // periodWithTurning, measured from the same counter.
+                    // Wandering cycle: straight until periodWithoutTurning, then turning for
+                    // periodWithTurning more, measured from the same counter.
                     if (timeCounter >= periodWithoutTurning) {
-                        if (timeCounter < periodWithTurning) {
+                        if (timeCounter < periodWithoutTurning + periodWithTurning) {
                             if (isRight) {
                                 angle += turningSpeed * Game.dt;
                                 RotateTints(false, turnRight: true);

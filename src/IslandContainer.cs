@@ -158,7 +158,9 @@ public class IslandContainer : MonoBehaviour {
                     }
                 }
             }
-            return temp[Random.Range(0, temp.Count)];
+            if (temp.Count > 0) {
+                return temp[Random.Range(0, temp.Count)];
+            }
 
         } else {
             for (int i = 0; i < islandContainers.Count; i++) {

@@ -9,9 +9,9 @@ public class IslandWhole : MonoBehaviour {
 
     public void Init() {
         if (minScale != 0 && maxScale != 0) {
-            // The int Random.Range gives a whole scale from 10 to 14, and rotation is 0, 90, 180
-            // or 270 degrees.
-            transform.localScale = Random.Range(10, 15) * Vector3.one;
+            // The scale is drawn from minScale to maxScale, and rotation is 0, 90, 180 or 270
+            // degrees.
+            transform.localScale = Random.Range(minScale, maxScale) * Vector3.one;
             transform.localScale = new Vector3(transform.localScale.x, transform.localScale.y, 1);
             transform.Rotate(0, 0, Random.Range(0, 4) * 90);
         }

@@ -148,7 +148,7 @@ public class KillerWhale : MonoBehaviour {
 		if (Mathf.Abs(f)<=Game.dtPhysics*360*rotateSpeed){
 			transform.eulerAngles = Vector3.forward * Geometry.angleOfVector3(targetDirection);
 		} else {
-			transform.eulerAngles = Vector3.forward * (transform.eulerAngles.z+((f==0)?0:f/Mathf.Abs(f)*Game.dt*360*rotateSpeed));
+			transform.eulerAngles = Vector3.forward * (transform.eulerAngles.z+((f==0)?0:f/Mathf.Abs(f)*Game.dtPhysics*360*rotateSpeed));
 		}
 	}
 

@@ -86,10 +86,7 @@ public class ObjectPool : MonoBehaviour {
             newGenerated = true;
         }
 
-        // The object is taken before the search, so the slot at the cursor is returned even if
-        // still active; the loop only advances the cursor past active objects.
-        GameObject returnObject = objects[objectCount];
-
+        // The loop advances the cursor past active objects, and the object is taken after it.
         int iterNum = 0;
         while (!newGenerated && objects[objectCount].activeSelf) {
             objectCount++;
@@ -101,6 +98,7 @@ public class ObjectPool : MonoBehaviour {
             if (iterNum >= NoOfObjects)
                 break;
         }
+        GameObject returnObject = objects[objectCount];
 
         returnObject.transform.position = position;
         returnObject.SetActive(true);

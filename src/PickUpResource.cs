@@ -22,7 +22,7 @@ public class PickUpResource : MonoBehaviour {
     private void Update() {
         // Uses unscaled frame time but only while the game is not paused.
         rippleTimeCounter += Game.timeSpeed > 0 ? Game.dtPure : 0;
-        if(rippleTimeCounter >= 2.5f) {
+        if(createRipples && rippleTimeCounter >= 2.5f) {
             rippleTimeCounter = 0;
             // Money ripples only while the player's gold is under 25.
             if(resource != ResourceType.money || ResourceManager.gold < 25) {

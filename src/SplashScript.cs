@@ -58,7 +58,7 @@ public class SplashScript : MonoBehaviour {
 			lifeSeconds -= Game.dt;
 			// The factor multiplies the current alpha every frame, so once under six seconds
 			// remain the fade compounds. With more than six left the factor is 1.
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sprite.color.a * Mathf.Clamp(lifeSeconds / 6f, 0f, 1f) * maxAlpha);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sprite.color.a * Mathf.Clamp(lifeSeconds / 6f, 0f, 1f));
 			if(lifeSeconds < 3.5f) {
 				// Grows linearly over the last 3.5 seconds, from 1x up to 4x the saved scale at
 				// zero.
@@ -140,11 +140,11 @@ public class SplashScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Restores the full life and the scale that Awake saved.
+	/// Restores the full life, the full alpha and the scale that Awake saved.
 	/// </summary>
 	public void Reset() {
 		lifeSeconds = Life;
-		sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sprite.color.a * Mathf.Clamp(lifeSeconds / 6f, 0f, 1f) * maxAlpha);
+		sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, Mathf.Clamp(lifeSeconds / 6f, 0f, 1f) * maxAlpha);
 		transform.localScale = scale;
 	}
 }

@@ -67,7 +67,7 @@ public class SplineSolver : MonoBehaviour {
             else if (timer < SlowTime) {
                 // Z is eased between zBegin and -6 over the first SlowTime of timer.
                 transform.position = new Vector3 (transform.position.x, transform.position.y,  Easing.Linear(timer,zBegin,-6.0f-zBegin,SlowTime));
-            } else if (timer > finishPeriod - SlowTime) {
+            } else if (finishPeriod > 0 && timer > finishPeriod - SlowTime) {
                 transform.position = new Vector3 (transform.position.x, transform.position.y,  Easing.Linear(finishPeriod - timer,zBegin,-6.0f-zBegin,SlowTime));
             } else transform.position = new Vector3(transform.position.x, transform.position.y, -6.0f);
         }

@@ -16,11 +16,10 @@ public class StormRain : MonoBehaviour {
 		tint = GetComponent<TintScript>();
 
 		alpha = 1;
+		alphaMultiplier = Random.Range(0.2f, 0.6f);
 		spriteRenderer.color = tint.selfColor = new Color (0, 0, 0, alpha * alphaMultiplier);
 		transform.localScale = Vector3.one * Random.Range(0.8f, 1.4f);
 		transform.eulerAngles = Vector3.forward * (90 * Random.Range(0, 4));
-
-		alphaMultiplier = Random.Range(0.2f, 0.6f);
 	}
 
 

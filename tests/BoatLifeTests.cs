@@ -74,7 +74,8 @@ public class BoatLifeTests
         Assert.True(Flat(fish.transform.position, boat.foodPlace()) < 0.1f);   // hopping on the spot
         Assert.NotNull(fish.GetComponent<Interact>());           // edible
 
-        // A second catch: both fish count as the boat's food, and a save and load keeps them.
+        // A second catch: every fish at the hook (the one sent there and any of the sea's own that bit
+        // meanwhile) counts as the boat's food, and a save and load keeps them.
         Game.timeSpeed = 1f;
         World.Tap(InputStr.Interact);
         World.Tap(InputStr.Interact);
@@ -83,14 +84,30 @@ public class BoatLifeTests
         hook = rod.fishCatchingCollisionBox.transform.position;
         second.transform.position = new Vector3(hook.x, hook.y, second.transform.position.z);
         Host.Run(0.1f);
+        Assert.Contains(second, rod.fishCatchingCollisionBox.fishes);
+        int caught = 1 + rod.fishCatchingCollisionBox.fishes.Count;
         World.Tap(InputStr.Interact);
         Game.timeSpeed = 4f;
         Host.Run(3f);
-        Assert.Equal(2, boat.foodCount());
+        Assert.Equal(caught, boat.foodCount());
         GameState.Save();
         GameState.Load();
         Host.Step();
-        Assert.Equal((2, 2), (boat.foodCount(), boat.fishCount));
+        Assert.Equal((caught, caught), (boat.foodCount(), boat.fishCount));
+
+        // The pool hands out only free fish: those on the boat stay there however many more swim up,
+        // and one that is eaten comes back from the pool as a fish that can bite again.
+        FishScript[] food = World.All<FishScript>().Where(f => f.isFood && f.gameObject.activeSelf).ToArray();
+        int free = World.All<FishScript>().Count(f => !f.gameObject.activeSelf);
+        FishScript[] school = Enumerable.Range(0, free).Select(i => FishScript.create(0)).ToArray();
+        Assert.Empty(school.Intersect(food));
+        Put(player, food[0].transform);
+        World.Tap(InputStr.Interact);
+        Assert.False(food[0].gameObject.activeSelf);
+        FishScript back = null;
+        for (int i = 0; i < 40 && back != food[0]; i++) back = FishScript.create(0);   // within one lap of the pool
+        Assert.Same(food[0], back);
+        Assert.Contains(food[0], FishScript.allFishes);
         Assert.Empty(Host.exceptions);
     }
 

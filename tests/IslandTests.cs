@@ -89,6 +89,8 @@ public class IslandTests
         Assert.Equal(Island.Graveyard, GameState.lastIslandPlayerWasOn);
         Assert.Equal(graveyard.id, GameState.lastIslandIdPlayerWasOn);
 
+        Assert.Null(IslandContainer.Get(Island.randomNotDone)); // the story has no random-map island
+
         Assert.Equal(2, graveyard.fruitCount());
         Assert.Equal(2, graveyard.goldCount());
         Transform bucket = Goods(graveyard, "FoundBucket");
@@ -313,6 +315,13 @@ public class IslandTests
         Host.Run(0.2f);
         Assert.All(fires, f => Assert.False(f.activeSelf));
         Assert.True(BoatItems() < items);
+        // The same fires, taken from the pool again at sea far from the boat, take no item when they burn out.
+        items = BoatItems();
+        fires = Enumerable.Range(0, 20).Select(i => Fire(boat.transform.position + Vector3.left * 30f)).ToArray();
+        Host.Step();
+        foreach (GameObject f in fires) f.GetComponent<ScaleDownAndDisable>().timer = 9.9f;
+        Host.Run(0.2f);
+        Assert.Equal(items, BoatItems());
 
         // A fire on a player on land goes out when the player swims.
         GameObject fire = Fire(player.transform.position);

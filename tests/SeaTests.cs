@@ -91,6 +91,8 @@ public class SeaTests
         Host.Run(0.5f);
         GameObject box = Object.Instantiate(SeaEvent.waterBox);
         box.transform.position = new Vector3(1.5f, 40f, box.transform.position.z);
+        GameObject far = Object.Instantiate(SeaEvent.waterBox); // its bottles make no ripples, unlike coins
+        far.transform.position = new Vector3(20f, 40f, far.transform.position.z);
         Host.Run(1f);
         Assert.False(p.swimming);
         Assert.True(box.GetComponent<SeaBox>().capOpened);
@@ -114,6 +116,8 @@ public class SeaTests
         Assert.True(Vector3.Distance(p.transform.position - playerAt, dolphin.transform.position - dolphinAt) < 0.05f);
         Hold(InputStr.Interact, 1f); // turns it 90 degrees a second
         Assert.InRange(Mathf.DeltaAngle(0f, dolphin.transform.eulerAngles.z), 80f, 100f);
+        Assert.DoesNotContain(World.All<WaterRipple>(), r => r.gameObject.activeSelf && r.maxScale == 30f
+            && ((Vector2)(r.transform.position - far.transform.position)).magnitude < 3f);   // the crate drifts 1 a second
         Assert.Empty(Host.exceptions);
     }
 
@@ -172,6 +176,14 @@ public class SeaTests
         Host.Run(1f);
         Assert.Equal(0f, boat.speed);
         Assert.True(Vector3.Distance(boat.transform.position - at, wind) < 0.05f);
+
+        // A slow boat's faint splash keeps its alpha (redrawn from 0.2 to 1 of it) until its last six seconds.
+        SplashScript splash = BoatSplashPool.get(boat.transform.position).GetComponent<SplashScript>();
+        splash.maxAlpha = 0.5f;
+        splash.Reset();
+        float least = 1f;
+        for (int i = 0; i < 55; i++) { Host.Step(); least = Mathf.Min(least, splash.sprite.color.a); }
+        Assert.InRange(least, 0.1f, 0.5f);
         Assert.Empty(Host.exceptions);
     }
 
