@@ -93,6 +93,9 @@ public class GameState : MonoBehaviour {
             FullBoatModeObjectsToDestroy[i].SetActive(true);
           }
         }
+        // A story starts in the demo part; the flag may still be set by an earlier game of this
+        // run, so it is cleared before it is read. A load sets it again in Start.
+        playedDemoBit = false;
         if(!playedDemoBit){
           for(int i = 0; i < instance.enableWhenPlayedDemoBit.Length; i++){
             instance.enableWhenPlayedDemoBit[i].SetActive(false);

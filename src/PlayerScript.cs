@@ -28,7 +28,8 @@ public class PlayerScript : MonoBehaviour
     private ResourceManager _resourceManager;
     /// <summary>
     /// Fetches and initialises the ResourceManager on first read, so code that runs before Start
-    /// can still use it.
+    /// can still use it. A component set here is initialised too, unless it is already the one
+    /// held.
     /// </summary>
     public ResourceManager resourceManager
     {
@@ -42,7 +43,14 @@ public class PlayerScript : MonoBehaviour
             return _resourceManager;
 
         }
-        set { _resourceManager = value; }
+        set
+        {
+            if (_resourceManager != value)
+            {
+                _resourceManager = value;
+                _resourceManager.Init();
+            }
+        }
     }
     //-------------- Settings -------------------------------
     public float SPEED;

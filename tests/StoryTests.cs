@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -252,6 +253,28 @@ public class StoryTests
         Assert.Empty(Host.exceptions);
     }
 
+    // A new story in the same run as one whose prologue was done starts in the prologue again, with
+    // what comes only after it hidden.
+    [Fact]
+    public void ANewStoryAfterAFinishedPrologueHidesWhatComesAfterIt()
+    {
+        StoryAtHome();
+        MethodInfo story = typeof(Scenes).GetMethod("Story", BindingFlags.NonPublic | BindingFlags.Static);
+        GameObject afterPrologue = null;
+        Host.RegisterScene(2, () =>
+        {
+            story.Invoke(null, null);
+            afterPrologue = new GameObject("AfterPrologue");
+            World.All<GameState>().Single().enableWhenPlayedDemoBit = new[] { afterPrologue };
+        });
+        GameState.saveSlot = "saveSlot1:";
+        Host.LoadSceneNow(2);
+        Host.Step();
+        Assert.False(GameState.playedDemoBit);
+        Assert.False(afterPrologue.activeSelf);
+        Assert.Empty(Host.exceptions);
+    }
+
     [Fact]
     public void TheGreenDragonWaitingNorthOfTheFinalIslandFliesThePlayerHome()
     {
@@ -367,6 +390,23 @@ public class StoryTests
         p.resourceManager.thirst = 50f;
         Tutorial.tutorialsOn = false; // a loaded game
         Assert.Equal("", shown());
+        Assert.Empty(Host.exceptions);
+    }
+
+    // The needs are full from the player's first frame, whichever of its scripts the engine starts
+    // first; here the resources start a frame after the player's script, and keep what it set.
+    [Fact]
+    public void ThePlayersNeedsAreFullFromItsFirstFrameWhicheverScriptStartsFirst()
+    {
+        World.Start(2);
+        ResourceManager r = P.GetComponent<ResourceManager>();
+        r.enabled = false;
+        Host.Step();
+        Assert.Equal(100f, P.resourceManager.thirst);
+        P.resourceManager.thirst = 50f;
+        r.enabled = true;
+        Host.Step();
+        Assert.Equal(50f, P.resourceManager.thirst);
         Assert.Empty(Host.exceptions);
     }
 }
