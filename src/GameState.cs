@@ -1342,7 +1342,7 @@ public class GameState : MonoBehaviour {
             pc.swim();
           }
         }
-        if(PlayerPrefs.GetInt(saveSlot + "player" + i + ":isDead", pc.swimming ? 1 : 0) == 1){
+        if(PlayerPrefs.GetInt(saveSlot + "player" + i + ":isDead", pc.isDead ? 1 : 0) == 1){
           if(!pc.isDead && loadType == LoadType.None){
             pc.die(DeadReason.None);
           }

@@ -39,7 +39,7 @@ public class LoveInterest : MonoBehaviour {
 
     /// <summary>
     /// Static registry filled in Awake so SetLinesOutOfDate can reach every instance, including
-    /// ones whose Start has not run yet.
+    /// ones whose Start has not run yet; OnDestroy takes each out again.
     /// </summary>
     public static List<LoveInterest> loveInterests;
 
@@ -63,6 +63,11 @@ public class LoveInterest : MonoBehaviour {
         {
             loveInterests.Add(this);
         }
+    }
+
+    void OnDestroy()
+    {
+        loveInterests.Remove(this);
     }
 
     void Start ()

@@ -70,7 +70,9 @@ public class MagicMenu : MonoBehaviour
         }
         if (isOnlyThis)
             Game.timeSpeed = 1;
-        menu.scriptsEnabled(false);
+        // menu is set only when OnEnable built the buttons for a player.
+        if (menu != null)
+            menu.scriptsEnabled(false);
     }
     void Start()
     {

@@ -16,8 +16,9 @@ public class MagicMenuOpen : MonoBehaviour
     // Update is called once per frame
 	void Update ()
 	{
-	    // Picks the first living keyboard or mouse player; the field keeps its last value if none
-	    // is found this frame.
+	    // Picks the first living keyboard or mouse player; the field is null if none is found this
+	    // frame.
+	    player = null;
 	    for (int i = 0; i < Game.instance.players.Length; i++)
 	        if (Game.instance.players[i] != null && !Game.instance.players[i].isDead)
 	            if (Game.instance.players[i].controller == PlayerScript.Controller.Keyboard || Game.instance.players[i].controller == PlayerScript.Controller.Mouse)

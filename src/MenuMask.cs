@@ -32,7 +32,7 @@ public class MenuMask : MonoBehaviour {
         if (timer1 > period) {
             timer1 = 2f * period - timer1;
         } else {
-            transform.localScale = new Vector3(transform.localScale.x, Easing.SineEaseIn(timer1, 0.9f, 1.1f, period));
+            transform.localScale = new Vector3(transform.localScale.x, Easing.SineEaseIn(timer1, 0.9f, 1.1f, period), transform.localScale.z);
         }
 
         // Final scale is relative to the starting height; e.g. timer1 = period/2 gives 0.9 + 1.1/2

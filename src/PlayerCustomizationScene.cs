@@ -140,10 +140,10 @@ public class PlayerCustomizationScene : MonoBehaviour
                 for (int i = 0; i < people.Length; i++)
                 {
                     Person thePerson = people[i];
-                    if (thePerson == null)
+                    if (thePerson == null || !thePerson.gameObject.activeSelf)
                     {
-                        // Stops at the first unassigned slot, so the lists cover only the leading
-                        // assigned people.
+                        // Stops at the first unassigned or hidden slot, so the lists cover only the
+                        // leading people that play.
                         break;
                     }
                     genders.Add(thePerson.gender);
@@ -223,8 +223,8 @@ public class PlayerCustomizationScene : MonoBehaviour
                         { "noOfPlayers", Game.noOfPlayers }
                     });
 
-            // Sends 1 when the partner choice is anything other than female.
-            WelnoriaAnalytics.GameAnalyticsEvent("characterCustomizationGay", attractedTo != Gender.female ? 1f : 0f);
+            // Sends 1 when the partner choice is the first player's own gender.
+            WelnoriaAnalytics.GameAnalyticsEvent("characterCustomizationGay", attractedTo == genders[0] ? 1f : 0f);
         }
     }
 }

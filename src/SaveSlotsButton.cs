@@ -114,7 +114,7 @@ public class SaveSlotsButton : MonoBehaviour
                     }
                     button.text.text = saveOrRollBack + (button.currentValue + 1);
                     shortText.text = saveOrRollBack + (button.currentValue + 1) + "\n" +
-                    (fullBoatMode ? ("Random Mode   " + noOfPlayers + " Player") : "Story Mode") + (noOfPlayers > 1 ? "s" : string.Empty) + "\n" +
+                    (fullBoatMode ? ("Random Mode   " + noOfPlayers + " Player" + (noOfPlayers > 1 ? "s" : string.Empty)) : "Story Mode") + "\n" +
                         MapIsland.islandToString(Game.lang, lastIsland, fullBoatMode) + "\n" +
                     "Day " + dayCount + "   " + Game.getTimeOfDayString(timeOfDay);
                 }
