@@ -93,6 +93,9 @@ public class GameState : MonoBehaviour {
             FullBoatModeObjectsToDestroy[i].SetActive(true);
           }
         }
+        // A story starts in the demo part; the flag may still be set by an earlier game of this
+        // run, so it is cleared before it is read. A load sets it again in Start.
+        playedDemoBit = false;
         if(!playedDemoBit){
           for(int i = 0; i < instance.enableWhenPlayedDemoBit.Length; i++){
             instance.enableWhenPlayedDemoBit[i].SetActive(false);
@@ -1339,7 +1342,7 @@ public class GameState : MonoBehaviour {
             pc.swim();
           }
         }
-        if(PlayerPrefs.GetInt(saveSlot + "player" + i + ":isDead", pc.swimming ? 1 : 0) == 1){
+        if(PlayerPrefs.GetInt(saveSlot + "player" + i + ":isDead", pc.isDead ? 1 : 0) == 1){
           if(!pc.isDead && loadType == LoadType.None){
             pc.die(DeadReason.None);
           }
