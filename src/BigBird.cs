@@ -112,7 +112,7 @@ public class BigBird : MonoBehaviour
                 if (player == null)
                 {//choose player
                     // Only players that exist, are active and are not dead can be picked.
-                    List<PlayerScript> p = new List<PlayerScript>();
+                    List<PlayerScript> candidates = new List<PlayerScript>();
                     for (int i = 0; i < Game.instance.players.Length; i++)
                     {
                         if (Game.instance.players[i] != null)
@@ -120,11 +120,11 @@ public class BigBird : MonoBehaviour
                             if (Game.instance.players[i].gameObject.activeSelf)
                             {
                                 if (!Game.instance.players[i].isDead)
-                                    p.Add(Game.instance.players[i]);
+                                    candidates.Add(Game.instance.players[i]);
                             }
                         }
                     }
-                    if (p.Count == 0f)
+                    if (candidates.Count == 0)
                     {//if there isn't any player..leave
                         rotateSpeed = 0f;
                         state = State.Leave;
@@ -133,7 +133,7 @@ public class BigBird : MonoBehaviour
                     }
                     else//..otherwise choose one random player
                     {
-                        player = p[Random.Range(0, p.Count)];
+                        player = candidates[Random.Range(0, candidates.Count)];
                     }
                 }
                 else//if there is one player..
@@ -188,10 +188,6 @@ public class BigBird : MonoBehaviour
             }
             // In the final second the bird slows from 10 toward a floor of 5; halfway through, the
             // speed is 7.5.
-            if (timer > period - 1f)
-            {
-                speed = Mathf.Max(5f, 10f - ((timer - (period - 1f)) * 5f));
-            }
             if (timer > period - 1f)
             {
                 speed = Mathf.Max(5f, 10f - ((timer - (period - 1f)) * 5f));
