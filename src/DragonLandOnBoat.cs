@@ -71,7 +71,7 @@ public class DragonLandOnBoat : MonoBehaviour {
 				interact.enabled = true;
 				timer = 0;
 				transform.localEulerAngles = Vector3.zero;
-				BoatScript.OutlineMaxScale = 1.1f;
+				BoatScript.OutlineMaxScale = BoatScript.OutlineMaxScaleNormally;
 			}
 			else {
 				// Spreads the measured turn over the 3-second landing so local rotation ends near
@@ -80,7 +80,7 @@ public class DragonLandOnBoat : MonoBehaviour {
 				if(timer < 0.5f) {
 					// Boat outline grows from 1.1 to 5.1 in 0.5 s, then shrinks back to 1.1 over
 					// 2.5 s.
-					BoatScript.OutlineMaxScale = Easing.SineEaseOut(timer, 1.1f, 4, 0.5f);
+					BoatScript.OutlineMaxScale = Easing.SineEaseOut(timer, BoatScript.OutlineMaxScaleNormally, 4, 0.5f);
 				}
 				else if(timer < 3f) {
 					BoatScript.OutlineMaxScale = Easing.SineEaseOut(timer - 0.5f, 5.1f, -4, 2.5f);
@@ -101,7 +101,7 @@ public class DragonLandOnBoat : MonoBehaviour {
 					transform.parent = null;
 					// Flies 50 units straight ahead in world space, once detached from the boat.
 					pos1 = transform.position + Geometry.createVector3(transform.eulerAngles.z, 50);
-					pos1.z =- 3;
+					pos1.z = -3;
 					npc.transform.localEulerAngles = Vector3.zero;
 					coll.enabled = false;
 				}

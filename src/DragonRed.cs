@@ -54,7 +54,7 @@ public class DragonRed : MonoBehaviour {
 					fireBreath.GetComponent<WelnoriaAnimation>().resetTime();
 					GetComponent<WelnoriaAudioSource>().Play();
 				}
-				if(distance <= 4) {
+				if(distance <= MinDist) {
 					state = State.Attacking;
 					fires = new List<GameObject>();
 					fireVectors = new List<Vector3>();
@@ -120,7 +120,7 @@ public class DragonRed : MonoBehaviour {
 	float getSpeed(float distance) {
 		// Eases from 30 at 50 units away down to 10 at 4 units; NaN or infinity falls back to
 		// MaxSpeed.
-		float speed = Easing.CircEaseOut(MaxDist - distance, MaxSpeed, -20, MaxDist - 4);
+		float speed = Easing.CircEaseOut(MaxDist - distance, MaxSpeed, -20, MaxDist - MinDist);
 		if(float.IsNaN(speed) || float.IsInfinity(speed)) {
 			speed = MaxSpeed;
 		}

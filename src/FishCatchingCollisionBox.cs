@@ -31,14 +31,14 @@ public class FishCatchingCollisionBox : MonoBehaviour {
                 if(f != null && !f.isDead && !f.isFood)
                 {
                     // Fish within 0.5 units are marked around the rod; fish farther away still
-                    // stay in the list while stuckAroundRod is under 5.
+                    // stay in the list while stuckAroundRod is under stuckAroundRodPeriod.
                     if(Geometry.lengthOfVector3Cheap(f.transform.position - transform.position) < FISH_MAX_LENGTH_TO_CATCH)
                     {
                         fishes.Add(f);
                         f.aroundRod();
                     } else
                     {
-                        if (f.stuckAroundRod < 5f)
+                        if (f.stuckAroundRod < FishScript.stuckAroundRodPeriod)
                         {
                             fishes.Add(f);
                         }
