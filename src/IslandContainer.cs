@@ -69,13 +69,13 @@ public class IslandContainer : MonoBehaviour {
                 DestroyIsland();
             }
         } else {
-            bool b = checkDistanceToBoat();
-            if (b && !isBoatClose) {
+            bool isClose = checkDistanceToBoat();
+            if (isClose && !isBoatClose) {
                 CreateIsland();
-            } else if (!b && isBoatClose) {
+            } else if (!isClose && isBoatClose) {
                 DestroyIsland();
             }
-            isBoatClose = b;
+            isBoatClose = isClose;
         }
     }
 
@@ -149,17 +149,17 @@ public class IslandContainer : MonoBehaviour {
         // randomNotDone can match several containers, and one is picked at random. The integer max
         // is exclusive, so every match can be chosen.
         if (type == Island.randomNotDone) {
-            List<IslandContainer> temp = new List<IslandContainer>();
+            List<IslandContainer> matches = new List<IslandContainer>();
 
             for (int i = 0; i < islandContainers.Count; i++) {
                 if (islandContainers[i] != null) {
                     if (islandContainers[i].islandType == type) {
-                        temp.Add(islandContainers[i]);
+                        matches.Add(islandContainers[i]);
                     }
                 }
             }
-            if (temp.Count > 0) {
-                return temp[Random.Range(0, temp.Count)];
+            if (matches.Count > 0) {
+                return matches[Random.Range(0, matches.Count)];
             }
 
         } else {

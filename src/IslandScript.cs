@@ -220,10 +220,10 @@ public class IslandScript : MonoBehaviour {
                 }
             }
         } else if (other.name.Contains("MouseFollower")) {
-            SnapToMouse ps = other.GetComponent<SnapToMouse>();
-            ps.onIsland--;
+            SnapToMouse mouseFollower = other.GetComponent<SnapToMouse>();
+            mouseFollower.onIsland--;
 
-            ps.onBoatOrLandHandler();
+            mouseFollower.onBoatOrLandHandler();
         }
 
     }

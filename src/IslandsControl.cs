@@ -30,20 +30,20 @@ public class IslandsControl : MonoBehaviour {
 	/// random bearing in 0..360 is returned instead.
 	/// </summary>
 	public static float AngleToClosestIsland(float dIgnore = 15){
-		float a = 999999;
-		float A = Random.value*360;
+		float closestDistance = 999999;
+		float closestAngle = Random.value*360;
 		for (int i = 0; i < instance.transform.childCount; i++){
 			float d = Geometry.lengthOfVector3(instance.transform.GetChild(i).transform.position-BoatScript.instance.transform.position);
 			// Islands within dIgnore are skipped, so the island the boat is already at never
 			// counts as closest.
 			if (d>dIgnore){
-				if (d<a){
-					a = d;
-					A = Geometry.angleOfVector3(instance.transform.GetChild(i).transform.position-BoatScript.instance.transform.position);
+				if (d<closestDistance){
+					closestDistance = d;
+					closestAngle = Geometry.angleOfVector3(instance.transform.GetChild(i).transform.position-BoatScript.instance.transform.position);
 				}
 			}
 		}
-		return A;
+		return closestAngle;
 	}
 
 	/// <summary>
@@ -51,20 +51,20 @@ public class IslandsControl : MonoBehaviour {
 	/// back to the nearest overall when all are visited; null if none lies beyond dIgnore.
 	/// </summary>
 	public static Transform GetClosestIsland(bool playerNotStepped = false, float dIgnore = 15){
-		float a = 999999;
-		float b = 999999;
+		float closestDistance = 999999;
+		float closestUnsteppedDistance = 999999;
 		Transform closestIsland = null;
 		Transform closestUnsteppedIsland = null;
 		for (int i = 0; i < instance.transform.childCount; i++){
 			float d = Geometry.lengthOfVector3(instance.transform.GetChild(i).transform.position-BoatScript.instance.transform.position);
 			if (d>dIgnore){
-				if (d<a){
-					a = d;
+				if (d<closestDistance){
+					closestDistance = d;
 					closestIsland = instance.transform.GetChild(i);
 				}
 				// Every child must carry an IslandContainer or this throws.
-				if (d<b && !instance.transform.GetChild(i).GetComponent<IslandContainer>().playerSteppedOnThisIsland){
-					b = d;
+				if (d<closestUnsteppedDistance && !instance.transform.GetChild(i).GetComponent<IslandContainer>().playerSteppedOnThisIsland){
+					closestUnsteppedDistance = d;
 					closestUnsteppedIsland = instance.transform.GetChild(i);
 				}
 			}
@@ -80,14 +80,14 @@ public class IslandsControl : MonoBehaviour {
 	/// Unlike the other queries this has no ignore radius; with no islands it returns 999999.
 	/// </summary>
 	public static float LengthOfClosestIsland(Vector3 pos){
-		float a = 999999;
+		float closestDistance = 999999;
 		for (int i = 0; i < instance.transform.childCount; i++){
 			float d = Geometry.lengthOfVector3(instance.transform.GetChild(i).transform.position-pos);
-			if (d<a){
-				a = d;
+			if (d<closestDistance){
+				closestDistance = d;
 			}
 		}
-		return a;
+		return closestDistance;
 	}
 
 	public static IslandContainer Get(Island type){
