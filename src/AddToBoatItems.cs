@@ -10,19 +10,19 @@ public class AddToBoatItems : MonoBehaviour
 
     public Clr rippleColor;
 
-    private Interact i;
+    private Interact interact;
     // Use this for initialization
     void Start()
     {
-        i = GetComponent<Interact>();
+        interact = GetComponent<Interact>();
     }
 
     // Update is called once per frame
     void Update()
     {
-        // This runs on every frame i.ed is true, so the items are added again on each such frame
+        // This runs on every frame interact.ed is true, so the items are added again on each such frame
         // unless the object disappears.
-        if (i.ed)
+        if (interact.ed)
         {
             BoatScript.addToItems(boatItem, howManyBoatItems);
             if (disappearAfterInteract)
@@ -39,8 +39,8 @@ public class AddToBoatItems : MonoBehaviour
             if (rippleTimeCounter >= 2.5f)
             {
                 rippleTimeCounter = 0f;
-                var a = WaterRipple.create(transform.position, 0, 1f, 10f, 30f);
-                a.GetComponent<TintScript>().selfColor = Colorr.read(rippleColor);
+                var ripple = WaterRipple.create(transform.position, 0, 1f, 10f, 30f);
+                ripple.GetComponent<TintScript>().selfColor = Colorr.read(rippleColor);
             }
         }
     }

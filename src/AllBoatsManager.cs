@@ -12,11 +12,11 @@ public class AllBoatsManager : MonoBehaviour
     public static void initBoats(Transform trans)
     {
         BoatScript.boats = new List<BoatScript>();
-        foreach (Transform a in trans)
+        foreach (Transform child in trans)
         {
-            if (a.GetComponent<BoatScript>() != null)
+            if (child.GetComponent<BoatScript>() != null)
             {
-                BoatScript.boats.Add(a.GetComponent<BoatScript>());
+                BoatScript.boats.Add(child.GetComponent<BoatScript>());
             }
         }
     }

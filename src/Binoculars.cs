@@ -95,8 +95,8 @@ public class Binoculars : MonoBehaviour
             if (l > LocationMax)
             {
                 float ang = Geometry.angleOfVector3(Camera.main.transform.position - transform.position);
-                Vector3 nord = Geometry.createVector3(ang, LocationMax) + transform.position;
-                Camera.main.transform.position = new Vector3(nord.x, nord.y, Camera.main.transform.position.z);
+                Vector3 clamped = Geometry.createVector3(ang, LocationMax) + transform.position;
+                Camera.main.transform.position = new Vector3(clamped.x, clamped.y, Camera.main.transform.position.z);
             }
         }//Close activity of visualizing
     }

@@ -18,12 +18,12 @@ public class BoatAutoControl : MonoBehaviour {
 		engines = new List<Engine>();
 		// Oars flagged isUp go to the left list, all others to the right.
 		for(int i = 0 ; i < boat.oars.Length ; i++){
-			OarScript osc = boat.oars[i].GetComponent<OarScript>();
-			if(osc.isUp){
-				leftOars.Add(osc);
+			OarScript oar = boat.oars[i].GetComponent<OarScript>();
+			if(oar.isUp){
+				leftOars.Add(oar);
 			}
 			else{
-				rightOars.Add(osc);
+				rightOars.Add(oar);
 			}
 		}
 		for(int i = 0 ; i < boat.engines.Length ; i++){

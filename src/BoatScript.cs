@@ -233,13 +233,13 @@ public class BoatScript : MonoBehaviour
                     if (hitObjects[go] >= 0.5f)
                         hitObjects.Remove(go);
                 }
-                RigidbodyConstraints2D rigidbodyConstraints2D = RigidbodyConstraints2D.None;
+                RigidbodyConstraints2D constraints = RigidbodyConstraints2D.None;
                 // While touching anything static or kinematic the body position is frozen so the
                 // scripted MovePosition cannot push through it.
                 if (hitObjects.Count > 0)
-                    rigidbodyConstraints2D = RigidbodyConstraints2D.FreezePosition;
-                if (body.constraints != rigidbodyConstraints2D)
-                    body.constraints = rigidbodyConstraints2D;
+                    constraints = RigidbodyConstraints2D.FreezePosition;
+                if (body.constraints != constraints)
+                    body.constraints = constraints;
                 if (maxSpeed < speed)
                     speed = maxSpeed;
                 Vector3 moveVector = -Geometry.createVector3(transform.eulerAngles.z, speed);
@@ -696,9 +696,9 @@ public class BoatScript : MonoBehaviour
         // Fire destroys at most one item, each of eight kinds with equal odds.
         if (probability > Random.value)
         {
-            float val = Random.value;
+            float roll = Random.value;
             float divider = 8f;
-            if (val < 1 / divider)
+            if (roll < 1 / divider)
             {
                 if (noOfOars > 1)
                 {
@@ -708,12 +708,12 @@ public class BoatScript : MonoBehaviour
                         noOfOars--;
                 }
             }
-            else if (val < 2 / divider)
+            else if (roll < 2 / divider)
             {
                 if (noOfMaps > 0)
                     noOfMaps--;
             }
-            else if (val < 3 / divider)
+            else if (roll < 3 / divider)
             {
                 if (noOfEngines > 0)
                 {
@@ -722,27 +722,27 @@ public class BoatScript : MonoBehaviour
                         noOfEngines--;
                 }
             }
-            else if (val < 4 / divider)
+            else if (roll < 4 / divider)
             {
                 if (noOfBuckets > 0)
                     noOfBuckets--;
             }
-            else if (val < 5 / divider)
+            else if (roll < 5 / divider)
             {
                 if (noOfBinoculars > 0)
                     noOfBinoculars--;
             }
-            else if (val < 6 / divider)
+            else if (roll < 6 / divider)
             {
                 if (noOfWindroses > 0)
                     noOfWindroses--;
             }
-            else if (val < 7 / divider)
+            else if (roll < 7 / divider)
             {
                 if (noOfSleeps > 0)
                     noOfSleeps--;
             }
-            else if (val < 8 / divider)
+            else if (roll < 8 / divider)
             {
                 if (noOfAutoControls > 0)
                     noOfAutoControls--;

@@ -31,14 +31,14 @@ public class DeadBoat : MonoBehaviour {
 			tinter.selfColor = c;
 			tinter.GetComponent<SpriteRenderer>().color = c;
 		}
-		foreach(GameObject obj in fruits){
+		foreach(GameObject fruit in fruits){
 			// Each fruit appears with chance 0.3 per player, so with four or more players every
 			// fruit shows.
-			obj.SetActive (Random.value<0.3f*Game.noOfPlayers);
+			fruit.SetActive (Random.value<0.3f*Game.noOfPlayers);
 		}
-		foreach(GameObject obj in itemsToPickUp){
+		foreach(GameObject item in itemsToPickUp){
 			if (Random.value<0.5f){
-				Destroy(obj);
+				Destroy(item);
 			}
 		}
 		for (int i=0;i<outlines.Length;i++){

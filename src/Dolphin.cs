@@ -111,17 +111,17 @@ public class Dolphin : MonoBehaviour {
 			tint.inWater = false;
 			// Every physics step above the water moves one random splash to a point 0.2 from the
 			// centre and makes it fully opaque; splashes then fade at 0.5 alpha per second.
-			TintScript script = splashes[Random.Range(0,splashes.Length)];
-			script.selfColor = new Color(1,1,1,1);
-			script.transform.position = transform.position + Geometry.createVector3(Random.Range(0f, 360f), 0.2f);
+			TintScript splash = splashes[Random.Range(0,splashes.Length)];
+			splash.selfColor = new Color(1,1,1,1);
+			splash.transform.position = transform.position + Geometry.createVector3(Random.Range(0f, 360f), 0.2f);
 		}
 		if(playerCount > 0) {
 			// Riders are moved by how far their last local point moved in world space, so they
 			// follow both translation and rotation. Players on a ladder are skipped.
 			for(int i = 0; i < playersOnBoat.Count; i++) {
 				if(playersOnBoat[i] != null && playersOnBoat[i].climbingLadder == null) {
-					Vector3 localPosition = transform.TransformPoint(playersLastLocalPosition[i]) - playersLastPosition[i];
-					playersOnBoat[i].body.position += new Vector2(localPosition.x, localPosition.y);
+					Vector3 toChange = transform.TransformPoint(playersLastLocalPosition[i]) - playersLastPosition[i];
+					playersOnBoat[i].body.position += new Vector2(toChange.x, toChange.y);
 				}
 			}
 			updatePlayerPositions();

@@ -118,9 +118,9 @@ public class FishingRod : MonoBehaviour {
 						ropeRotation = 180f + Random.Range(15f, 45f);
 						fishingPos = aim.transform.position + Geometry.createVector3(Random.value * 360f, Random.Range(0f, aim.transform.localScale.x)) + Vector3.forward * 0.1f;
 						fishingPos = new Vector3(fishingPos.x, fishingPos.y, 0.1f);
-						float dist2 = Geometry.lengthOfVector3(fishingPos - rodPos);
-						if (dist2 < MaxRopeLength) {
-							maxRopeLength = dist2;
+						float castDistance = Geometry.lengthOfVector3(fishingPos - rodPos);
+						if (castDistance < MaxRopeLength) {
+							maxRopeLength = castDistance;
 						} else {
 							maxRopeLength = MaxRopeLength;
 						}

@@ -30,14 +30,14 @@ public class HeatWave : MonoBehaviour {
             }
         }
 
-        float sin = Easing.Linear(timer % periodColor, 0, 2, periodColor);
+        float wave = Easing.Linear(timer % periodColor, 0, 2, periodColor);
         // Values above 1 are folded back, so the tint rises and then falls within each period.
-        if (sin > 1) {
-            sin = 2 - sin;
+        if (wave > 1) {
+            wave = 2 - wave;
         } else {
             fireStart = false;
         }
-        colorToMultiply = new Color(sin * colorMax.r, sin * colorMax.g, sin * colorMax.b, 0.2f);
+        colorToMultiply = new Color(wave * colorMax.r, wave * colorMax.g, wave * colorMax.b, 0.2f);
         HeatWaveImage.instance.SetColor(colorToMultiply);
         if (timer > periodTotal) {
             HeatWaveImage.instance.SetOnOff(false);
