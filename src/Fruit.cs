@@ -33,9 +33,7 @@ public class Fruit : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		if (!awaken) {
-			Transform parent;
-			
-			parent = this.transform;
+			Transform parent = this.transform;
 			// Walks up from this transform to the nearest ancestor holding an IslandContainer;
 			// with none found, the fruit registers nowhere.
 			while (parent != null) {
@@ -98,7 +96,7 @@ public class Fruit : MonoBehaviour {
 	
 	public static Fruit create(Vector3 pos, IslandContainer islandContainer = null)
 	{
-		GameObject go = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		GameObject go = Instantiate(prefab, pos, Quaternion.identity);
 		Fruit fruit = go.GetComponent<Fruit>();
 		fruit.name = "Fruit";
 		

@@ -43,14 +43,10 @@ public class HeatWave : MonoBehaviour {
             HeatWaveImage.instance.SetOnOff(false);
             Destroy(gameObject);
         } else {
-            ResourceManager rm = null;
             PlayerScript p;
             for (int i = 0, j = Game.instance.players.Length; i < j; i++) {
                 p = Game.instance.players[i];
                 if (p != null && !p.swimming) {
-                    if (rm == null) {
-                        rm = p.resourceManager;
-                    }
                     // Players on land lose 50 thirst over a full 50 second wave, 1 per second;
                     // swimmers lose none.
                     p.resourceManager.add(ResourceType.thirst, -50f * Game.dt / periodTotal);
