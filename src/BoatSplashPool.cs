@@ -34,17 +34,17 @@ public class BoatSplashPool : MonoBehaviour {
 
     GameObject getObject(Vector3 position)
     {
-        GameObject _object = objects[objectCount];
+        GameObject splash = objects[objectCount];
         objectCount++;
         if (objectCount >= NoOfObjects)
             objectCount = 0;
 
-        SplashScript splashScript = _object.GetComponent<SplashScript>();
+        SplashScript splashScript = splash.GetComponent<SplashScript>();
         splashScript.Reset();
         splashScript.transform.position = position;
 
-        _object.SetActive(true);
-        return _object;
+        splash.SetActive(true);
+        return splash;
     }
 
     public static GameObject get(Vector3 position)

@@ -56,10 +56,10 @@ public class IslandScript : MonoBehaviour {
             // so at most 100 are shown.
             poolObjects = new GameObject[NoOfPoolObjects];
             for (int i = 0; i < NoOfPoolObjects; i++) {
-                GameObject g = Instantiate(playerStepPrefab, transform.position, Quaternion.identity);
-                g.transform.parent = playerStepsParent.transform;
-                g.SetActive(false);
-                poolObjects[i] = g;
+                GameObject step = Instantiate(playerStepPrefab, transform.position, Quaternion.identity);
+                step.transform.parent = playerStepsParent.transform;
+                step.SetActive(false);
+                poolObjects[i] = step;
             }
             poolIndex = 0;
         }
@@ -231,12 +231,12 @@ public class IslandScript : MonoBehaviour {
     GameObject getPoolObject() {
         // The object stays active until the pool wraps back to this index and moves it.
         poolObjects[poolIndex].SetActive(true);
-        GameObject g = poolObjects[poolIndex];
+        GameObject step = poolObjects[poolIndex];
         poolIndex++;
         if (poolIndex >= NoOfPoolObjects) {
             poolIndex = 0;
         }
-        return g;
+        return step;
     }
 
     void SetPlayerSteppedOnThisIsland() {
