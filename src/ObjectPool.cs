@@ -51,7 +51,7 @@ public class ObjectPool : MonoBehaviour {
         objects = new List<GameObject>();
 
         for (int i = 0; i < NoOfObjects; i++) {
-            GameObject ob = (GameObject)Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
+            GameObject ob = Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
             ob.transform.SetParent(transform);
             objects.Add(ob);
             ob.SetActive(false);
@@ -77,7 +77,7 @@ public class ObjectPool : MonoBehaviour {
 
         // An instance destroyed elsewhere is replaced in its slot and handed out directly.
         if (objects[objectCount] == null) {
-            GameObject npcText = (GameObject)Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
+            GameObject npcText = Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
             npcText.transform.parent = transform;
             objects[objectCount] = npcText;
             if (poolType == PoolType.NPCText || poolType == PoolType.SellerText) {

@@ -70,7 +70,7 @@ public class RandomMap : MonoBehaviour
             else
                 prefabToInstantiate = unpopulatedIslands[islandIndicesToGenerate[i]];
 
-            GameObject go = Instantiate(prefabToInstantiate, firstIsland.parent) as GameObject;
+            GameObject go = Instantiate(prefabToInstantiate, firstIsland.parent);
             go.transform.position = positionsOfIslands[i];
             go.transform.eulerAngles = new Vector3(0f, 0f, anglesOfIslands[i]);
 
@@ -95,7 +95,7 @@ public class RandomMap : MonoBehaviour
 
         for (int i = 0; i < numEventsToGenerate; i++)
         {
-            GameObject go = Instantiate(seaEvents[seaEventIndices[i]], seaEventParent) as GameObject;
+            GameObject go = Instantiate(seaEvents[seaEventIndices[i]], seaEventParent);
             go.transform.position = positionsOfSeaEvents[i];
 
             SeaEvent se = go.GetComponent<SeaEvent>();

@@ -220,7 +220,7 @@ public class SeaEvent : MonoBehaviour {
                     callEvent(type);
                     // Speed is forced back to 1 only when it is 1 or more, so a paused game with
                     // speed 0 stays paused.
-                    if ((int) type != 0 && Game.timeSpeed >= 1) { //turns game speed to one if not already going to fixed speed of 5. Sea events will not fire when time is faster since the player already gone through
+                    if (type != SeaEventType.nothing && Game.timeSpeed >= 1) { //turns game speed to one if not already going to fixed speed of 5. Sea events will not fire when time is faster since the player already gone through
                         Game.timeSpeed = 1;
                     }
 
@@ -312,7 +312,7 @@ public class SeaEvent : MonoBehaviour {
         switch (type) {
             case SeaEventType.dolphins:
                 for (int i = 0; i < 10; i++) {
-                    GameObject o = (GameObject) Instantiate(dolphin);
+                    GameObject o = Instantiate(dolphin);
                     o.transform.eulerAngles = BoatScript.instance.transform.eulerAngles + Vector3.forward * 180;
                     // Spawned about 30 units behind the boat, within ±10 degrees.
                     o.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 0) +
@@ -324,7 +324,7 @@ public class SeaEvent : MonoBehaviour {
                 break;
 
             case SeaEventType.killerWhale:
-                GameObject p = (GameObject) Instantiate(killerWhale);
+                GameObject p = Instantiate(killerWhale);
                 p.transform.eulerAngles = BoatScript.angle * Vector3.forward;
                 p.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 0) +
                                        Geometry.createVector3(BoatScript.angle + 180 + Random.Range(-10, 10),
@@ -334,7 +334,7 @@ public class SeaEvent : MonoBehaviour {
                 priority = 3;
                 break;
             case SeaEventType.mantaRay:
-                GameObject q = (GameObject) Instantiate(mantaRay);
+                GameObject q = Instantiate(mantaRay);
                 q.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 2);
 
                 //for coop. Mantaray wont teach in coop
@@ -348,7 +348,7 @@ public class SeaEvent : MonoBehaviour {
                 // multiplier is a float, so a value such as 2.5 spawns 3 dragons. Only the last
                 // dragon ends the music.
                 for (int i = 0; i < multiplier; i++) {
-                    GameObject d = (GameObject) Instantiate(dragonRed);
+                    GameObject d = Instantiate(dragonRed);
                     d.GetComponent<DragonRed>().waitBeforeBegin = i + Random.value;
                     d.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, dragonRed.transform.position.z - i * 0.5f);
                     musicWillEndWhenObjectDisappears = true;
@@ -361,7 +361,7 @@ public class SeaEvent : MonoBehaviour {
                 break;
 
             case SeaEventType.dragonLandOnBoat:
-                GameObject n = (GameObject) Instantiate(dragonLandOnBoat);
+                GameObject n = Instantiate(dragonLandOnBoat);
                 // Offset 10000 units to the right. The placement afterwards is left to the
                 // DragonLandOnBoat object itself.
                 n.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, -3) + Vector3.right * 10000;
@@ -370,25 +370,25 @@ public class SeaEvent : MonoBehaviour {
                 priority = 2;
                 break;
             case SeaEventType.storm:
-                GameObject r = (GameObject) Instantiate(storm);
+                GameObject r = Instantiate(storm);
                 r.transform.localScale = new Vector3(5, 5, 1);
                 priority = 2;
                 break;
             case SeaEventType.heatWave:
-                GameObject hw = (GameObject)Instantiate(heatWave);
+                GameObject hw = Instantiate(heatWave);
                 priority = 2;
                 break;
             case SeaEventType.waterBox:
                 if (Random.value < 0.5f) {
                     //f box
-                    GameObject s = (GameObject) Instantiate(fruitBox);
+                    GameObject s = Instantiate(fruitBox);
                     s.transform.eulerAngles = Vector3.forward * Random.Range(0f, 90f);
                     s.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, s.transform.position.z) +
                                          Geometry.createVector3(BoatScript.instance.getAngle() + Random.Range(-30f, 30f),
                                              30 + 2 * Random.value);
                 } else {
                     //water box
-                    GameObject s = (GameObject) Instantiate(waterBox);
+                    GameObject s = Instantiate(waterBox);
                     s.transform.eulerAngles = Vector3.forward * Random.Range(0f, 90f);
                     s.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, s.transform.position.z) +
                                            Geometry.createVector3(BoatScript.instance.getAngle() + Random.Range(-30f, 30f),
@@ -396,14 +396,14 @@ public class SeaEvent : MonoBehaviour {
                 }
                 break;
             case SeaEventType.deadBoat:
-                GameObject a = (GameObject) Instantiate(deadBoat);
+                GameObject a = Instantiate(deadBoat);
                 a.transform.eulerAngles = Vector3.forward * Random.Range(0f, 360f);
                 a.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, a.transform.position.z) +
                                        Geometry.createVector3(BoatScript.instance.getAngle() + Random.Range(-30f, 30f),
                                            30 + 2 * Random.value);
                 break;
             case SeaEventType.bigBird:
-                GameObject b = (GameObject)Instantiate(bigBird);
+                GameObject b = Instantiate(bigBird);
                 musicWillEndWhenObjectDisappears = true;
                 objectToDisappearToEndMusic = b;
                 priority = 3;
@@ -424,7 +424,7 @@ public class SeaEvent : MonoBehaviour {
                 gameObject.AddComponent<FishJumpyGenerator>();
             break;
             case SeaEventType.whirlpool:
-                GameObject c = (GameObject)Instantiate(whirlpool);
+                GameObject c = Instantiate(whirlpool);
                 c.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, c.transform.position.z) +
                                        Geometry.createVector3(BoatScript.instance.getAngle(), 35);
 

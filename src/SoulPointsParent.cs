@@ -46,7 +46,7 @@ public class SoulPointsParent : MonoBehaviour {
 
 			Achievement.Get("soulIsland").Achieve(false);
 
-			GameObject island = (GameObject)Instantiate(soulIsland, BoatScript.position + Vector3.forward * 2f, Quaternion.identity);
+			GameObject island = Instantiate(soulIsland, BoatScript.position + Vector3.forward * 2f, Quaternion.identity);
 			// Spawned beside the boat, but the prefab's own z depth is kept.
 			island.transform.position = new Vector3(island.transform.position.x, island.transform.position.y, soulIsland.transform.position.z);
 		}
