@@ -88,8 +88,8 @@ public class SeaEvent : MonoBehaviour {
     public AudioClip ambient;
     private WelnoriaAudioSource ambientSource;
     public float ambientVolume = 1;
-    private const float ambientMaxDistace = 20;
-    private const float ambientMinDistace = 8;
+    private const float ambientMaxDistance = 20;
+    private const float ambientMinDistance = 8;
 
     private void Start() {
         if (randomInstance == null) {
@@ -301,7 +301,7 @@ public class SeaEvent : MonoBehaviour {
     /// at distance 14: clamp(14 - 8) = 6, so 1 - 6/12 = 0.5.
     /// </summary>
     private float getAmbientVolume(Vector3 pos) {
-        return Easing.Linear(Mathf.Clamp(Geometry.lengthOfVector3Cheap(pos - transform.position) - ambientMinDistace, 0, ambientMaxDistace - ambientMinDistace), 1, -1, ambientMaxDistace - ambientMinDistace);
+        return Easing.Linear(Mathf.Clamp(Geometry.lengthOfVector3Cheap(pos - transform.position) - ambientMinDistance, 0, ambientMaxDistance - ambientMinDistance), 1, -1, ambientMaxDistance - ambientMinDistance);
     }
 
     /// <summary>
@@ -312,47 +312,47 @@ public class SeaEvent : MonoBehaviour {
         switch (type) {
             case SeaEventType.dolphins:
                 for (int i = 0; i < 10; i++) {
-                    GameObject o = Instantiate(dolphin);
-                    o.transform.eulerAngles = BoatScript.instance.transform.eulerAngles + Vector3.forward * 180;
+                    GameObject dolphinObject = Instantiate(dolphin);
+                    dolphinObject.transform.eulerAngles = BoatScript.instance.transform.eulerAngles + Vector3.forward * 180;
                     // Spawned about 30 units behind the boat, within ±10 degrees.
-                    o.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 0) +
+                    dolphinObject.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 0) +
                                            Geometry.createVector3(BoatScript.instance.getAngle() + 180 + Random.Range(-10, 10),
-                                               30 + 2 * Random.value) + Vector3.forward * o.transform.position.z;
+                                               30 + 2 * Random.value) + Vector3.forward * dolphinObject.transform.position.z;
                 }
                 musicWillEndWhenObjectDisappears = false;
                 priority = 1;
                 break;
 
             case SeaEventType.killerWhale:
-                GameObject p = Instantiate(killerWhale);
-                p.transform.eulerAngles = BoatScript.angle * Vector3.forward;
-                p.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 0) +
+                GameObject whale = Instantiate(killerWhale);
+                whale.transform.eulerAngles = BoatScript.angle * Vector3.forward;
+                whale.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 0) +
                                        Geometry.createVector3(BoatScript.angle + 180 + Random.Range(-10, 10),
-                                           30 + 2 * Random.value) + Vector3.forward * p.transform.position.z;
+                                           30 + 2 * Random.value) + Vector3.forward * whale.transform.position.z;
                 musicWillEndWhenObjectDisappears = true;
-                objectToDisappearToEndMusic = p;
+                objectToDisappearToEndMusic = whale;
                 priority = 3;
                 break;
             case SeaEventType.mantaRay:
-                GameObject q = Instantiate(mantaRay);
-                q.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 2);
+                GameObject manta = Instantiate(mantaRay);
+                manta.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, 2);
 
                 //for coop. Mantaray wont teach in coop
-                q.GetComponentInChildren<MantaRay>().soulNPC.npc.dontTeachMagic = !Game.fullBoatMode;
+                manta.GetComponentInChildren<MantaRay>().soulNPC.npc.dontTeachMagic = !Game.fullBoatMode;
                 musicWillEndWhenObjectDisappears = false;
 
-                dontCallAgainUntilThisObjectDisappears = q;
+                dontCallAgainUntilThisObjectDisappears = manta;
                 priority = 4;
                 break;
             case SeaEventType.dragonRed:
                 // multiplier is a float, so a value such as 2.5 spawns 3 dragons. Only the last
                 // dragon ends the music.
                 for (int i = 0; i < multiplier; i++) {
-                    GameObject d = Instantiate(dragonRed);
-                    d.GetComponent<DragonRed>().waitBeforeBegin = i + Random.value;
-                    d.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, dragonRed.transform.position.z - i * 0.5f);
+                    GameObject dragon = Instantiate(dragonRed);
+                    dragon.GetComponent<DragonRed>().waitBeforeBegin = i + Random.value;
+                    dragon.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, dragonRed.transform.position.z - i * 0.5f);
                     musicWillEndWhenObjectDisappears = true;
-                    objectToDisappearToEndMusic = d;
+                    objectToDisappearToEndMusic = dragon;
                     priority = 3;
                 }
                 if (multiplier > 1 && !Game.fullBoatMode) {
@@ -361,51 +361,51 @@ public class SeaEvent : MonoBehaviour {
                 break;
 
             case SeaEventType.dragonLandOnBoat:
-                GameObject n = Instantiate(dragonLandOnBoat);
+                GameObject landingDragon = Instantiate(dragonLandOnBoat);
                 // Offset 10000 units to the right. The placement afterwards is left to the
                 // DragonLandOnBoat object itself.
-                n.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, -3) + Vector3.right * 10000;
+                landingDragon.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, -3) + Vector3.right * 10000;
                 musicWillEndWhenObjectDisappears = true;
-                objectToDisappearToEndMusic = n;
+                objectToDisappearToEndMusic = landingDragon;
                 priority = 2;
                 break;
             case SeaEventType.storm:
-                GameObject r = Instantiate(storm);
-                r.transform.localScale = new Vector3(5, 5, 1);
+                GameObject stormObject = Instantiate(storm);
+                stormObject.transform.localScale = new Vector3(5, 5, 1);
                 priority = 2;
                 break;
             case SeaEventType.heatWave:
-                GameObject hw = Instantiate(heatWave);
+                Instantiate(heatWave);
                 priority = 2;
                 break;
             case SeaEventType.waterBox:
                 if (Random.value < 0.5f) {
-                    //f box
-                    GameObject s = Instantiate(fruitBox);
-                    s.transform.eulerAngles = Vector3.forward * Random.Range(0f, 90f);
-                    s.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, s.transform.position.z) +
+                    //fruit box
+                    GameObject box = Instantiate(fruitBox);
+                    box.transform.eulerAngles = Vector3.forward * Random.Range(0f, 90f);
+                    box.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, box.transform.position.z) +
                                          Geometry.createVector3(BoatScript.instance.getAngle() + Random.Range(-30f, 30f),
                                              30 + 2 * Random.value);
                 } else {
                     //water box
-                    GameObject s = Instantiate(waterBox);
-                    s.transform.eulerAngles = Vector3.forward * Random.Range(0f, 90f);
-                    s.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, s.transform.position.z) +
+                    GameObject box = Instantiate(waterBox);
+                    box.transform.eulerAngles = Vector3.forward * Random.Range(0f, 90f);
+                    box.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, box.transform.position.z) +
                                            Geometry.createVector3(BoatScript.instance.getAngle() + Random.Range(-30f, 30f),
                                                30 + 2 * Random.value);
                 }
                 break;
             case SeaEventType.deadBoat:
-                GameObject a = Instantiate(deadBoat);
-                a.transform.eulerAngles = Vector3.forward * Random.Range(0f, 360f);
-                a.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, a.transform.position.z) +
+                GameObject wreck = Instantiate(deadBoat);
+                wreck.transform.eulerAngles = Vector3.forward * Random.Range(0f, 360f);
+                wreck.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, wreck.transform.position.z) +
                                        Geometry.createVector3(BoatScript.instance.getAngle() + Random.Range(-30f, 30f),
                                            30 + 2 * Random.value);
                 break;
             case SeaEventType.bigBird:
-                GameObject b = Instantiate(bigBird);
+                GameObject bird = Instantiate(bigBird);
                 musicWillEndWhenObjectDisappears = true;
-                objectToDisappearToEndMusic = b;
+                objectToDisappearToEndMusic = bird;
                 priority = 3;
                 break;
             case SeaEventType.crows:
@@ -424,12 +424,12 @@ public class SeaEvent : MonoBehaviour {
                 gameObject.AddComponent<FishJumpyGenerator>();
             break;
             case SeaEventType.whirlpool:
-                GameObject c = Instantiate(whirlpool);
-                c.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, c.transform.position.z) +
+                GameObject whirlpoolObject = Instantiate(whirlpool);
+                whirlpoolObject.transform.position = new Vector3(BoatScript.position.x, BoatScript.position.y, whirlpoolObject.transform.position.z) +
                                        Geometry.createVector3(BoatScript.instance.getAngle(), 35);
 
                 musicWillEndWhenObjectDisappears = true;
-                objectToDisappearToEndMusic = c;
+                objectToDisappearToEndMusic = whirlpoolObject;
                 priority = 3;
                 break;
         }
