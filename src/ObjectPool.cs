@@ -77,11 +77,11 @@ public class ObjectPool : MonoBehaviour {
 
         // An instance destroyed elsewhere is replaced in its slot and handed out directly.
         if (objects[objectCount] == null) {
-            GameObject npcText = Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
-            npcText.transform.parent = transform;
-            objects[objectCount] = npcText;
+            GameObject newObject = Instantiate(objectPrefab, Vector3.zero, Quaternion.identity);
+            newObject.transform.parent = transform;
+            objects[objectCount] = newObject;
             if (poolType == PoolType.NPCText || poolType == PoolType.SellerText) {
-                npcText.transform.localScale = new Vector3(5, 5, 1);
+                newObject.transform.localScale = new Vector3(5, 5, 1);
             }
             newGenerated = true;
         }

@@ -98,16 +98,16 @@ public class OnIslandScript : MonoBehaviour {
     }
 
     private void updatePlayerPositions() {
-        bool destroyedPlayerFound = false;
+        bool playerFound = false;
         for (int i = 0; i < playersOnBoat.Count; i++) {
             if(playersOnBoat[i] != null) {
-                destroyedPlayerFound = true;
+                playerFound = true;
                 playersLastLocalPosition[i] = transform.InverseTransformPoint(playersOnBoat[i].body.position);
                 playersLastPosition[i] = playersOnBoat[i].body.position;
             }
         }
         // When every tracked entry is null the lists are reset together, keeping them aligned.
-        if (!destroyedPlayerFound) {
+        if (!playerFound) {
             playersOnBoat = new List<PlayerScript>();
             playersLastPosition = new List<Vector3>();
             playersLastLocalPosition = new List<Vector3>();

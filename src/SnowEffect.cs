@@ -5,14 +5,14 @@ public class SnowEffect : MonoBehaviour {
     public float randomMovement;
 
 	private float timer;
-    private float timer2;
+    private float driftTimer;
 
 	private Vector3 direction;
 	private Vector3 startPos;
 	private TintScript tint;
 
 	private float period = 2.5f;
-    private float period2 = 0.25f;
+    private float driftPeriod = 0.25f;
 
 	// Use this for initialization
 	void Start () {
@@ -34,11 +34,11 @@ public class SnowEffect : MonoBehaviour {
 
         if (randomMovement != 0)
         {
-            timer2 += Game.dt;
+            driftTimer += Game.dt;
             // Every 0.25 seconds there is a 40% chance of a new random drift.
-            if (timer2 >= period2)
+            if (driftTimer >= driftPeriod)
             {
-                timer2 -= period2;
+                driftTimer -= driftPeriod;
                 if (Random.value < 0.4f)
                 {
                     direction = Geometry.createVector3(Random.value * 360, Random.value * randomMovement);
