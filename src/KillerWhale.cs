@@ -47,19 +47,19 @@ public class KillerWhale : MonoBehaviour {
 			Vector3 playerPosition = BoatScript.position + offset;
 
 			{
-				bool playerExists = false;
+				bool swimmerFound = false;
 
 				for (int i = 0; i < Game.instance.players.Length; i++){
 					if (Game.instance.players[i]!=null){
 						if (Game.instance.players[i].swimming && !Game.instance.players[i].isDead){
-							if (playerExists){
+							if (swimmerFound){
 								if (Geometry.lengthOfVector3(playerPosition-transform.position) > Geometry.lengthOfVector3(Game.instance.players[i].transform.position-transform.position)){
 									playerPosition = Game.instance.players[i].transform.position;
 								}
 							} else {
 								playerPosition = Game.instance.players[i].transform.position;
 							}
-							playerExists = true;
+							swimmerFound = true;
 						}
 					}
 				}
@@ -90,13 +90,13 @@ public class KillerWhale : MonoBehaviour {
 			// In the first half of each period the whale coasts unless farther than 4 units away.
 			if (moveTimer>movePeriod/2f || dist>4){
 
-				Vector2 t = Geometry.normalizeVector2((Vector2)(playerPosition + offset - transform.position), 1000*maxSpeed*Game.dtPhysics); 
+				Vector2 force = Geometry.normalizeVector2((Vector2)(playerPosition + offset - transform.position), 1000*maxSpeed*Game.dtPhysics); 
 
 				if (lifeTime<=0){
 					// Once lifeTime is spent the force is reversed so the whale swims away.
-					body.AddForce(-t);
+					body.AddForce(-force);
 				} else {
-					body.AddForce(t);
+					body.AddForce(force);
 				}
 
 			}
@@ -143,12 +143,12 @@ public class KillerWhale : MonoBehaviour {
 
 	void rotateSlowly () {
 		Vector3 targetDirection = body.velocity;
-		float f = Geometry.differenceOfAnglesNegative(Geometry.angleOfVector3(targetDirection), transform.eulerAngles.z); // difference of angles;
+		float angleDifference = Geometry.differenceOfAnglesNegative(Geometry.angleOfVector3(targetDirection), transform.eulerAngles.z);
 		// Snaps when the remaining turn fits in one step to avoid overshooting.
-		if (Mathf.Abs(f)<=Game.dtPhysics*360*rotateSpeed){
+		if (Mathf.Abs(angleDifference)<=Game.dtPhysics*360*rotateSpeed){
 			transform.eulerAngles = Vector3.forward * Geometry.angleOfVector3(targetDirection);
 		} else {
-			transform.eulerAngles = Vector3.forward * (transform.eulerAngles.z+((f==0)?0:f/Mathf.Abs(f)*Game.dtPhysics*360*rotateSpeed));
+			transform.eulerAngles = Vector3.forward * (transform.eulerAngles.z+((angleDifference==0)?0:angleDifference/Mathf.Abs(angleDifference)*Game.dtPhysics*360*rotateSpeed));
 		}
 	}
 

@@ -25,10 +25,6 @@ public class LadderScript : MonoBehaviour {
 		interact.tutorialOn = boat==null || !boat.stopped;
 		if (interact.player!=null){
 			if (interact.player.climbingLadder==this && interact.capturePlayer){
-				float z = 1f;
-				if (climbingUp){
-					z = -1f;
-				}
 				timer += Game.dtPhysics;
 				if (timer>=period){
 					interact.player.body.velocity = new Vector2(0, 0);

@@ -116,7 +116,7 @@ public class MantaRay : MonoBehaviour
                     splashTimer = 0;
                     for (int i = 0; i < 50; i++)
                     {
-                        GameObject splash = BoatSplashPool.get(transform.position + Vector3.forward * 0.1f + Geometry.createVector3(Random.value * 360, Random.value * 2));
+                        BoatSplashPool.get(transform.position + Vector3.forward * 0.1f + Geometry.createVector3(Random.value * 360, Random.value * 2));
                     }
                 }
                 // Finishes once the next step would overshoot the remaining distance, so the
