@@ -55,7 +55,7 @@ public class RandomMap : MonoBehaviour
             GameState.SaveRandomMap();
         }
 
-        int b = 0;
+        int boatIndex = 0;
         // The loop runs one past numIslandsToGenerate because the last slot always holds the final
         // island.
         for (int i = 0; i < numIslandsToGenerate + 1; i++)
@@ -85,11 +85,11 @@ public class RandomMap : MonoBehaviour
                 GameState.instance.GetComponent<Game>().NPCBoatSellers[npc.id] = npc;
 
                 // Price rises with each seller placed: 30, 35, 40 and so on.
-                npc.costOfItem = 30 + b * 5;
+                npc.costOfItem = 30 + boatIndex * 5;
 
-                islandContainer.boatSeller.boatToSell = boatsToSell[b].transform;
-                boatsToSell[b].transform.position = new Vector3(islandContainer.boatCage.position.x, islandContainer.boatCage.position.y, boatsToSell[b].transform.position.z);
-                b++;
+                islandContainer.boatSeller.boatToSell = boatsToSell[boatIndex].transform;
+                boatsToSell[boatIndex].transform.position = new Vector3(islandContainer.boatCage.position.x, islandContainer.boatCage.position.y, boatsToSell[boatIndex].transform.position.z);
+                boatIndex++;
             }
         }
 

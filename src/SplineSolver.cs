@@ -52,12 +52,12 @@ public class SplineSolver : MonoBehaviour {
             transform.position = GetSplineValue (transforms [i0].position, transforms [i1].position, transforms [i2].position, transforms [i3].position, timerNode);
             Camera.main.transform.position = new Vector3 (transform.position.x, transform.position.y, Camera.main.transform.position.z);
             float newRotationAngle = Geometry.angleOfVector3 (transform.position - oldPos);
-            float deltAngle = Geometry.differenceOfAnglesNegative (newRotationAngle, transform.eulerAngles.z);
-            // Turning is capped at 360 degrees per unit of Game.dt. The sign of deltAngle picks
+            float deltaAngle = Geometry.differenceOfAnglesNegative (newRotationAngle, transform.eulerAngles.z);
+            // Turning is capped at 360 degrees per unit of Game.dt. The sign of deltaAngle picks
             // the direction.
-            if(Mathf.Abs(deltAngle) <= Game.dt * 360.0f)
+            if(Mathf.Abs(deltaAngle) <= Game.dt * 360.0f)
                 transform.eulerAngles   = Vector3.forward * newRotationAngle;
-             else transform.eulerAngles   = Vector3.forward * (transform.eulerAngles.z + (deltAngle == 0.0f ? 0.0f : deltAngle/Mathf.Abs (deltAngle)) * Game.dt * 360.0f);
+             else transform.eulerAngles   = Vector3.forward * (transform.eulerAngles.z + (deltaAngle == 0.0f ? 0.0f : deltaAngle/Mathf.Abs (deltaAngle)) * Game.dt * 360.0f);
             // A finishPeriod of zero or less never stops the animation.
             if (finishPeriod > 0 && timer > finishPeriod) {
                 finished = true;

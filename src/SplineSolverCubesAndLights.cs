@@ -35,15 +35,15 @@ public class SplineSolverCubesAndLights : MonoBehaviour
 		bool highP = false;
 		for (int i = 0; i < cubes.Count; i++)
 		{
-			var item = cubes[i];
-			var item2 = transforms[i];
+			var cube = cubes[i];
+			var marker = transforms[i];
 			// Cube i and marker i share i*360/transforms.Count and sit 0.5 either side of 5,
 			// swapping sides each pass. transforms needs at least cubes.Count entries.
-			item.position = Geometry.createVector3(highPNodesCount * 360 / transforms.Count, 5 + (highP?-0.5f:0.5f)) + Vector3.forward * item.position.z;
-			item2.position = Geometry.createVector3(highPNodesCount * 360 / transforms.Count, 5 + (highP?0.5f:-0.5f)) + Vector3.forward * item2.position.z;
+			cube.position = Geometry.createVector3(highPNodesCount * 360 / transforms.Count, 5 + (highP?-0.5f:0.5f)) + Vector3.forward * cube.position.z;
+			marker.position = Geometry.createVector3(highPNodesCount * 360 / transforms.Count, 5 + (highP?0.5f:-0.5f)) + Vector3.forward * marker.position.z;
 			highP = !highP;
 			highPNodesCount++;
-			item.localScale = new Vector3(0.2f,0.2f,1);
+			cube.localScale = new Vector3(0.2f,0.2f,1);
 		}
 	}
 
