@@ -13,7 +13,7 @@ public class SplashScript : MonoBehaviour {
 	public bool randomPeriod;
 
 	public bool dieAfterLifeSeconds;
-	float lifeSeconds = 7f;
+	float lifeSeconds = Life;
 	const float Life = 7f;
 	Vector3 scale;
 	public float boatSplashAngle;

@@ -20,7 +20,7 @@ public class WaterSupply : MonoBehaviour {
     void Update() {
         if (interact.player != null) {
             // The prompt shows while there is something to do: drink, or fill the bucket.
-            interact.tutorialOn = interact.player.resourceManager.thirst < 95 || bucketCanFill();
+            interact.tutorialOn = interact.player.resourceManager.thirst < ResourceManager.InteractTutorialLevel || bucketCanFill();
             if (interact.ing) {
                 use(interact.player);
             }
