@@ -95,11 +95,11 @@ public class OarScript : MonoBehaviour {
     /// return stroke is 1.5 times faster than the forward one.
     /// </summary>
     private float rotate() {
-        int s = -1;
+        int turnDirection = -1;
         if (isUp)
-            s = 1;
+            turnDirection = 1;
         // Up and down oars turn the boat in opposite directions.
-        boat.addRotateSpeed(20.0f * Game.dt * s);
+        boat.addRotateSpeed(20.0f * Game.dt * turnDirection);
 
         if(!rotatingForward) {
             oar.localEulerAngles += Vector3.forward * 2.0f * rotateSpeed * Game.dt;

@@ -98,8 +98,8 @@ public class RandomMap : MonoBehaviour
             GameObject go = Instantiate(seaEvents[seaEventIndices[i]], seaEventParent);
             go.transform.position = positionsOfSeaEvents[i];
 
-            SeaEvent se = go.GetComponent<SeaEvent>();
-            se.id = i;
+            SeaEvent seaEvent = go.GetComponent<SeaEvent>();
+            seaEvent.id = i;
         }
 
         // Runs after all events are instantiated so the manager can see them.
