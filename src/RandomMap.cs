@@ -55,7 +55,7 @@ public class RandomMap : MonoBehaviour
             GameState.SaveRandomMap();
         }
 
-        int b = 0;
+        int boatIndex = 0;
         // The loop runs one past numIslandsToGenerate because the last slot always holds the final
         // island.
         for (int i = 0; i < numIslandsToGenerate + 1; i++)
@@ -70,7 +70,7 @@ public class RandomMap : MonoBehaviour
             else
                 prefabToInstantiate = unpopulatedIslands[islandIndicesToGenerate[i]];
 
-            GameObject go = Instantiate(prefabToInstantiate, firstIsland.parent) as GameObject;
+            GameObject go = Instantiate(prefabToInstantiate, firstIsland.parent);
             go.transform.position = positionsOfIslands[i];
             go.transform.eulerAngles = new Vector3(0f, 0f, anglesOfIslands[i]);
 
@@ -85,21 +85,21 @@ public class RandomMap : MonoBehaviour
                 GameState.instance.GetComponent<Game>().NPCBoatSellers[npc.id] = npc;
 
                 // Price rises with each seller placed: 30, 35, 40 and so on.
-                npc.costOfItem = 30 + b * 5;
+                npc.costOfItem = 30 + boatIndex * 5;
 
-                islandContainer.boatSeller.boatToSell = boatsToSell[b].transform;
-                boatsToSell[b].transform.position = new Vector3(islandContainer.boatCage.position.x, islandContainer.boatCage.position.y, boatsToSell[b].transform.position.z);
-                b++;
+                islandContainer.boatSeller.boatToSell = boatsToSell[boatIndex].transform;
+                boatsToSell[boatIndex].transform.position = new Vector3(islandContainer.boatCage.position.x, islandContainer.boatCage.position.y, boatsToSell[boatIndex].transform.position.z);
+                boatIndex++;
             }
         }
 
         for (int i = 0; i < numEventsToGenerate; i++)
         {
-            GameObject go = Instantiate(seaEvents[seaEventIndices[i]], seaEventParent) as GameObject;
+            GameObject go = Instantiate(seaEvents[seaEventIndices[i]], seaEventParent);
             go.transform.position = positionsOfSeaEvents[i];
 
-            SeaEvent se = go.GetComponent<SeaEvent>();
-            se.id = i;
+            SeaEvent seaEvent = go.GetComponent<SeaEvent>();
+            seaEvent.id = i;
         }
 
         // Runs after all events are instantiated so the manager can see them.
