@@ -1144,14 +1144,13 @@ public class Game : MonoBehaviour
         }
 
         // The full-screen warning pulses when any living player has hunger, thirst, energy or
-        // breath below 15. WindChangePeriod is reused here as that number. Alpha goes 0 to 0.5 and
-        // back every 0.5 s of game time.
+        // breath below 15. Alpha goes 0 to 0.5 and back every 0.5 s of game time.
         bool makeWholePage = false;
         for (int i = 0; i < players.Length; i++)
         {
             if (players [i] != null && !players [i].isDead)
             {
-                if (players [i].resourceManager.hunger < WindChangePeriod || players [i].resourceManager.thirst < WindChangePeriod || players [i].resourceManager.energy < WindChangePeriod || players[i].resourceManager.breath < WindChangePeriod)
+                if (players [i].resourceManager.hunger < 15f || players [i].resourceManager.thirst < 15f || players [i].resourceManager.energy < 15f || players[i].resourceManager.breath < 15f)
                 {
                     makeWholePage = true;
                     break;
@@ -1298,9 +1297,8 @@ public class Game : MonoBehaviour
             weatherColor = new Color (1f, 1f, 1f);
             fishRate = 1f * fishRateMultiplier;
             rainRateMultiplier = 10f;
-            // The shadow direction turns 300° across the day. Its z offset is 0.1, with MenuPeriod
-            // reused as that number.
-            shadowVector = Geometry.createVector3 (scaleDayNight * 300f, DefaultShadowDistance) + Vector3.forward * MenuPeriod;
+            // The shadow direction turns 300° across the day. Its z offset is 0.1.
+            shadowVector = Geometry.createVector3 (scaleDayNight * 300f, DefaultShadowDistance) + Vector3.forward * 0.1f;
             SpriteEffect.shadowColor = new Color (0f, 0f, 0f, 0.5f);
             Cloud.cloudColor = Color.white;
         }//morning
@@ -1310,7 +1308,7 @@ public class Game : MonoBehaviour
             weatherColor = new Color (1f, 1f - (scaleDayNight - 0.4f) * 4f, 1f - (scaleDayNight - 0.4f) * 4f);
             fishRate = 7f * fishRateMultiplier;
             rainRateMultiplier = 15f;
-            shadowVector = Geometry.createVector3 (scaleDayNight * 300f, DefaultShadowDistance + (scaleDayNight - 0.4f)) + Vector3.forward * MenuPeriod;
+            shadowVector = Geometry.createVector3 (scaleDayNight * 300f, DefaultShadowDistance + (scaleDayNight - 0.4f)) + Vector3.forward * 0.1f;
             SpriteEffect.shadowColor = new Color (0f, 0f, 0f, 0.5f);
             Cloud.cloudColor = Color.white;
         }//noon
@@ -1322,7 +1320,7 @@ public class Game : MonoBehaviour
             rainRateMultiplier = 20f;
             // Shadow length falls linearly from 0.4 at 0.5 to 0 at 0.6, so shadows disappear at
             // night.
-            shadowVector = Geometry.createVector3 (scaleDayNight * 300f, DefaultShadowDistance + MenuPeriod - 10f * (DefaultShadowDistance + MenuPeriod) * (scaleDayNight - 0.5f)) + Vector3.forward * MenuPeriod;
+            shadowVector = Geometry.createVector3 (scaleDayNight * 300f, DefaultShadowDistance + 0.1f - 10f * (DefaultShadowDistance + 0.1f) * (scaleDayNight - 0.5f)) + Vector3.forward * 0.1f;
             SpriteEffect.shadowColor = new Color (0f, 0f, 0f, 0.5f - 2.5f * (scaleDayNight - 0.5f));
             Cloud.cloudColor = new Color (1f - 3f * (scaleDayNight - 0.5f), 1f - 3f * (scaleDayNight - 0.5f), 1f - 3f * (scaleDayNight - 0.5f));
         }//sunset
@@ -1332,7 +1330,7 @@ public class Game : MonoBehaviour
             weatherColor = new Color (0.4f, 0.4f, 0.6f);
             fishRate = 4f * fishRateMultiplier;
             rainRateMultiplier = 30f;
-            shadowVector = Vector3.forward * MenuPeriod;
+            shadowVector = Vector3.forward * 0.1f;
             SpriteEffect.shadowColor = new Color (0f, 0f, 0f, 0.25f);
             Cloud.cloudColor = new Color (0.7f + 1.5f * (scaleDayNight - 0.6f), 0.7f + 1.5f * (scaleDayNight - 0.6f), 0.7f + 1.5f * (scaleDayNight - 0.6f));
         }//night
@@ -1344,7 +1342,7 @@ public class Game : MonoBehaviour
             rainRateMultiplier = 10f;
             // From 0.8 the shadow angle is counted from -60°, so shadows grow back from the
             // sunrise side. Length runs 0 to 0.3 by 0.9.
-            shadowVector = Geometry.createVector3 ((scaleDayNight - 1f) * 300f, 5 * DefaultShadowDistance * (scaleDayNight - 0.8f)) + Vector3.forward * MenuPeriod;
+            shadowVector = Geometry.createVector3 ((scaleDayNight - 1f) * 300f, 5 * DefaultShadowDistance * (scaleDayNight - 0.8f)) + Vector3.forward * 0.1f;
             SpriteEffect.shadowColor = new Color (0f, 0f, 0f, 0.25f + 2.5f * (scaleDayNight - 0.8f));
             Cloud.cloudColor = Color.white;
         }//sunrise
@@ -1354,7 +1352,7 @@ public class Game : MonoBehaviour
             weatherColor = new Color (1f, 0.6f + (scaleDayNight - 0.9f) * 4f, 0.6f + (scaleDayNight - 0.9f) * 4f);
             fishRate = 1f * fishRateMultiplier;
             rainRateMultiplier = 1f;
-            shadowVector = Geometry.createVector3 ((scaleDayNight - 1f) * 300f, 5 * DefaultShadowDistance * (scaleDayNight - 0.8f)) + Vector3.forward * MenuPeriod;
+            shadowVector = Geometry.createVector3 ((scaleDayNight - 1f) * 300f, 5 * DefaultShadowDistance * (scaleDayNight - 0.8f)) + Vector3.forward * 0.1f;
             SpriteEffect.shadowColor = new Color (0f, 0f, 0f, 0.5f);
             Cloud.cloudColor = Color.white;
         } //morning
@@ -1378,7 +1376,7 @@ public class Game : MonoBehaviour
             if (rainRateThisPeriod > 0f)
             {
                 rainRateThisPeriod = 0f;
-                rainPeriod = UnityEngine.Random.Range (WindNaturalChangePeriod, 350f);
+                rainPeriod = UnityEngine.Random.Range (150f, 350f);
             }
             else
             {
@@ -1404,9 +1402,8 @@ public class Game : MonoBehaviour
                 {
                     lastGoldPos = BoatScript.position;
                     GameObject goldX = gold1Prefab;
-                    // One gold drop in ten is the 5-gold prefab, with MenuPeriod reused as the 0.1
-                    // chance.
-                    if (Random.value <= MenuPeriod)
+                    // One gold drop in ten is the 5-gold prefab.
+                    if (Random.value <= 0.1f)
                     {
                         goldX = gold5Prefab;
                     }
@@ -1969,7 +1966,7 @@ public class Game : MonoBehaviour
         }
         if (Input.GetKeyDown(KeyCode.PageUp))
         {
-            magicChaseAwayTrouble = WindChangePeriod;
+            magicChaseAwayTrouble = 15f;
         }
         if (Input.GetKeyDown(KeyCode.PageDown) && BoatScript.instance != null)
         {

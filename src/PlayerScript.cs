@@ -582,7 +582,7 @@ public class PlayerScript : MonoBehaviour
         if (islandPerFrame != onIsland)
         {
             islandCountDifferentCounter += Game.dtPhysicsPure;
-            if (islandCountDifferentCounter > ResourceBurnRate || islandPerFrame > onIsland)
+            if (islandCountDifferentCounter > 0.25f || islandPerFrame > onIsland)
             {
                 onIsland = islandPerFrame;
                 islandCountDifferentCounter = 0;
@@ -601,7 +601,7 @@ public class PlayerScript : MonoBehaviour
         if (inCavePerFrame != inCave)
         {
             inCaveDifferentCounter += Game.dtPhysicsPure;
-            if (inCaveDifferentCounter > ResourceBurnRate || inCavePerFrame > inCave)
+            if (inCaveDifferentCounter > 0.25f || inCavePerFrame > inCave)
             {
                 inCave = inCavePerFrame;
                 inCaveDifferentCounter = 0;
