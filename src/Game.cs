@@ -218,13 +218,13 @@ public class Game : MonoBehaviour
     /// Losing focus during play opens the pause menu. Regaining focus never unpauses, and the menu
     /// scene and the debug flag both skip this.
     /// </summary>
-    void OnApplicationFocus(bool b)
+    void OnApplicationFocus(bool hasFocus)
     {
-        if (!b && !atMenuScene && !paused && !Game.debugNoPauseOnFocusLost)
+        if (!hasFocus && !atMenuScene && !paused && !Game.debugNoPauseOnFocusLost)
         {
             PauseUnpause();
         }
-        applicationFocused = b;
+        applicationFocused = hasFocus;
     }
 
     /// <summary>
@@ -255,17 +255,17 @@ public class Game : MonoBehaviour
         if (timeSpeedTextShadow != null)
         {
             // If the shadow text has several children, the last child's Text is the one kept.
-            foreach (Transform dd in timeSpeedTextShadow.transform)
+            foreach (Transform child in timeSpeedTextShadow.transform)
             {
-                timeSpeedText = dd.GetComponent<Text>();
+                timeSpeedText = child.GetComponent<Text>();
             }
         }
 
         if (saveLoadTextShadow != null)
         {
-            foreach (Transform dd in saveLoadTextShadow.transform)
+            foreach (Transform child in saveLoadTextShadow.transform)
             {
-                saveLoadText = dd.GetComponent<Text>();
+                saveLoadText = child.GetComponent<Text>();
             }
         }
 
@@ -664,7 +664,7 @@ public class Game : MonoBehaviour
             {
                 if (raining)
                 {
-                    if (UnityEngine.Random.Range (0f, 1000f) < 1f * rainRate / dt)
+                    if (UnityEngine.Random.Range (0f, 1000f) < rainRate / dt)
                     {
                         WaterRipple.create (transform.position + Geometry.createVector3 (Random.Range (0f, 360f), Random.Range (0f, 10f)) + Vector3.forward * 12f, Random.Range (1, 4), 0.3f, 20f, 10f);
                     }
@@ -909,7 +909,6 @@ public class Game : MonoBehaviour
                     player.uiManager.breathBack.selfColor = new Color (1f, 1f, 1f, player.resourceManager.breathAlpha);
                 }
             }
-            player = null;
         }
 
         // The speed label fades only at speeds 0 and 1. At any other speed it stays on screen.
@@ -924,7 +923,7 @@ public class Game : MonoBehaviour
             timeSpeedTextShadow.color = new Color (timeSpeedTextShadow.color.r, timeSpeedTextShadow.color.g, timeSpeedTextShadow.color.b, timeSpeedText.color.a);
             // Shadow scale is (alpha + 3) / 4: 1.0 when fully visible, 0.75 when gone, so the
             // label shrinks as it fades.
-            timeSpeedTextShadow.transform.localScale = Vector3.one * (timeSpeedText.color.a + 3f) / (1f + 1f + 2f);
+            timeSpeedTextShadow.transform.localScale = Vector3.one * (timeSpeedText.color.a + 3f) / 4f;
             if (WelnoriaUI.drawTimeSpeed)
             {
                 WelnoriaUI.drawTimeSpeed = false;
@@ -938,16 +937,15 @@ public class Game : MonoBehaviour
                 }
             }
             timeSpeedTextShadow.text = timeSpeedText.text;
-            // This local shadowVector hides the static field of the same name.
-            Vector2 shadowVector = WelnoriaUI.shadowDeltaPos(WelnoriaUI.shadowPeriod);
-            timeSpeedText.transform.localPosition = new Vector3(shadowVector.x, shadowVector.y, 0f);
+            Vector2 shadowOffset = WelnoriaUI.shadowDeltaPos(WelnoriaUI.shadowPeriod);
+            timeSpeedText.transform.localPosition = new Vector3(shadowOffset.x, shadowOffset.y, 0f);
         }
         if (saveLoadTextTime > 0f && !TitleAnim.isOn)
         {
             saveLoadTextTime -= dtPure;
             saveLoadText.color = new Color (saveLoadText.color.r, saveLoadText.color.g, saveLoadText.color.b, saveLoadTextTime > 1f ? 1f : saveLoadTextTime);
             saveLoadTextShadow.color = new Color (saveLoadTextShadow.color.r, saveLoadTextShadow.color.g, saveLoadTextShadow.color.b, saveLoadText.color.a);
-            saveLoadTextShadow.transform.localScale = Vector3.one * (saveLoadText.color.a + 3f) / (1f + 1f + 2f);
+            saveLoadTextShadow.transform.localScale = Vector3.one * (saveLoadText.color.a + 3f) / 4f;
             if (lang == Lang.EN)
             {
                 saveLoadText.text = "Game Saved";
@@ -957,14 +955,14 @@ public class Game : MonoBehaviour
                 saveLoadText.text = "Oyun Kaydedildi";
             }
             saveLoadTextShadow.text = saveLoadText.text;
-            Vector2 shadowVector = WelnoriaUI.shadowDeltaPos(WelnoriaUI.shadowPeriod);
-            saveLoadText.transform.localPosition = new Vector3(shadowVector.x, shadowVector.y, 0f);
+            Vector2 shadowOffset = WelnoriaUI.shadowDeltaPos(WelnoriaUI.shadowPeriod);
+            saveLoadText.transform.localPosition = new Vector3(shadowOffset.x, shadowOffset.y, 0f);
         }
         // A triangle wave on alert alpha between 1 - a and 1, where a is alarmLevelAlphaChange.
         // With a = 0.25 it runs 0.75 to 1 and back every 0.25 s of game time.
-        float alertTextColor = 2f * time % (ResourceManager.alarmLevelAlphaChange * 2f);
-        alertTextColor = alertTextColor < ResourceManager.alarmLevelAlphaChange ? 1f - ResourceManager.alarmLevelAlphaChange + alertTextColor : 1f + ResourceManager.alarmLevelAlphaChange - alertTextColor;
-        alertText.color = new Color(alertText.color.r, alertText.color.g, alertText.color.b, alertTextColor);
+        float alertTextAlpha = 2f * time % (ResourceManager.alarmLevelAlphaChange * 2f);
+        alertTextAlpha = alertTextAlpha < ResourceManager.alarmLevelAlphaChange ? 1f - ResourceManager.alarmLevelAlphaChange + alertTextAlpha : 1f + ResourceManager.alarmLevelAlphaChange - alertTextAlpha;
+        alertText.color = new Color(alertText.color.r, alertText.color.g, alertText.color.b, alertTextAlpha);
 
         // Each condition multiplies the key by its own prime (breath 2, thirst 3, hunger 5, energy
         // 7, full 11, no soul 13). Any change in the set of active alerts changes the key, and
@@ -1247,19 +1245,19 @@ public class Game : MonoBehaviour
     /// </summary>
     public static TimeOfDay getTimeOfDay(float time)
     {
-        float diff = (time % dayLength) / dayLength;
-        if (diff < .1f) {
+        float dayFraction = (time % dayLength) / dayLength;
+        if (dayFraction < .1f) {
             return TimeOfDay.Morning;
-        } else if (diff < .35f) {
+        } else if (dayFraction < .35f) {
             return TimeOfDay.Noon;
         }
-        else if (diff < .55f) {
+        else if (dayFraction < .55f) {
             return TimeOfDay.Afternoon;
         }
-        else if (diff < .75f) {
+        else if (dayFraction < .75f) {
             return TimeOfDay.Evening;
         }
-        else if (diff < .95f) {
+        else if (dayFraction < .95f) {
             return TimeOfDay.Night;
         }
         else {
@@ -1401,13 +1399,13 @@ public class Game : MonoBehaviour
                 if (Geometry.lengthOfVector3 (BoatScript.position - lastGoldPos) >= GoldDistance)
                 {
                     lastGoldPos = BoatScript.position;
-                    GameObject goldX = gold1Prefab;
+                    GameObject goldPrefab = gold1Prefab;
                     // One gold drop in ten is the 5-gold prefab.
                     if (Random.value <= 0.1f)
                     {
-                        goldX = gold5Prefab;
+                        goldPrefab = gold5Prefab;
                     }
-                    GameObject goldGO = Instantiate (goldX, BoatScript.position + Geometry.createVector3(BoatScript.angle + Random.Range(-30f, 30f) , 30f), Quaternion.identity) as GameObject;
+                    GameObject goldGO = Instantiate (goldPrefab, BoatScript.position + Geometry.createVector3(BoatScript.angle + Random.Range(-30f, 30f) , 30f), Quaternion.identity);
                     goldGO.transform.position = new Vector3 (goldGO.transform.position.x, goldGO.transform.position.y, 2f);
                     goldGO.name = "Gold";
                     PickUpResource goldPickup = goldGO.GetComponent<PickUpResource> ();
@@ -1647,7 +1645,7 @@ public class Game : MonoBehaviour
     /// </summary>
     public static void deadScreen(DeadReason deadReason)
     {
-        LoadText loadString = LoadText.YouAreDead;
+        LoadText loadText = LoadText.YouAreDead;
         CameraScript.instance.loadingBlackScreen.gameObject.SetActive(true);
         CameraScript.instance.loadingBlackScreenTipText.text = GetTipText();
         CameraScript.instance.deadScreenTimer = 5f;
@@ -1661,23 +1659,23 @@ public class Game : MonoBehaviour
         {
             // An unhandled reason logs an error but still shows the default text.
             GameState.loadType = LoadType.None;
-            loadString = LoadText.YouAreDead;
+            loadText = LoadText.YouAreDead;
         }
         else if (instance.fourDragonsAreHere)
         {
             GameState.loadType = LoadType.WakeUpOnBoatAfterRedDragons;
-            loadString = LoadText.FaintedForALongWhile;
+            loadText = LoadText.FaintedForALongWhile;
         }
         else if ((deadReason == DeadReason.Fire) || (deadReason == DeadReason.KillerWhale))
         {
             GameState.loadType = LoadType.None;
             if (deadReason == DeadReason.Fire)
             {
-                loadString = LoadText.FireDeath;
+                loadText = LoadText.FireDeath;
             }
             else if (deadReason == DeadReason.KillerWhale)
             {
-                loadString = LoadText.KillerWhale;
+                loadText = LoadText.KillerWhale;
             }
         }
         else if ((deadReason == DeadReason.Hunger) || (deadReason == DeadReason.Thirst) || (deadReason == DeadReason.Breath))
@@ -1686,27 +1684,27 @@ public class Game : MonoBehaviour
             if (GameState.numSavedGhosts > 0)
             {
                 GameState.loadType = LoadType.WakeUpWithGhostOnBoat;
-                loadString = LoadText.FaintedForAShortWhile;
+                loadText = LoadText.FaintedForAShortWhile;
             }
             else if (rand < 0.5f)
             {
                 GameState.loadType = LoadType.WakeUpNearIsland;
-                loadString = LoadText.FaintedForALongWhile;
+                loadText = LoadText.FaintedForALongWhile;
             }
             else
             {
                 GameState.loadType = LoadType.None;
                 if (deadReason == DeadReason.Hunger)
                 {
-                    loadString = LoadText.HungerDeath;
+                    loadText = LoadText.HungerDeath;
                 }
                 else if (deadReason == DeadReason.Thirst)
                 {
-                    loadString = LoadText.ThirstDeath;
+                    loadText = LoadText.ThirstDeath;
                 }
                 else if (deadReason == DeadReason.Breath)
                 {
-                    loadString = LoadText.BreathDeath;
+                    loadText = LoadText.BreathDeath;
                 }
             }
         }
@@ -1714,7 +1712,7 @@ public class Game : MonoBehaviour
         {
             Debug.LogError("NOT IMPLEMENTED");
         }
-        if (loadString == LoadText.YouAreDead)
+        if (loadText == LoadText.YouAreDead)
         {
             if (lang == Lang.TR)
             {
@@ -1725,7 +1723,7 @@ public class Game : MonoBehaviour
                 deadLoadingText.text = "You are dead.\nLoading last save file.";
             }
         }
-        else if (loadString == LoadText.FireDeath)
+        else if (loadText == LoadText.FireDeath)
         {
             if (lang == Lang.TR)
             {
@@ -1736,7 +1734,7 @@ public class Game : MonoBehaviour
                 deadLoadingText.text = "You were burnt to death.\nLoading last save file.";
             }
         }
-        else if (loadString == LoadText.ThirstDeath)
+        else if (loadText == LoadText.ThirstDeath)
         {
             if (lang == Lang.TR)
             {
@@ -1747,7 +1745,7 @@ public class Game : MonoBehaviour
                 deadLoadingText.text = "You died from dehydration.\nLoading last save file.";
             }
         }
-        else if (loadString == LoadText.HungerDeath)
+        else if (loadText == LoadText.HungerDeath)
         {
             if (lang == Lang.TR)
             {
@@ -1758,7 +1756,7 @@ public class Game : MonoBehaviour
                 deadLoadingText.text = "You died from starvation.\nLoading last save file.";
             }
         }
-        else if (loadString == LoadText.BreathDeath)
+        else if (loadText == LoadText.BreathDeath)
         {
             if (lang == Lang.TR)
             {
@@ -1769,7 +1767,7 @@ public class Game : MonoBehaviour
                 deadLoadingText.text = "You drowned.\nLoading last save file.";
             }
         }
-        else if (loadString == LoadText.KillerWhale)
+        else if (loadText == LoadText.KillerWhale)
         {
             if (lang == Lang.TR)
             {
@@ -1780,7 +1778,7 @@ public class Game : MonoBehaviour
                 deadLoadingText.text = "You were killed by a killer whale.\nLoading last save file.";
             }
         }
-        else if (loadString == LoadText.FaintedForAShortWhile)
+        else if (loadText == LoadText.FaintedForAShortWhile)
         {
             if (lang == Lang.TR)
             {
@@ -1791,7 +1789,7 @@ public class Game : MonoBehaviour
                 deadLoadingText.text = "You fainted.\nYou have been unconscious only for a short while.\nNow you are waking up.";
             }
         }
-        else if (loadString == LoadText.FaintedForALongWhile)
+        else if (loadText == LoadText.FaintedForALongWhile)
         {
             if (lang == Lang.TR)
             {
