@@ -266,16 +266,16 @@ public class GameState : MonoBehaviour {
       }
     }else{
       if(randomMap != null && tutorialTimeSpeed != null && !tutorialTimeSpeed.activeSelf){
-        bool allInactive = true;
+        bool allDestroyed = true;
         // The time-speed tutorial appears only once every earlier tutorial object has been
         // destroyed, which is why the entries are checked for null rather than for being inactive.
         for(int i = 0, len = tutorialsBeforeTimeTutorial.Length; i < len; i++){
           if(tutorialsBeforeTimeTutorial[i] != null){
-            allInactive = false;
+            allDestroyed = false;
             break;
           }
         }
-        if(allInactive){
+        if(allDestroyed){
           tutorialTimeSpeed.SetActive(true);
         }
       }
@@ -495,7 +495,7 @@ public class GameState : MonoBehaviour {
       // device.
       if(players[i] != null && i < Menu.noOfPlayers){
         if(players[i] != null){
-          PlayerScript pc = players[i].GetComponent<PlayerScript>();
+          PlayerScript pc = players[i];
           if(Menu.noOfPlayers > 1){
             pc.controller = Menu.controllers[i];
             pc.controllerId = Menu.controllerIds[i];
@@ -503,7 +503,6 @@ public class GameState : MonoBehaviour {
             pc.controller = PlayerScript.Controller.Everything;
             pc.controllerId = 0;
           }
-          pc = null;
         }
       }
     }
@@ -517,22 +516,22 @@ public class GameState : MonoBehaviour {
     for(int i = 0; i < players.Length; i++){
       if(players[i] != null && i < Menu.noOfPlayers){
         if(players[i] != null){
-          Person pc = players[i].GetComponent<Person>();
+          Person person = players[i].GetComponent<Person>();
           // Appearances are copied only when the customization scene has filled its arrays, which
           // are indexed by player number.
           if(PlayerCustomizationScene.genders != null){
-            pc.gender = PlayerCustomizationScene.genders[i];
-            pc.bodyType = PlayerCustomizationScene.bodyTypes[i];
-            pc.armType = PlayerCustomizationScene.armTypes[i];
-            pc.mainColor = PlayerCustomizationScene.mainColors[i];
-            pc.eyeColor = PlayerCustomizationScene.eyeColors[i];
-            pc.armLegColors = PlayerCustomizationScene.armLegColorss[i];
-            pc.armLeg2Colors = PlayerCustomizationScene.armLeg2Colorss[i];
-            pc.armColor = PlayerCustomizationScene.armColors[i];
-            pc.legColor = PlayerCustomizationScene.legColors[i];
-            pc.arm2Color = PlayerCustomizationScene.arm2Colors[i];
-            pc.leg2Color = PlayerCustomizationScene.leg2Colors[i];
-            pc.ForceOnValidate();
+            person.gender = PlayerCustomizationScene.genders[i];
+            person.bodyType = PlayerCustomizationScene.bodyTypes[i];
+            person.armType = PlayerCustomizationScene.armTypes[i];
+            person.mainColor = PlayerCustomizationScene.mainColors[i];
+            person.eyeColor = PlayerCustomizationScene.eyeColors[i];
+            person.armLegColors = PlayerCustomizationScene.armLegColorss[i];
+            person.armLeg2Colors = PlayerCustomizationScene.armLeg2Colorss[i];
+            person.armColor = PlayerCustomizationScene.armColors[i];
+            person.legColor = PlayerCustomizationScene.legColors[i];
+            person.arm2Color = PlayerCustomizationScene.arm2Colors[i];
+            person.leg2Color = PlayerCustomizationScene.leg2Colors[i];
+            person.ForceOnValidate();
           }
         }
       }
@@ -546,7 +545,7 @@ public class GameState : MonoBehaviour {
     PlayerScript[] players = getPlayers();
     for(int i = 0; i < players.Length; i++){
       if(players[i] != null){
-        PlayerScript pc = players[i].GetComponent<PlayerScript>();
+        PlayerScript pc = players[i];
         pc.knownMagic = new List<Magic>();
         if(Game.debugGiveMeMagic){
           pc.knownMagic.Add(Magic.noBreathing);
@@ -587,7 +586,6 @@ public class GameState : MonoBehaviour {
             pc.knownMagic.Add(Magic.lureFish);
           }
         }
-        pc = null;
       }
     }
   }
@@ -724,13 +722,11 @@ public class GameState : MonoBehaviour {
       BoatScript.instance.transform.position = new Vector3(closestIsland.position.x, closestIsland.position.y, BoatScript.instance.transform.position.z) - windVector * 30f;
       PlayerScript player = getPlayers()[0];
       player.transform.position = new Vector3(BoatScript.instance.transform.position.x, BoatScript.instance.transform.position.y, player.transform.position.z);
-      player = null;
     }else if(loadType == LoadType.WakeUpWithGhostOnBoat){
       // The boat is moved a random 10 to 50 units in a random direction from its loaded position.
       BoatScript.instance.transform.position += Geometry.createVector3(UnityEngine.Random.Range(0f, 360f), UnityEngine.Random.Range(10f, 50f));
       PlayerScript player = getPlayers()[0];
       player.transform.position = new Vector3(BoatScript.instance.transform.position.x, BoatScript.instance.transform.position.y, player.transform.position.z);
-      player = null;
     }else if(loadType == LoadType.WakeUpOnBoatAfterRedDragons){
       BoatScript.instance.transform.position = new Vector3(instance.finalMantaRay.transform.position.x, instance.finalMantaRay.transform.position.y, BoatScript.instance.transform.position.z);
       PlayerScript player = getPlayers()[0];
@@ -748,7 +744,6 @@ public class GameState : MonoBehaviour {
       BoatScript.noOfBuckets = 0;
       BoatScript.noOfWindroses = 0;
       BoatScript.noOfMaps = 0;
-      player = null;
     }
     loadType = LoadType.None;
   }
@@ -786,55 +781,55 @@ public class GameState : MonoBehaviour {
     for(int i = 0; i < players.Length; i++){
       if(i < Menu.noOfPlayers){
         if(players[i] != null){
-          Person p = players[i].GetComponent<Person>();
-          Gender g;
-          BodyType b;
-          ArmType a;
-          Clr m;
-          Clr e;
-          bool c;
-          bool d;
-          Clr a_;
-          Clr l;
-          Clr a2;
-          Clr l2;
+          Person person = players[i].GetComponent<Person>();
+          Gender gender;
+          BodyType bodyType;
+          ArmType armType;
+          Clr mainColor;
+          Clr eyeColor;
+          bool armLegColors;
+          bool armLeg2Colors;
+          Clr armColor;
+          Clr legColor;
+          Clr arm2Color;
+          Clr leg2Color;
           if(PlayerCustomizationScene.genders != null){
-            g = PlayerCustomizationScene.genders[i];
-            b = PlayerCustomizationScene.bodyTypes[i];
-            a = PlayerCustomizationScene.armTypes[i];
-            m = PlayerCustomizationScene.mainColors[i];
-            e = PlayerCustomizationScene.eyeColors[i];
-            c = PlayerCustomizationScene.armLegColorss[i];
-            d = PlayerCustomizationScene.armLeg2Colorss[i];
-            a_ = PlayerCustomizationScene.armColors[i];
-            l = PlayerCustomizationScene.legColors[i];
-            a2 = PlayerCustomizationScene.arm2Colors[i];
-            l2 = PlayerCustomizationScene.leg2Colors[i];
+            gender = PlayerCustomizationScene.genders[i];
+            bodyType = PlayerCustomizationScene.bodyTypes[i];
+            armType = PlayerCustomizationScene.armTypes[i];
+            mainColor = PlayerCustomizationScene.mainColors[i];
+            eyeColor = PlayerCustomizationScene.eyeColors[i];
+            armLegColors = PlayerCustomizationScene.armLegColorss[i];
+            armLeg2Colors = PlayerCustomizationScene.armLeg2Colorss[i];
+            armColor = PlayerCustomizationScene.armColors[i];
+            legColor = PlayerCustomizationScene.legColors[i];
+            arm2Color = PlayerCustomizationScene.arm2Colors[i];
+            leg2Color = PlayerCustomizationScene.leg2Colors[i];
           }else{
-            g = p.gender;
-            b = p.bodyType;
-            a = p.armType;
-            m = p.mainColor;
-            e = p.eyeColor;
-            c = p.armLegColors;
-            d = p.armLeg2Colors;
-            a_ = p.armColor;
-            l = p.legColor;
-            a2 = p.arm2Color;
-            l2 = p.leg2Color;
+            gender = person.gender;
+            bodyType = person.bodyType;
+            armType = person.armType;
+            mainColor = person.mainColor;
+            eyeColor = person.eyeColor;
+            armLegColors = person.armLegColors;
+            armLeg2Colors = person.armLeg2Colors;
+            armColor = person.armColor;
+            legColor = person.legColor;
+            arm2Color = person.arm2Color;
+            leg2Color = person.leg2Color;
           }
           PlayerPrefs.SetInt(saveSlot + "player" + i + ":appearanceSaved", 1);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":gender", (int)g);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":bodyType", (int)b);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armType", (int)a);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":mainColor", (int)m);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":eyeColor", (int)e);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armLegColors", c ? 1 : 0);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armLeg2Colors", d ? 1 : 0);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armColor", (int)a_);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":legColor", (int)l);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":arm2Color", (int)a2);
-          PlayerPrefs.SetInt(saveSlot + "player" + i + ":leg2Color", (int)l2);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":gender", (int)gender);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":bodyType", (int)bodyType);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armType", (int)armType);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":mainColor", (int)mainColor);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":eyeColor", (int)eyeColor);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armLegColors", armLegColors ? 1 : 0);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armLeg2Colors", armLeg2Colors ? 1 : 0);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":armColor", (int)armColor);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":legColor", (int)legColor);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":arm2Color", (int)arm2Color);
+          PlayerPrefs.SetInt(saveSlot + "player" + i + ":leg2Color", (int)leg2Color);
         }
       }
     }
@@ -843,22 +838,22 @@ public class GameState : MonoBehaviour {
     PlayerScript[] players = getPlayers();
     for(int i = 0; i < players.Length; i++){
       if(players[i] != null){
-        Person p = players[i].GetComponent<Person>();
+        Person person = players[i].GetComponent<Person>();
         // The marker key is needed so a slot without appearance data leaves the scene defaults
         // alone instead of loading zeros.
         if(PlayerPrefs.GetInt(saveSlot + "player" + i + ":appearanceSaved", 0) == 1){
-          p.gender = (Gender)PlayerPrefs.GetInt(saveSlot + "player" + i + ":gender");
-          p.bodyType = (BodyType)PlayerPrefs.GetInt(saveSlot + "player" + i + ":bodyType");
-          p.armType = (ArmType)PlayerPrefs.GetInt(saveSlot + "player" + i + ":armType");
-          p.mainColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":mainColor");
-          p.eyeColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":eyeColor");
-          p.armLegColors = PlayerPrefs.GetInt(saveSlot + "player" + i + ":armLegColors") == 1;
-          p.armLeg2Colors = PlayerPrefs.GetInt(saveSlot + "player" + i + ":armLeg2Colors") == 1;
-          p.armColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":armColor");
-          p.legColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":legColor");
-          p.arm2Color = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":arm2Color");
-          p.leg2Color = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":leg2Color");
-          p.ForceOnValidate();
+          person.gender = (Gender)PlayerPrefs.GetInt(saveSlot + "player" + i + ":gender");
+          person.bodyType = (BodyType)PlayerPrefs.GetInt(saveSlot + "player" + i + ":bodyType");
+          person.armType = (ArmType)PlayerPrefs.GetInt(saveSlot + "player" + i + ":armType");
+          person.mainColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":mainColor");
+          person.eyeColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":eyeColor");
+          person.armLegColors = PlayerPrefs.GetInt(saveSlot + "player" + i + ":armLegColors") == 1;
+          person.armLeg2Colors = PlayerPrefs.GetInt(saveSlot + "player" + i + ":armLeg2Colors") == 1;
+          person.armColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":armColor");
+          person.legColor = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":legColor");
+          person.arm2Color = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":arm2Color");
+          person.leg2Color = (Clr)PlayerPrefs.GetInt(saveSlot + "player" + i + ":leg2Color");
+          person.ForceOnValidate();
           if(debugLogSaveLoad && !Game.instance.atMenuScene){
             Debug.Log("LoadAppearances player" + i);
           }
@@ -883,7 +878,6 @@ public class GameState : MonoBehaviour {
         for(int j = 0; j < pc.knownMagic.Count; j++){
           PlayerPrefs.SetInt(saveSlot + "player" + i + ":isMagicKnown:" + (int)pc.knownMagic[j], 1);
         }
-        pc = null;
       }
     }
   }
@@ -905,7 +899,6 @@ public class GameState : MonoBehaviour {
           if(debugLogSaveLoad){
             Debug.Log("LoadMagic player" + i);
           }
-          pc = null;
         }
       }
     }
@@ -965,7 +958,6 @@ public class GameState : MonoBehaviour {
         PlayerPrefs.SetFloat(saveSlot + "player" + i + ":x", pc.transform.position.x);
         PlayerPrefs.SetFloat(saveSlot + "player" + i + ":y", pc.transform.position.y);
         PlayerPrefs.SetFloat(saveSlot + "player" + i + ":eulerZ", pc.transform.eulerAngles.z);
-        pc = null;
       }
     }
   }
@@ -986,7 +978,6 @@ public class GameState : MonoBehaviour {
             Debug.Log("LoadPlayerPositions player" + i + ":" + pos.ToString());
           }
         }
-        pc = null;
       }
     }
   }
@@ -1042,7 +1033,6 @@ public class GameState : MonoBehaviour {
             if(debugLogSaveLoad){
               Debug.Log("LoadBoatPositions boat.instance: " + BoatScript.boats[i].name);
             }
-            player = null;
           }
           if(debugLogSaveLoad){
             Debug.Log("LoadBoatPositions boat" + BoatScript.boats[i].id + ": " + pos.ToString());
@@ -1103,8 +1093,8 @@ public class GameState : MonoBehaviour {
   }
   public static void LoadTime(){
     Game.time = PlayerPrefs.GetFloat(saveSlot + "time", Game.time);
-    // Waking up skips time forward. With a day length of 600, this adds 60 to 240, or 6 to 24 for
-    // the ghost wake-up.
+    // Waking up skips time forward. With a day length of 480, this adds 48 to 192, or 4.8 to 19.2
+    // for the ghost wake-up.
     if(loadType == LoadType.WakeUpNearIsland || loadType == LoadType.WakeUpOnBoatAfterRedDragons){
       Game.time += UnityEngine.Random.Range(0.1f, 0.4f) * Game.dayLength;
     }else if(loadType == LoadType.WakeUpWithGhostOnBoat){
@@ -1126,7 +1116,7 @@ public class GameState : MonoBehaviour {
   }
   public static void LoadIslandFruits(){
     if(IslandContainer.islandContainers != null){
-      int q = 0;
+      int destroyedCount = 0;
       for(int i = 0; i < IslandContainer.islandContainers.Count; i++){
         // Fruits are destroyed from the end of the list down to the saved count, so the first
         // fruitCount entries survive. For example, with 5 fruits and 3 saved, indices 4 and 3 are
@@ -1134,12 +1124,12 @@ public class GameState : MonoBehaviour {
         for(int j = PlayerPrefs.GetInt(saveSlot + "islandContainer" + IslandContainer.islandContainers[i].id + ":fruitCount", IslandContainer.islandContainers[i].fruitCount()), k = IslandContainer.islandContainers[i].fruits.Count - 1; k >= j; k--){
           if(IslandContainer.islandContainers[i].fruits[k] != null && loadType == LoadType.None){
             Destroy(IslandContainer.islandContainers[i].fruits[k].gameObject);
-            q++;
+            destroyedCount++;
           }
         }
       }
       if(debugLogSaveLoad){
-        Debug.Log("LoadIslandFruits killed " + q + " fruits");
+        Debug.Log("LoadIslandFruits killed " + destroyedCount + " fruits");
       }
     }else{
       Debug.LogWarning("dude where are the islands? I'm trying to save the island fruits? what's up with this shizzle?");
@@ -1156,19 +1146,19 @@ public class GameState : MonoBehaviour {
   }
   public static void LoadIslandGolds(){
     if(IslandContainer.islandContainers != null){
-      int q = 0;
+      int destroyedCount = 0;
       for(int i = 0; i < IslandContainer.islandContainers.Count; i++){
         // The same trimming as for fruits, from the end down to the saved count. Golds are trimmed
         // on every load type.
         for(int j = PlayerPrefs.GetInt(saveSlot + "islandContainer" + IslandContainer.islandContainers[i].id + ":goldCount", IslandContainer.islandContainers[i].goldCount()), k = IslandContainer.islandContainers[i].golds.Count - 1; k >= j; k--){
           if(IslandContainer.islandContainers[i].golds[k] != null){
             Destroy(IslandContainer.islandContainers[i].golds[k].gameObject);
-            q++;
+            destroyedCount++;
           }
         }
       }
       if(debugLogSaveLoad){
-        Debug.Log("LoadIslandGolds killed " + q + " golds");
+        Debug.Log("LoadIslandGolds killed " + destroyedCount + " golds");
       }
     }else{
       Debug.LogWarning("dude where are the islands? I'm trying to save the island golds? what's up with this shizzle?");
@@ -1247,7 +1237,7 @@ public class GameState : MonoBehaviour {
   public static void SaveNPCBoatSellers(){
     if(Game.instance.NPCBoatSellers != null){
       for(int i = 0; i < Game.instance.NPCBoatSellers.Length; i++){
-        if((bool)Game.instance.NPCBoatSellers[i]){
+        if(Game.instance.NPCBoatSellers[i] != null){
           PlayerPrefs.SetInt(saveSlot + "NPCBoatSeller" + Game.instance.NPCBoatSellers[i].id + ":boatId", Game.instance.NPCBoatSellers[i].boatToSell.GetComponent<BoatScript>().id);
           PlayerPrefs.SetInt(saveSlot + "NPCBoatSeller" + Game.instance.NPCBoatSellers[i].id + ":soldBoat", Game.instance.NPCBoatSellers[i].soldBoat ? 1 : 0);
         }
@@ -1293,7 +1283,6 @@ public class GameState : MonoBehaviour {
         PlayerScript pc = Game.instance.players[i];
         PlayerPrefs.SetInt(saveSlot + "player" + i + ":controller", (int)pc.controller);
         PlayerPrefs.SetInt(saveSlot + "player" + i + ":controllerId", pc.controllerId);
-        pc = null;
       }
     }
   }
@@ -1322,7 +1311,6 @@ public class GameState : MonoBehaviour {
         PlayerPrefs.SetFloat(saveSlot + "player" + i + ":resourceHunger", pc.resourceManager.hunger);
         PlayerPrefs.SetFloat(saveSlot + "player" + i + ":resourceThirst", pc.resourceManager.thirst);
         PlayerPrefs.SetFloat(saveSlot + "player" + i + ":resourceEnergy", pc.resourceManager.energy);
-        pc = null;
       }
     }
     PlayerPrefs.SetInt(saveSlot + "resourceGold", ResourceManager.gold);
@@ -1362,7 +1350,6 @@ public class GameState : MonoBehaviour {
         if(debugLogSaveLoad){
           Debug.Log("LoadPlayerStates player" + i + ": " + pc.swimming + " " + pc.isDead + " " + pc.resourceManager.hunger + " " + pc.resourceManager.thirst + " " + pc.resourceManager.energy + " " + pc.resourceManager.breath);
         }
-        pc = null;
       }
     }
     ResourceManager.gold = PlayerPrefs.GetInt(saveSlot + "resourceGold", ResourceManager.gold);
@@ -1578,7 +1565,7 @@ public class GameState : MonoBehaviour {
       // The ghost that saved the player uses up one saved ghost, but the count never goes below
       // zero.
       numSavedGhosts = Mathf.Max(0, numSavedGhosts - 1);
-      GameObject ghostSaved = Instantiate(ghostSaverPrefab, BoatScript.instance.transform) as GameObject;
+      GameObject ghostSaved = Instantiate(ghostSaverPrefab, BoatScript.instance.transform);
       ghostSaved.transform.eulerAngles = BoatScript.instance.transform.eulerAngles;
       ghostSaved.transform.position = new Vector3(BoatScript.instance.transform.position.x, BoatScript.instance.transform.position.y, ghostSaved.transform.position.z);
       ghostSaved.transform.position += Geometry.createVector3(BoatScript.instance.getAngle(), 1.3f);
@@ -1607,7 +1594,6 @@ public class GameState : MonoBehaviour {
         SoulPoint sp = ObjectPool.soulPointPool.get(position).GetComponent<SoulPoint>();
         sp.PickUp(player);
       }
-      player = null;
     }
   }
 
