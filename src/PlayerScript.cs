@@ -614,7 +614,7 @@ public class PlayerScript : MonoBehaviour
         }
         inCavePerFrame = 0;
         //
-        body.isKinematic = climbingLadder != null ? true : false;
+        body.isKinematic = climbingLadder != null;
         if (swimming)
         {
             MoveControl(Game.dtPhysics);
@@ -906,8 +906,8 @@ public class PlayerScript : MonoBehaviour
             ateSomething = true;
             // Food value scales with the item's world size. A fish at scale 1 gives 3, and a fruit
             // at scale 1 gives 1.5.
-            float val = fish.transform.lossyScale.x * 3;
-            eatAnything(val);
+            float foodValue = fish.transform.lossyScale.x * 3;
+            eatAnything(foodValue);
             // Fish that jumped over the boat are destroyed. Others are only removed from the fish
             // list and deactivated.
             if (fish.jumpOverBoat)
@@ -926,20 +926,20 @@ public class PlayerScript : MonoBehaviour
         if (!ateSomething)
         {
             ateSomething = true;
-            float val = fruit.transform.lossyScale.x * 1.5f;
-            eatAnything(val);
+            float foodValue = fruit.transform.lossyScale.x * 1.5f;
+            eatAnything(foodValue);
             Destroy(fruit.gameObject);
         }
     }
-    public void eatAnything(float val)
+    public void eatAnything(float foodValue)
     {
         // Eating is refused when food would overshoot too far: a value of 3 needs hunger below
         // 98.5. A refusal shows the "you are full" alert for 4 seconds. The item is still consumed
         // by its caller.
-        if (resourceManager.hunger < 100 - val * 0.5f)
+        if (resourceManager.hunger < 100 - foodValue * 0.5f)
         {
             WelnoriaAudioSource.PlayInstance(AudioResources.instance.eatFood, AudioType.Effect, transform, 1.0f, 1.0f);
-            resourceManager.add(ResourceType.hunger, val);
+            resourceManager.add(ResourceType.hunger, foodValue);
             eating = true;
         }
         else
@@ -961,7 +961,7 @@ public class PlayerScript : MonoBehaviour
             transform.position = new Vector3(transform.position.x, transform.position.y, 0.2f);
             if (!GameState.loadInProgress)
             {
-                WelnoriaAudioSource.PlayInstance(AudioResources.instance.splash, AudioType.Effect, (Transform)null, 0.4f, 1.0f);
+                WelnoriaAudioSource.PlayInstance(AudioResources.instance.splash, AudioType.Effect, null, 0.4f, 1.0f);
             }
             changeTintInWater(true);
         }
@@ -971,7 +971,7 @@ public class PlayerScript : MonoBehaviour
             transform.position = new Vector3(transform.position.x, transform.position.y, -1);
             if (!GameState.loadInProgress)
             {
-                WelnoriaAudioSource.PlayInstance(AudioResources.instance.splash, AudioType.Effect, (Transform)null, 0.2f, 1.0f);
+                WelnoriaAudioSource.PlayInstance(AudioResources.instance.splash, AudioType.Effect, null, 0.2f, 1.0f);
             }
             changeTintInWater(false);
         }
@@ -1004,34 +1004,34 @@ public class PlayerScript : MonoBehaviour
         ts.inWater = inWater;
     }
 
-    private void changeTintAlpha(float a)
+    private void changeTintAlpha(float alpha)
     {
         Person person = GetComponent<Person>();
         TintScript ts;
         //Lit Color
         //LEFT ARM
         ts = person.armLeft.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
         //RIGHT ARM
         ts = person.armRight.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
         //LEFT LEG
         ts = person.legLeft.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
         //RIGHT LEG
         ts = person.legRight.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
         //BODY
         ts = person.body.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
         //EYES
         ts = person.eyes.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
         //LYING
         ts = person.bodyLying.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
         ts = person.eyesLying.GetComponent<TintScript>();
-        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, a);
+        ts.selfColor = new Color(ts.selfColor.r, ts.selfColor.g, ts.selfColor.b, alpha);
 
     }
 
@@ -1139,13 +1139,13 @@ public class PlayerScript : MonoBehaviour
     /// this player owns the Interact and is at it or captured by it. Mouse input uses hover or
     /// remembered hover instead of the button edge.
     /// </summary>
-    public bool justPressedInteract(Interact i = null, bool dontCareIfDead = false)
+    public bool justPressedInteract(Interact interact = null, bool dontCareIfDead = false)
     {
         if (Game.paused || magicMenu.activeSelf || (!dontCareIfDead && isDead))
         {
             return false;
         }
-        if (i == null)
+        if (interact == null)
         {
             if (controller == Controller.Everything)
             {
@@ -1165,15 +1165,15 @@ public class PlayerScript : MonoBehaviour
         {
             if (controller == Controller.Everything)
             {
-                return i.player == this && (i.playerIsHere || i.capturePlayer) && (_justPressedInteract || ((i.mouseIsHere && Game.mouse) || i.mouseWasHereEd));
+                return interact.player == this && (interact.playerIsHere || interact.capturePlayer) && (_justPressedInteract || ((interact.mouseIsHere && Game.mouse) || interact.mouseWasHereEd));
             }
             else if (controller == Controller.Keyboard || controller == Controller.Controller)
             {
-                return i.player == this && (i.playerIsHere || i.capturePlayer) && _justPressedInteract;
+                return interact.player == this && (interact.playerIsHere || interact.capturePlayer) && _justPressedInteract;
             }
             else if (controller == Controller.Mouse)
             {
-                return i.player == this && (i.playerIsHere || i.capturePlayer) && ((i.mouseIsHere && Game.mouse) || i.mouseWasHereEd);
+                return interact.player == this && (interact.playerIsHere || interact.capturePlayer) && ((interact.mouseIsHere && Game.mouse) || interact.mouseWasHereEd);
             }
         }
         return false;
@@ -1183,29 +1183,29 @@ public class PlayerScript : MonoBehaviour
     /// Keys or pad only; mouse clicks never count here. Unlike the other variants, capturePlayer is
     /// not accepted in place of playerIsHere.
     /// </summary>
-    public bool justPressedInteractWithoutMouse(Interact i = null, bool dontCareIfDead = false)
+    public bool justPressedInteractWithoutMouse(Interact interact = null, bool dontCareIfDead = false)
     {
         if (Game.paused || magicMenu.activeSelf || (!dontCareIfDead && isDead))
         {
             return false;
         }
-        if (i == null)
+        if (interact == null)
         {
             return _justPressedInteract;
         }
         else
         {
-            return i.player == this && i.playerIsHere && _justPressedInteract;
+            return interact.player == this && interact.playerIsHere && _justPressedInteract;
         }
     }
 
-    public bool pressingInteract(Interact i = null, bool dontCareIfDead = false)
+    public bool pressingInteract(Interact interact = null, bool dontCareIfDead = false)
     {
         if (Game.paused || magicMenu.activeSelf || (!dontCareIfDead && isDead))
         {
             return false;
         }
-        if (i == null)
+        if (interact == null)
         {
             if (controller == Controller.Everything)
             {
@@ -1224,33 +1224,33 @@ public class PlayerScript : MonoBehaviour
         {
             if (controller == Controller.Everything)
             {
-                return i.player == this && (i.playerIsHere || i.capturePlayer) && (_pressingInteract || ((i.mouseIsHere && Game.mouse) || i.mouseWasHere));
+                return interact.player == this && (interact.playerIsHere || interact.capturePlayer) && (_pressingInteract || ((interact.mouseIsHere && Game.mouse) || interact.mouseWasHere));
             }
             else if (controller == Controller.Keyboard || controller == Controller.Controller)
             {
-                return i.player == this && (i.playerIsHere || i.capturePlayer) && _pressingInteract;
+                return interact.player == this && (interact.playerIsHere || interact.capturePlayer) && _pressingInteract;
             }
             else if (controller == Controller.Mouse)
             {
-                return i.player == this && (i.playerIsHere || i.capturePlayer) && ((i.mouseIsHere && Game.mouse) || i.mouseWasHere);
+                return interact.player == this && (interact.playerIsHere || interact.capturePlayer) && ((interact.mouseIsHere && Game.mouse) || interact.mouseWasHere);
             }
         }
         return false;
     }
 
-    public bool pressingInteractWithoutMouse(Interact i = null, bool dontCareIfDead = false)
+    public bool pressingInteractWithoutMouse(Interact interact = null, bool dontCareIfDead = false)
     {
         if (Game.paused || magicMenu.activeSelf || (!dontCareIfDead && isDead))
         {
             return false;
         }
-        if (i == null)
+        if (interact == null)
         {
             return _pressingInteract;
         }
         else
         {
-            return i.player == this && (i.playerIsHere || i.capturePlayer) && _pressingInteract;
+            return interact.player == this && (interact.playerIsHere || interact.capturePlayer) && _pressingInteract;
         }
     }
 
@@ -1427,16 +1427,16 @@ public class PlayerScript : MonoBehaviour
 
             // Keeps cave.players free of duplicates, because this handler can run several times
             // while the player stays inside.
-            bool isIt = false;
+            bool alreadyInCave = false;
             for (int i = 0; i < cave.players.Count; i++)
             {
                 if (cave.players[i] == this)
                 {
-                    isIt = true;
+                    alreadyInCave = true;
                     break;
                 }
             }
-            if (!isIt)
+            if (!alreadyInCave)
             {
                 cave.players.Add(this);
             }
