@@ -1657,7 +1657,6 @@ public class Game : MonoBehaviour
         deadTipText.color = new Color(deadTipText.color.r, deadTipText.color.g, deadTipText.color.b, 0f);
         if (noOfPlayers > 1 || deadReason == DeadReason.Nap)
         {
-            // An unhandled reason logs an error but still shows the default text.
             GameState.loadType = LoadType.None;
             loadText = LoadText.YouAreDead;
         }
@@ -1710,6 +1709,7 @@ public class Game : MonoBehaviour
         }
         else
         {
+            // An unhandled reason logs an error but still shows the default text.
             Debug.LogError("NOT IMPLEMENTED");
         }
         if (loadText == LoadText.YouAreDead)
