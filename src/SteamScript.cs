@@ -21,20 +21,20 @@ public class SteamScript : MonoBehaviour
     if (!SteamManager.Initialized)
       return;
     string friendPersonaName = SteamFriends.GetPersonaName();
-    this.m_GameOverlayActivated = Callback<GameOverlayActivated_t>.Create(new Callback<GameOverlayActivated_t>.DispatchDelegate(this.OnGameOverlayActivated));
-    this.m_UserStatsReceived = Callback<UserStatsReceived_t>.Create(new Callback<UserStatsReceived_t>.DispatchDelegate(this.OnUserStatsReceived));
-    this.m_UserAchievementStored = Callback<UserAchievementStored_t>.Create(new Callback<UserAchievementStored_t>.DispatchDelegate(this.OnAchievementStored));
+    this.m_GameOverlayActivated = Callback<GameOverlayActivated_t>.Create(this.OnGameOverlayActivated);
+    this.m_UserStatsReceived = Callback<UserStatsReceived_t>.Create(this.OnUserStatsReceived);
+    this.m_UserAchievementStored = Callback<UserAchievementStored_t>.Create(this.OnAchievementStored);
     this.m_GameID = new CGameID(SteamUtils.GetAppID());
     SteamScript.m_bStoreStats = false;
     SteamScript.m_bRequestedStats = false;
-    Object.DontDestroyOnLoad((Object) this.gameObject);
+    Object.DontDestroyOnLoad(this.gameObject);
     Achievement.GenerateAchievements();
     // An unlock known only locally is pushed to Steam, and one known only to Steam is applied
     // locally. The same pass runs again when stats arrive.
     foreach (Achievement achievement in Achievement.all)
     {
       bool pbAchieved = false;
-      bool achievement1 = SteamUserStats.GetAchievement(achievement.id, out pbAchieved);
+      SteamUserStats.GetAchievement(achievement.id, out pbAchieved);
       if (!pbAchieved && achievement.isAchieved)
         SteamScript.UnlockAchievement(achievement);
       else if (pbAchieved && !achievement.isAchieved)
@@ -54,23 +54,21 @@ public class SteamScript : MonoBehaviour
         return;
       }
       // Retried every frame until the request call returns true.
-      bool userStats = SteamUserStats.RequestCurrentStats();
-      SteamScript.m_bRequestedStats = userStats;
+      SteamScript.m_bRequestedStats = SteamUserStats.RequestCurrentStats();
     }
     if (!SteamScript.m_bStoreStats)
       return;
     // The flag stays set while StoreStats fails, so the store is retried next frame.
-    bool flag = SteamUserStats.StoreStats();
-    SteamScript.m_bStoreStats = !flag;
+    SteamScript.m_bStoreStats = !SteamUserStats.StoreStats();
   }
 
   private void OnGameOverlayActivated(GameOverlayActivated_t pCallback)
   {
-    if ((int) pCallback.m_bActive != 0)
+    if (pCallback.m_bActive != 0)
     {
       // Only the overlay opening pauses. Closing it never unpauses, and menus or an already paused
       // game are left as they are.
-      if (!((Object)Game.instance != (Object) null) || Game.instance.atMenuScene || Game.paused)
+      if (Game.instance == null || Game.instance.atMenuScene || Game.paused)
         return;
       Game.PauseUnpause();
     }
@@ -87,14 +85,14 @@ public class SteamScript : MonoBehaviour
   private void OnUserStatsReceived(UserStatsReceived_t pCallback)
   {
     // Callbacks for other app ids are ignored.
-    if (!SteamManager.Initialized || (long) pCallback.m_nGameID != (long) this.m_GameID.m_GameID)
+    if (!SteamManager.Initialized || pCallback.m_nGameID != this.m_GameID.m_GameID)
       return;
     if (pCallback.m_eResult == EResult.k_EResultOK)
     {
       foreach (Achievement achievement in Achievement.all)
       {
         bool pbAchieved = false;
-        bool achievement1 = SteamUserStats.GetAchievement(achievement.id, out pbAchieved);
+        SteamUserStats.GetAchievement(achievement.id, out pbAchieved);
         if (!pbAchieved && achievement.isAchieved)
           SteamScript.UnlockAchievement(achievement);
         else if (pbAchieved && !achievement.isAchieved)
@@ -102,17 +100,17 @@ public class SteamScript : MonoBehaviour
       }
     }
     else
-      Debug.Log((object) ("RequestStats - failed, " + (object) pCallback.m_eResult));
+      Debug.Log("RequestStats - failed, " + pCallback.m_eResult);
   }
 
   private void OnAchievementStored(UserAchievementStored_t pCallback)
   {
-    if ((long) pCallback.m_nGameID != (long) this.m_GameID.m_GameID)
+    if (pCallback.m_nGameID != this.m_GameID.m_GameID)
       return;
     // A max progress of 0 marks a full unlock rather than a progress update.
-    if ((int) pCallback.m_nMaxProgress == 0)
-      Debug.Log((object) ("Achievement '" + (object) pCallback.m_rgchAchievementName + "' unlocked!"));
+    if (pCallback.m_nMaxProgress == 0)
+      Debug.Log("Achievement '" + pCallback.m_rgchAchievementName + "' unlocked!");
     else
-      Debug.Log((object) ("Achievement '" + (object) pCallback.m_rgchAchievementName + "' progress callback, (" + (object) pCallback.m_nCurProgress + "," + (object) pCallback.m_nMaxProgress + ")"));
+      Debug.Log("Achievement '" + pCallback.m_rgchAchievementName + "' progress callback, (" + pCallback.m_nCurProgress + "," + pCallback.m_nMaxProgress + ")");
   }
 }
