@@ -152,15 +152,15 @@ public class CameraScript : MonoBehaviour {
 			// turns slowly if everyone is dead.
 			if (target.x != 0 || target.y != 0) {
 				target += this.debugCameraPosOffset;
-				Vector3 vector = new Vector3(target.x - this.transform.position.x, target.y - this.transform.position.y, 0f);
-				float l1 = Geometry.lengthOfVector3(vector);
+				Vector3 toTarget = new Vector3(target.x - this.transform.position.x, target.y - this.transform.position.y, 0f);
+				float distance = Geometry.lengthOfVector3(toTarget);
 				// The step is a share of the distance, slower when zoomed in below 5; if it would
 				// pass the target, the camera snaps to it.
-				Vector3 vector2 = vector * cameraSpeed * Game.dtPure * Mathf.Min(1f, CameraFixer.instance.orthographicSize / 5f);
-				float l2 = Geometry.lengthOfVector3(vector2);
+				Vector3 step = toTarget * cameraSpeed * Game.dtPure * Mathf.Min(1f, CameraFixer.instance.orthographicSize / 5f);
+				float stepLength = Geometry.lengthOfVector3(step);
 
-				if (l2 <= l1) {
-					this.transform.position += vector2;
+				if (stepLength <= distance) {
+					this.transform.position += step;
 				} else {
 					this.transform.position = new Vector3(target.x, target.y, this.transform.position.z);
 				}
@@ -180,15 +180,15 @@ public class CameraScript : MonoBehaviour {
 					this.idealZoomActiveCounter += Game.dtPure;
 				}
 
-				float tempZoom = 0f;
+				float situationZoom = 0f;
 
 				if (everyoneDead) {
 					this.idealZoom = everyoneDeadZoom;
-					tempZoom = everyoneDeadZoom;
+					situationZoom = everyoneDeadZoom;
 					this.idealZoomActiveCounter = this.idealZoomActivePeriod;
 				} else if (NPC.noOfCurrentlyTalkingNPCs() > 0) {
 					this.idealZoom = minZoom;
-					tempZoom = minZoom;
+					situationZoom = minZoom;
 					this.idealZoomActiveCounter = this.idealZoomActivePeriod; // no gradual decrease of group's zoom
 				} else {
 					// find first alive player
@@ -201,21 +201,21 @@ public class CameraScript : MonoBehaviour {
 					}
 					if (player == null) {
 						// everyone is dead
-						tempZoom = this.maxZoom;
+						situationZoom = this.maxZoom;
 					} else if (player.onBoat > 0) {
-						tempZoom = this.maxZoom;
+						situationZoom = this.maxZoom;
 					} else if (player.onIsland > 0) {
 						if (player.horizontalAxis != 0 || player.verticalAxis != 0) {
-							tempZoom = this.maxZoom;
+							situationZoom = this.maxZoom;
 						} else {
 							// standing on an island will give this middle zoom level
-							tempZoom = this.middleZoom;
+							situationZoom = this.middleZoom;
 						}
 					} else {
-						tempZoom = this.maxZoom;
+						situationZoom = this.maxZoom;
 					}
 
-					if (this.idealZoom != tempZoom) {
+					if (this.idealZoom != situationZoom) {
 						// Leaving the talking zoom goes to the middle zoom at once, and the real
 						// target follows after the 2s wait.
 						if (this.idealZoom == this.minZoom) {
@@ -226,11 +226,10 @@ public class CameraScript : MonoBehaviour {
 						// counter is never reset in between, so the time adds up.
 						if (this.idealZoomChangeCounter > this.idealZoomChangePeriod) {
 							this.idealZoomChangeCounter = 0f;
-							this.idealZoom = tempZoom;
+							this.idealZoom = situationZoom;
 						}
 					}
 
-					player = null;
 				}
 
 				CameraScript.pressingZoom = false;
@@ -297,7 +296,7 @@ public class CameraScript : MonoBehaviour {
 		if (this.whiteFlash != null && whiteFlashAlpha > 0f) {
 			// A flash at full alpha starts at 2, so it stays fully opaque for half of the 0.3s
 			// period before it fades.
-			whiteFlashAlpha -= (Game.dtPure * 2f / whiteFlashPeriod);
+			whiteFlashAlpha -= (Game.dtPure * whiteFlashMaxAlpha / whiteFlashPeriod);
 			if (whiteFlashAlpha > 0f) {
 				this.whiteFlash.color = new Color(this.whiteFlash.color.r, this.whiteFlash.color.g, this.whiteFlash.color.b, whiteFlashAlpha);
 			} else {
@@ -364,8 +363,6 @@ public class CameraScript : MonoBehaviour {
 	}
 
 	public static float GetZoomJoystickAxis () {
-		float ret = 0;
-		ret = Input.GetAxis(InputStr.ZoomJoystick);
-		return ret;
+		return Input.GetAxis(InputStr.ZoomJoystick);
 	}
 }
