@@ -31,7 +31,7 @@ public class DevilFinal : MonoBehaviour {
 				Game.instance.players[0].transform.position += dif;
 				Camera.main.transform.position += dif;
 			// The lover appears only at LOVE 14 or higher.
-			lover.SetActive(LoveInterest.LOVE >= 14);
+			lover.SetActive(LoveInterest.LOVE >= LoveInterest.LOVE_MIN);
 			// Analytics for result of decisions regarding LOVE
 				WelnoriaAnalytics.CustomEvent("endGame",new Dictionary<string,object>(){{"LOVE",LoveInterest.LOVE},{"numberOfKnownMagic",MagicMenu.numberOfKnownMagic()}});
 				WelnoriaAnalytics.GameAnalyticsEvent("LOVE",LoveInterest.LOVE);
@@ -40,7 +40,7 @@ public class DevilFinal : MonoBehaviour {
 				EffectsParent.instance.UpdateEffects();
 			// Remove this script from parent
 				transform.parent = null;
-			Achievement.Get ("beatStory").Achieve(false);
+			Achievement.Get (Achievement.beatStory).Achieve(false);
 		}
 		if (interacted && homeMusic.volume>0){
 			// Fades the home music out at 0.2 volume per second, e.g. 5 s from full, then stops

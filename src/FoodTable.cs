@@ -15,7 +15,7 @@ public class FoodTable : MonoBehaviour {
 	void Update() {
 		if (interact.player != null) {
 			// The tutorial prompt shows only while the player's hunger is below 95.
-			interact.tutorialOn = interact.player.resourceManager.hunger < 95;
+			interact.tutorialOn = interact.player.resourceManager.hunger < ResourceManager.InteractTutorialLevel;
 		}
 
 		if (interact.ing) {

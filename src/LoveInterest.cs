@@ -235,7 +235,7 @@ public class LoveInterest : MonoBehaviour {
             // or above LOVE_MIN.
             if(LOVE >= LOVE_MIN)
             {
-                Achievement.Get("closeFriend").Achieve(false);
+                Achievement.Get(Achievement.closeFriend).Achieve(false);
             }
             drinkCounter++;
             enableDrinkObject();

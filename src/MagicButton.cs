@@ -46,13 +46,13 @@ public class MagicButton : MonoBehaviour {
 
                 // Uses >= rather than ==, so every cast from the tenth on calls Achieve again.
                 if (GameState.numSoulPointsSpentOnMagic >= 10) {
-                    Achievement.Get("noviceMagician").Achieve(false);
+                    Achievement.Get(Achievement.noviceMagician).Achieve(false);
                 }
 
                 callMagic(magic, player);
             } else {
                 // Shows the no-points warning for 4 seconds.
-                ResourceManager.alertNoSoulPointsTimer = 4f;
+                ResourceManager.alertNoSoulPointsTimer = ResourceManager.AlertNoSoulPointsMax;
             }
 
             // The menu closes whether or not the cast succeeded.

@@ -37,7 +37,7 @@ public class SleepScript : MonoBehaviour {
         } else if (interact.player != null && !interact.player.sleeping)
         {
             // The tutorial hint appears only when energy is below 95.
-            interact.tutorialOn = interact.player.resourceManager.energy < 95;
+            interact.tutorialOn = interact.player.resourceManager.energy < ResourceManager.InteractTutorialLevel;
 
             if (interact.ing)
             {
@@ -58,7 +58,7 @@ public class SleepScript : MonoBehaviour {
                     instance = this;
                     interact.player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
-                    if (!interact.player.sleeping && interact.player.resourceManager.energy < 30)
+                    if (!interact.player.sleeping && interact.player.resourceManager.energy < ResourceManager.AlarmLevel)
                     {
                         // Low energy, below 30, fills the counter four times faster: 0.5 seconds
                         // instead of period = 2.
