@@ -127,10 +127,8 @@ public class Interact : MonoBehaviour {
             pl = player;
         }
         if (pl == null || pl.isDead || (pl.swimming && !doableWhileSwimming) || (pl.sleeping && !doableWhileSleeping)) {
-            pl = null;
             return false;
         }
-        pl = null;
         return true;
     }
 
@@ -168,7 +166,6 @@ public class Interact : MonoBehaviour {
                     }
                 }
             }
-            p = null;
         }
     }
 
@@ -185,7 +182,6 @@ public class Interact : MonoBehaviour {
             if (p != null && p.interactObject == this && !capturePlayer) {
                 p.interactObject = null;
             }
-            p = null;
             calculatePlayerHere();
         }
     }

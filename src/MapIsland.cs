@@ -55,7 +55,7 @@ public class MapIsland : MonoBehaviour {
 
         // The label lives on the map canvas rather than under this icon, so it is placed in screen
         // space by positionMapText instead of following the icon's transform.
-        mapText = (Instantiate(mapTextPrefab)).GetComponent<Text>();
+        mapText = Instantiate(mapTextPrefab).GetComponent<Text>();
         mapText.transform.SetParent(Map.instance.canvasParent, false);
         mapText.name = "MapText";
 

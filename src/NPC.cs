@@ -284,7 +284,7 @@ public class NPC : MonoBehaviour {
             go = pool.get(position);
             bubbleFromPool = true;
         } else {
-            go = (GameObject)Instantiate(isSeller ? SellerTextPrefab : NPCTextPrefab, position, Quaternion.identity);
+            go = Instantiate(isSeller ? SellerTextPrefab : NPCTextPrefab, position, Quaternion.identity);
             // Same size as the pooled bubbles.
             go.transform.localScale = new Vector3(5, 5, 1);
             bubbleFromPool = false;

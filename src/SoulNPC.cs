@@ -215,13 +215,12 @@ public class SoulNPC : MonoBehaviour {
 
 				easingTime = 0f;
 				circleScaleFirst = circle.transform.localScale.x;
-				circleScaleGoal = circleScale * ((float)x/5f);
+				circleScaleGoal = circleScale * (x/5f);
 				// The period is half the scale growth, so growing by 0.4 eases over 0.2 seconds.
 				easingPeriod = (circleScaleGoal - circleScaleFirst) * 0.5f;
 
 				handleSounds();
 			}
-			sp = null;
 		}
 	}
 
@@ -238,7 +237,6 @@ public class SoulNPC : MonoBehaviour {
 
 				handleSounds();
 			}
-			sp = null;
 		}
 	}
 
