@@ -9,7 +9,7 @@ public class DemoDevilEnable : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D (Collider2D other){
 		if (other.CompareTag("Player")) {
-			devil.ForceOnVoidTriggerEnter(other);
+			devil.ForceOnTriggerEnter2D(other);
 			Destroy(gameObject);
 		}
 	}

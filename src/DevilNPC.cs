@@ -117,7 +117,7 @@ public class DevilNPC : MonoBehaviour {
 		}
 	}
 
-	public void ForceOnVoidTriggerEnter(Collider2D other){
+	public void ForceOnTriggerEnter2D(Collider2D other){
 		OnTriggerEnter2D(other);
 	}
 

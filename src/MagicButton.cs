@@ -20,8 +20,8 @@ public class MagicButton : MonoBehaviour {
 		// The cast is paid for and logged only on a pressed frame; the menu is hidden afterwards
 		// so the same press cannot cast twice from this button.
 		if (button.pressed) {
-			var o = transform.parent.GetComponent<MagicMenu>();
-			var player = o.player;
+			var menu = transform.parent.GetComponent<MagicMenu>();
+			var player = menu.player;
 
 			if (player == null) {
 				Debug.LogWarning( "this is weird" );
@@ -56,7 +56,7 @@ public class MagicButton : MonoBehaviour {
             }
 
             // The menu closes whether or not the cast succeeded.
-            o.gameObject.SetActive( false );
+            menu.gameObject.SetActive( false );
 		}
 	}
 

@@ -63,9 +63,9 @@ public class Map : MonoBehaviour
         {
 	        if (Input.GetAxisRaw(InputStr.MouseScrollWheel) != 0)
 	            zoom -= zoomSensitivity * 20 * Input.GetAxisRaw(InputStr.MouseScrollWheel);
-	        float r = CameraScript.GetZoomJoystickAxis();
-            if (Mathf.Abs(r) > 0.1f)
-	            zoom -= zoomSensitivity * 1 * r;
+	        float axis = CameraScript.GetZoomJoystickAxis();
+            if (Mathf.Abs(axis) > 0.1f)
+	            zoom -= zoomSensitivity * 1 * axis;
             if (Input.GetAxis(InputStr.ZoomKeyboard) != 0)
                 zoom -= zoomSensitivity * 1 * Input.GetAxis(InputStr.ZoomKeyboard);
         }

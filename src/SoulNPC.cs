@@ -77,12 +77,12 @@ public class SoulNPC : MonoBehaviour {
 
 		islandContainer = null;
 
-		Transform child2 = transform;
+		Transform ancestor = transform;
 		// Walks up the ancestors to the nearest IslandContainer. It stays null when there is none,
 		// and every use checks for that.
-		while(islandContainer == null && child2.parent != null) {
-			child2 = child2.parent;
-			islandContainer = child2.GetComponent<IslandContainer>();
+		while(islandContainer == null && ancestor.parent != null) {
+			ancestor = ancestor.parent;
+			islandContainer = ancestor.GetComponent<IslandContainer>();
 		}
 	}
 
@@ -205,17 +205,17 @@ public class SoulNPC : MonoBehaviour {
 					sp.soulNPC = this;
 				}
 
-				// This may trigger the birth, which zeroes the count but activates the NPC, so x
-				// below comes out as 5.
+				// This may trigger the birth, which zeroes the count but activates the NPC, so
+				// filledPoints below comes out as 5.
 				countSoulPoints(false);
 
 				// Five points fill the circle, and once the NPC is active it stays full. With 3
 				// points the goal is 3/5 of circleScale.
-				int x = Mathf.Min(5, npc.gameObject.activeSelf ? 5 : noOfSoulPoints);
+				int filledPoints = Mathf.Min(5, npc.gameObject.activeSelf ? 5 : noOfSoulPoints);
 
 				easingTime = 0f;
 				circleScaleFirst = circle.transform.localScale.x;
-				circleScaleGoal = circleScale * (x/5f);
+				circleScaleGoal = circleScale * (filledPoints/5f);
 				// The period is half the scale growth, so growing by 0.4 eases over 0.2 seconds.
 				easingPeriod = (circleScaleGoal - circleScaleFirst) * 0.5f;
 
@@ -241,14 +241,14 @@ public class SoulNPC : MonoBehaviour {
 	}
 
 	void handleSounds() {
-		// One sound layer per gathered point, up to five: the first x sounds play and the rest
-		// stop.
-		int x = Mathf.Min(5, npc.gameObject.activeSelf ? 5 : noOfSoulPoints);
+		// One sound layer per gathered point, up to five: the first filledPoints sounds play and
+		// the rest stop.
+		int filledPoints = Mathf.Min(5, npc.gameObject.activeSelf ? 5 : noOfSoulPoints);
 		for(int a = 0; a < sounds.Length; a++) {
 			// While dying, the volume follows a bounce-eased curve of the falling alpha, reaching
 			// zero with it.
 			sounds[a].changeVolume(maxVolume * (dying ? Easing.BounceEaseOut(alpha, 0f, 1f, 1f) : 1f));
-			if(a < x) {
+			if(a < filledPoints) {
 				if(!sounds[a].isPlaying) sounds[a].Play();
 			}
 			else {

@@ -19,8 +19,8 @@ public class WelnoriaAnalytics : MonoBehaviour {
         if (!Game.debugDisableDebugLogAnalytics) {
             string log = customEventName + "\n";
             // While logging is on, eventData and every value in it must be non-null.
-            foreach (KeyValuePair<string, object> n in eventData) {
-                log = log + "\t" + n.Key + ": " + n.Value.ToString() + "\n";
+            foreach (KeyValuePair<string, object> entry in eventData) {
+                log = log + "\t" + entry.Key + ": " + entry.Value.ToString() + "\n";
             }
             Debug.Log(log);
         }
