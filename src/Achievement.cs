@@ -62,80 +62,80 @@ public class Achievement
     {
         // The array size and the eight indices below must agree, so adding an achievement means
         // raising both.
-        Achievement[] aa = new Achievement[8];
+        Achievement[] achievements = new Achievement[8];
 
         for (int i = 0; i < 8; i++)
         {
-            aa[i] = new Achievement();
+            achievements[i] = new Achievement();
         }
 
         var id = beatStory;
-        aa[0].id = id;
-        aa[0].nameEN = "Complete Story";
-        aa[0].nameTR = "Hikayeyi Tamamla";
-        aa[0].descEN = "Beat story mode";
-        aa[0].descTR = "Hikaye modunu kazan";
+        achievements[0].id = id;
+        achievements[0].nameEN = "Complete Story";
+        achievements[0].nameTR = "Hikayeyi Tamamla";
+        achievements[0].descEN = "Beat story mode";
+        achievements[0].descTR = "Hikaye modunu kazan";
         // Only a stored value of exactly 1 counts as achieved; any other value loads as not
         // achieved.
-        aa[0].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[0].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
         id = closeFriend;
-        aa[1].id = id;
-        aa[1].nameEN = "A Close Friend";
-        aa[1].nameTR = "Yakın Arkadaş";
-        aa[1].descEN = "Become friends with a special someone by talking to them a lot";
-        aa[1].descTR = "Özel biriyle bolca konuşarak arkadaş olun";
-        aa[1].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[1].id = id;
+        achievements[1].nameEN = "A Close Friend";
+        achievements[1].nameTR = "Yakın Arkadaş";
+        achievements[1].descEN = "Become friends with a special someone by talking to them a lot";
+        achievements[1].descTR = "Özel biriyle bolca konuşarak arkadaş olun";
+        achievements[1].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
         id = noviceMagician;
-        aa[2].id = id;
-        aa[2].nameEN = "Novice Magician";
-        aa[2].nameTR = "Acemi Büyücü";
-        aa[2].descEN = "Spend 10 soul points on magic";
-        aa[2].descTR = "Büyüye 10 ruh puanı harcayın";
-        aa[2].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[2].id = id;
+        achievements[2].nameEN = "Novice Magician";
+        achievements[2].nameTR = "Acemi Büyücü";
+        achievements[2].descEN = "Spend 10 soul points on magic";
+        achievements[2].descTR = "Büyüye 10 ruh puanı harcayın";
+        achievements[2].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
         id = masterMagician;
-        aa[3].id = id;
-        aa[3].nameEN = "Master Magician";
-        aa[3].nameTR = "Usta Büyücü";
-        aa[3].descEN = "Learn all the magic skills";
-        aa[3].descTR = "Bütün büyü yeteneklerini öğrenin";
-        aa[3].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[3].id = id;
+        achievements[3].nameEN = "Master Magician";
+        achievements[3].nameTR = "Usta Büyücü";
+        achievements[3].descEN = "Learn all the magic skills";
+        achievements[3].descTR = "Bütün büyü yeteneklerini öğrenin";
+        achievements[3].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
         id = soulIsland;
-        aa[4].id = id;
-        aa[4].nameEN = "Soul Island";
-        aa[4].nameTR = "Ruh Adası";
-        aa[4].descEN = "Find a magical island only visible to those with deep souls";
-        aa[4].descTR = "Sadece derin bir ruhu olanlara görünür olan büyülü bir ada keşfedin";
-        aa[4].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[4].id = id;
+        achievements[4].nameEN = "Soul Island";
+        achievements[4].nameTR = "Ruh Adası";
+        achievements[4].descEN = "Find a magical island only visible to those with deep souls";
+        achievements[4].descTR = "Sadece derin bir ruhu olanlara görünür olan büyülü bir ada keşfedin";
+        achievements[4].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
         id = fisherman;
-        aa[5].id = id;
-        aa[5].nameEN = "Fisherman";
-        aa[5].nameTR = "Balıkçı";
-        aa[5].descEN = "Catch 50 fish";
-        aa[5].descTR = "50 balık yakalayın";
-        aa[5].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[5].id = id;
+        achievements[5].nameEN = "Fisherman";
+        achievements[5].nameTR = "Balıkçı";
+        achievements[5].descEN = "Catch 50 fish";
+        achievements[5].descTR = "50 balık yakalayın";
+        achievements[5].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
         id = beatCoopSingle;
-        aa[6].id = id;
-        aa[6].nameEN = "Single Player Random";
-        aa[6].nameTR = "Tek Başına Rastgele Mod";
-        aa[6].descEN = "Beat random mode with only one player";
-        aa[6].descTR = "Rastgele modu sadece tek kişiyle kazanın";
-        aa[6].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[6].id = id;
+        achievements[6].nameEN = "Single Player Random";
+        achievements[6].nameTR = "Tek Başına Rastgele Mod";
+        achievements[6].descEN = "Beat random mode with only one player";
+        achievements[6].descTR = "Rastgele modu sadece tek kişiyle kazanın";
+        achievements[6].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
         id = beatCoopMulti;
-        aa[7].id = id;
-        aa[7].nameEN = "Multiplayer Random";
-        aa[7].nameTR = "Çok Oyunculu Rastgele";
-        aa[7].descEN = "Beat random mode with more than one players";
-        aa[7].descTR = "Rastgele modu birden fazla oyuncuyla kazanın";
-        aa[7].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
+        achievements[7].id = id;
+        achievements[7].nameEN = "Multiplayer Random";
+        achievements[7].nameTR = "Çok Oyunculu Rastgele";
+        achievements[7].descEN = "Beat random mode with more than one players";
+        achievements[7].descTR = "Rastgele modu birden fazla oyuncuyla kazanın";
+        achievements[7].isAchieved = PlayerPrefs.GetInt("achievement:" + id, 0) == 1;
 
-        all = aa;
+        all = achievements;
     }
 
     /// <summary>
