@@ -20,8 +20,8 @@ public class MagicButton : MonoBehaviour {
 		// The cast is paid for and logged only on a pressed frame; the menu is hidden afterwards
 		// so the same press cannot cast twice from this button.
 		if (button.pressed) {
-			var o = transform.parent.GetComponent<MagicMenu>();
-			var player = o.player;
+			var menu = transform.parent.GetComponent<MagicMenu>();
+			var player = menu.player;
 
 			if (player == null) {
 				Debug.LogWarning( "this is weird" );
@@ -46,17 +46,17 @@ public class MagicButton : MonoBehaviour {
 
                 // Uses >= rather than ==, so every cast from the tenth on calls Achieve again.
                 if (GameState.numSoulPointsSpentOnMagic >= 10) {
-                    Achievement.Get("noviceMagician").Achieve(false);
+                    Achievement.Get(Achievement.noviceMagician).Achieve(false);
                 }
 
                 callMagic(magic, player);
             } else {
                 // Shows the no-points warning for 4 seconds.
-                ResourceManager.alertNoSoulPointsTimer = 4f;
+                ResourceManager.alertNoSoulPointsTimer = ResourceManager.AlertNoSoulPointsMax;
             }
 
             // The menu closes whether or not the cast succeeded.
-            o.gameObject.SetActive( false );
+            menu.gameObject.SetActive( false );
 		}
 	}
 
