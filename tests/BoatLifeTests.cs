@@ -30,7 +30,7 @@ public class BoatLifeTests
         Assert.True(Mathf.Abs(e.r - a.r) + Mathf.Abs(e.g - a.g) + Mathf.Abs(e.b - a.b) < 2e-3f, e + " != " + a);
 
     [Fact]
-    public void J20_TheRodCastsAFishBitesAndTheCatchBecomesFoodOnTheBoat()
+    public void TheRodCastsAFishBitesAndTheCatchBecomesFoodOnTheBoat()
     {
         PlayerScript player = RandomGame();
         BoatScript.noOfFishingRods = 1;
@@ -112,7 +112,7 @@ public class BoatLifeTests
     }
 
     [Fact]
-    public void J21_HoldingInteractOnTheBedSleepsFastUntilEnergyIsFull()
+    public void HoldingInteractOnTheBedSleepsFastUntilEnergyIsFull()
     {
         World.Start(2);
         Host.Step();
@@ -144,7 +144,7 @@ public class BoatLifeTests
     }
 
     [Fact]
-    public void J22_TheDayTurnsToNightAndBackAndTheSpritesFollowIt()
+    public void TheDayTurnsToNightAndBackAndTheSpritesFollowIt()
     {
         World.Start(2);
         TintScript tint = World.Find<TintScript>("CircularWave");
@@ -173,7 +173,7 @@ public class BoatLifeTests
     }
 
     [Fact]
-    public void J23_TheTimeSpeedKeysAndButtonsStepTheSpeedWithinItsCaps()
+    public void TheTimeSpeedKeysAndButtonsStepTheSpeedWithinItsCaps()
     {
         World.Start(2);
         Host.Step();
@@ -210,7 +210,7 @@ public class BoatLifeTests
     }
 
     [Fact]
-    public void J25_TheMapShowsTheIslandsZoomsPansAndClosesOnInteract()
+    public void TheMapShowsTheIslandsZoomsPansAndClosesOnInteract()
     {
         PlayerScript player = RandomGame();
         MapItem item = BoatScript.instance.maps[0].GetComponent<MapItem>();
@@ -244,7 +244,7 @@ public class BoatLifeTests
     }
 
     [Fact]
-    public void J26_TheBinocularsLookAheadPanWithinReachAndClose()
+    public void TheBinocularsLookAheadPanWithinReachAndClose()
     {
         PlayerScript player = RandomGame();
         BoatScript.noOfBinoculars = 1;
@@ -274,7 +274,7 @@ public class BoatLifeTests
     }
 
     [Fact]
-    public void J27_TheCameraFollowsZoomsShakesAndFlashes()
+    public void TheCameraFollowsZoomsShakesAndFlashes()
     {
         World.Start(2);
         Host.Step();

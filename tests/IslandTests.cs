@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 using Ev = SeaEvent.SeaEventType;
 
-/// <summary>Jobs on the story's first island and at sea: landing and gathering (J18), sea events (J32),
-/// fire (J33), the autosave and loading it (J35), dying of thirst and the reload (J36).</summary>
+/// <summary>The story's first island and the sea: landing and gathering, sea events,
+/// fire, the autosave and loading it, dying of thirst and the reload.</summary>
 public class IslandTests
 {
     PlayerScript player;

@@ -23,7 +23,7 @@ public class MenuTests
         for (int i = 0; i < times; i++) World.Axis(InputStr.Vertical, 1f);
     }
 
-    // J03: the pointer starts on Story Mode; Done is where the customization menu's pointer starts.
+    // The pointer starts on Story Mode; Done is where the customization menu's pointer starts.
     // A deleted slot number is never given again.
     [Fact]
     public void StoryModeThenDoneStartsAStoryGameInANewSlot()
@@ -43,7 +43,7 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J04: "Start" (below Story Mode); no player count was chosen, so one player, keyboard first.
+    // "Start" (below Story Mode); no player count was chosen, so one player, keyboard first.
     [Fact]
     public void StartThenDoneStartsARandomMapGame()
     {
@@ -108,7 +108,7 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J05: the main colour's ">" (11 buttons above Done) turns the figure and its parts to the next
+    // The main colour's ">" (11 buttons above Done) turns the figure and its parts to the next
     // palette colour; Cancel leaves the screen, Demo Day (the last button, up from Story Mode) opens it
     // again, and Done carries the look into the game.
     [Fact]
@@ -184,7 +184,7 @@ public class MenuTests
         return World.Find<SaveSlotsButton>("SaveSlots");
     }
 
-    // J06: the pointer starts on Load; Back (three below) returns to the main menu and hides the
+    // The pointer starts on Load; Back (three below) returns to the main menu and hides the
     // preview figures.
     [Fact]
     public void ASavedGameIsFoundInTheSlotBrowserAndLoaded()
@@ -211,7 +211,7 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J07: Roll Back lists one entry per island; the first is the save made on island 3.
+    // Roll Back lists one entry per island; the first is the save made on island 3.
     [Fact]
     public void ASavedGameIsRolledBackToItsFirstIsland()
     {
@@ -233,7 +233,7 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J08: with two saved games, deleting the first shows the second (the browser skips a deleted
+    // With two saved games, deleting the first shows the second (the browser skips a deleted
     // slot); deleting that too leaves none to load. Deleted slot numbers are not given again.
     [Fact]
     public void SavedGamesAreDeleted()
@@ -263,7 +263,7 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J24: Cancel opens the pause menu; in its settings page Cancel first goes back to the main page,
+    // Cancel opens the pause menu; in its settings page Cancel first goes back to the main page,
     // then closes the pause menu.
     [Fact]
     public void CancelOpensAndClosesThePauseMenuAndBacksOutOfASubMenuFirst()
@@ -292,7 +292,7 @@ public class MenuTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J24 with the co-op death menu: while it is open Cancel does not pause; its OK button (a mouse
+    // With the co-op death menu: while it is open Cancel does not pause; its OK button (a mouse
     // button) closes it, and then Cancel pauses.
     [Fact]
     public void ThePauseMenuWaitsForTheCoopDeathMenu()

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J30/J31 and the teaching of J28/J29: the people of the story's market, Busy Island (example/NpcScene.cs),
-/// talked to with the interact button.
+/// The people of the story's market, Busy Island (example/NpcScene.cs), talked to with the interact
+/// button, and what they teach.
 /// </summary>
 public class NpcTests
 {

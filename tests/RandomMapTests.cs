@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The random map's own pieces: the manta-ray ride (J29), a generated market's boat for sale (J30), the
-/// autosave that rebuilds the same map (J35), and deaths in co-op and the saved ghost (J36).
+/// The random map's own pieces: the manta-ray ride, a generated market's boat for sale, the
+/// autosave that rebuilds the same map, and deaths in co-op and the saved ghost.
 /// </summary>
 public class RandomMapTests
 {
@@ -35,7 +35,7 @@ public class RandomMapTests
         World.All<NPCText>().Where(t => t.gameObject.activeSelf && t.npc == npc).Select(t => t.text.text).SingleOrDefault();
 
     [Fact]
-    public void J29_TheMantaRaysFreedSoulTeachesThenItCarriesTheBoatToTheClosestIsland()
+    public void TheMantaRaysFreedSoulTeachesThenItCarriesTheBoatToTheClosestIsland()
     {
         PlayerScript player = World.StartRandom();
         BoatScript boat = BoatScript.instance;
@@ -81,7 +81,7 @@ public class RandomMapTests
     }
 
     [Fact]
-    public void J30_AGeneratedMarketSellsItsBoatAndTheAutosaveKeepsTheSale()
+    public void AGeneratedMarketSellsItsBoatAndTheAutosaveKeepsTheSale()
     {
         PlayerScript player = World.StartRandom();
         IslandContainer market = Generated("MarketIsland");
@@ -118,7 +118,7 @@ public class RandomMapTests
         + "\n" + string.Join("\n", SeaEvent.allEvents.Select(e => e.type + "" + e.transform.position));
 
     [Fact]
-    public void J35_TheAutosaveIsLoadedInANewRunOnTheSameMap()
+    public void TheAutosaveIsLoadedInANewRunOnTheSameMap()
     {
         World.Start(1);
         Program.RunScript(new StringReader("waitfor Story Mode\ndown\nenter\nwaitfor Done\nenter\nwaitfor Hunger\n"));
@@ -154,7 +154,7 @@ public class RandomMapTests
     }
 
     [Fact]
-    public void J36_WhenAllCoopPlayersDieTheSaveIsReloadedAndASavedGhostWakesALonePlayer()
+    public void WhenAllCoopPlayersDieTheSaveIsReloadedAndASavedGhostWakesALonePlayer()
     {
         PlayerScript a = World.StartRandom(2), b = World.Find<PlayerScript>("Player1");
         Game.time = 100f;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs at sea (J12-J17): walk, swim, board and ride, sail, needs, eat and drink.</summary>
+/// <summary>At sea: walk, swim, board and ride, sail, needs, eat and drink.</summary>
 public class SeaTests
 {
     // The story once the prologue is played: the player stands at home, the boat at the shore.
@@ -23,7 +23,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J12_TheMoveInputWalksAndAShortClickWalksToThePoint()
+    public void TheMoveInputWalksAndAShortClickWalksToThePoint()
     {
         World.Start(2);
         Host.Run(0.2f);
@@ -43,7 +43,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J13_ASwimmerRunsOutOfBreathAlertedAndDrowns()
+    public void ASwimmerRunsOutOfBreathAlertedAndDrowns()
     {
         PlayerScript p = StartStoryAtHome();
         p.body.position = new Vector2(0f, 30f);
@@ -65,7 +65,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J14_ASwimmerClimbsTheLadderOntoTheBoat()
+    public void ASwimmerClimbsTheLadderOntoTheBoat()
     {
         PlayerScript p = StartStoryAtHome();
         GameObject ladder = GameObject.Find("Ladder");
@@ -84,7 +84,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J14_SwimmersRideACrateWithTheWindAndSteerADolphin()
+    public void SwimmersRideACrateWithTheWindAndSteerADolphin()
     {
         PlayerScript p = StartStoryAtHome();
         p.body.position = new Vector2(0f, 40f);
@@ -122,7 +122,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J14_APlayerBoardingAMovingBoatAgainIsNotThrownOff()
+    public void APlayerBoardingAMovingBoatAgainIsNotThrownOff()
     {
         PlayerScript a = World.StartRandom(2);
         PlayerScript b = World.Find<PlayerScript>("Player1");
@@ -145,7 +145,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J15_TheEngineAndTheHelmSailTheBoatAndTheWindDriftsIt()
+    public void TheEngineAndTheHelmSailTheBoatAndTheWindDriftsIt()
     {
         PlayerScript p = World.StartRandom();
         BoatScript boat = BoatScript.instance;
@@ -188,7 +188,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J16_NeedsRunDownWithGameTimeAndTheHudShowsThem()
+    public void NeedsRunDownWithGameTimeAndTheHudShowsThem()
     {
         PlayerScript p = World.StartRandom();
         ResourceManager r = p.resourceManager;
@@ -216,7 +216,7 @@ public class SeaTests
     }
 
     [Fact]
-    public void J17_DrinkAtTheSpringAndTheBucketAndEatFoodOnTheBoat()
+    public void DrinkAtTheSpringAndTheBucketAndEatFoodOnTheBoat()
     {
         PlayerScript p = World.StartRandom();
         ResourceManager r = p.resourceManager;

@@ -22,7 +22,7 @@ public class SettingsTests
 
     static int Scene() { return SceneManager.GetActiveScene().buildIndex; }
 
-    // J01: the logo restores the saved language, prompts flag, volumes and resolution (the full-screen
+    // The logo restores the saved language, prompts flag, volumes and resolution (the full-screen
     // flag a frame later), and opens the menu after 5 s; Submit skips; unsaved, the system language rules.
     [Fact]
     public void TheLogoLoadsTheSavedSettingsAndOpensTheMenu()
@@ -63,7 +63,7 @@ public class SettingsTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J10 a, c, d in a game: F10/F9 step through the resolutions (wrapping), F12 toggles full screen;
+    // In a game: F10/F9 step through the resolutions (wrapping), F12 toggles full screen;
     // in the pause menu's settings the resolution stepper shows and applies its choice, the interface zoom
     // scales the canvas and is saved, and turning camera zoom off makes the zoom keys do nothing.
     [Fact]
@@ -111,7 +111,7 @@ public class SettingsTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J10 b, c and J11 in the main menu: the volume steppers change the volume of the playing music and
+    // In the main menu: the volume steppers change the volume of the playing music and
     // of a playing effect (a button's press sound, which then ends by itself); the interface zoom is only
     // stored there; the resolution stepper applies its choice; quitting saves the global settings, and
     // the next run's logo loads them.
@@ -170,7 +170,7 @@ public class SettingsTests
         Assert.Empty(Host.exceptions);
     }
 
-    // J43: in a four-player random map with the controller table the menu sets when no gamepad was in
+    // In a four-player random map with the controller table the menu sets when no gamepad was in
     // use (keyboard 0, mouse, keyboard 1, gamepad 0), the two keyboard players and the gamepad player each
     // move with their own inputs only; the single-keyboard axes move no one.
     [Fact]
