@@ -4,18 +4,18 @@ using UnityEngine.UI;
 public class BuildText : MonoBehaviour
 {
 
-    static string s = string.Empty;
+    static string text = string.Empty;
 
     /// <summary>
     /// Also runs in the editor so the label shows the stored text without entering play mode.
     /// </summary>
     void OnValidate()
     {
-        GetComponent<Text>().text = s;
+        GetComponent<Text>().text = text;
     }
 
     void Start()
     {
-        GetComponent<Text>().text = s;
+        GetComponent<Text>().text = text;
     }
 }

@@ -43,14 +43,14 @@ public class MenuStar : MonoBehaviour {
     }
 
     void Update() {
-        // temporaryTime2 falls from 1 to 0 across each period, fading from colours[color] to the
+        // weight falls from 1 to 0 across each period, fading from colours[colorIndex] to the
         // next colour, wrapping to colours[0] after the last.
-        float temporaryTime2 = 1f - Game.time % period / period;
-        int color = Mathf.FloorToInt(Game.time % (period * colors.Length) / period);
-        if (color == colors.Length - 1) {
-            image.color = new Color(colors[color].r * temporaryTime2 + colors[0].r * (1f - temporaryTime2), colors[color].g * temporaryTime2 + colors[0].g * (1f - temporaryTime2), colors[color].b * temporaryTime2 + colors[0].b * (1f - temporaryTime2), image.color.a);
+        float weight = 1f - Game.time % period / period;
+        int colorIndex = Mathf.FloorToInt(Game.time % (period * colors.Length) / period);
+        if (colorIndex == colors.Length - 1) {
+            image.color = new Color(colors[colorIndex].r * weight + colors[0].r * (1f - weight), colors[colorIndex].g * weight + colors[0].g * (1f - weight), colors[colorIndex].b * weight + colors[0].b * (1f - weight), image.color.a);
         } else {
-            image.color = new Color(colors[color].r * temporaryTime2 + colors[color + 1].r * (1f - temporaryTime2), colors[color].g * temporaryTime2 + colors[color + 1].g * (1f - temporaryTime2), colors[color].b * temporaryTime2 + colors[color + 1].b * (1f - temporaryTime2), image.color.a);
+            image.color = new Color(colors[colorIndex].r * weight + colors[colorIndex + 1].r * (1f - weight), colors[colorIndex].g * weight + colors[colorIndex + 1].g * (1f - weight), colors[colorIndex].b * weight + colors[colorIndex + 1].b * (1f - weight), image.color.a);
         }
         image.color = new Color(filter.r * image.color.r, filter.g * image.color.g, filter.b * image.color.b, image.color.a);
         if (colorRatio != 1f) {

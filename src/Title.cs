@@ -11,18 +11,18 @@ public class Title : MonoBehaviour {
 	void Update () {
         // Any key, or a non-zero raw axis on any present player, counts as input. Empty player
         // slots are skipped.
-        bool a = Input.anyKey;
-        if (!a) {
+        bool anyInput = Input.anyKey;
+        if (!anyInput) {
             for (int i = 0; i < Game.instance.players.Length; i++) {
                 if (Game.instance.players[i] != null) {
                     if(Game.instance.players[i].horizontalAxisRaw!=0 || Game.instance.players[i].verticalAxisRaw!=0){
-                        a = true;
+                        anyInput = true;
                         break;
                     }
                 }
             }
         }
-        if (a) {
+        if (anyInput) {
             // Fades only while input is held. Alpha drops 1.5 per second, so about 0.67 s from
             // full alpha destroys it.
             tint.selfColor = new Color(tint.selfColor.r, tint.selfColor.g, tint.selfColor.b, tint.selfColor.a - 1.5f * Game.dt);
