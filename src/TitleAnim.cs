@@ -31,7 +31,7 @@ public class TitleAnim : MonoBehaviour {
     List<Vector3> firstLocalPos;
     int posCounter;
     int scaleCounter;
-    int ScaleCount;
+    int segmentCount;
     bool firstTime;
     bool firstColor;
 
@@ -154,10 +154,10 @@ public class TitleAnim : MonoBehaviour {
             locateLines(linesG);
             scaleLines(linesG);
         }
-        // The first pass counted every segment, so ScaleCount is the total used for the reveal and
+        // The first pass counted every segment, so segmentCount is the total used for the reveal and
         // the hue spread.
         if (firstTime) {
-            ScaleCount = scaleCounter;
+            segmentCount = scaleCounter;
             firstTime = false;
         }
         else if (firstColor) {
@@ -193,9 +193,9 @@ public class TitleAnim : MonoBehaviour {
                 j = 0;
             }
             if (!firstTime) {
-                // Segments appear one after another. With ScaleCount 50 and titleFadeIn 1.05,
+                // Segments appear one after another. With segmentCount 50 and titleFadeIn 1.05,
                 // segments 0–9 are full, segment 10 is half and the rest are hidden.
-                float r = Mathf.Min(1, Mathf.Max((ScaleCount * titleFadeIn) / FadeInTime - scaleCounter, 0));
+                float r = Mathf.Min(1, Mathf.Max((segmentCount * titleFadeIn) / FadeInTime - scaleCounter, 0));
                 float timerScale = Game.time + (scaleCounter * 0.3f);
                 // A triangle wave between 0 and 2 over 4 s makes the thickness factor range from
                 // 0.6 to 1.8.
@@ -207,16 +207,16 @@ public class TitleAnim : MonoBehaviour {
                 float lengthScale = r * Geometry.lengthOfVector3(lines[i].transform.position - lines[j].transform.position) * (1 + extraScaleX) / lines[i].transform.parent.lossyScale.x;
                 // Thickness follows camera zoom, relative to an orthographic size of 10.
                 scaleX *= Camera.main.orthographicSize / 10;
-                float a = Geometry.angleOfVector3(lines[i].transform.position - lines[j].transform.position);
+                float angle = Geometry.angleOfVector3(lines[i].transform.position - lines[j].transform.position);
                 if (firstColor) {
                     lines[i].transform.localScale = Vector3.zero;
                 }
                 else {
                     lines[i].transform.localScale = new Vector3(lengthScale, scaleX, 1);
                 }
-                lines[i].transform.eulerAngles = Vector3.forward * a;
+                lines[i].transform.eulerAngles = Vector3.forward * angle;
                 // Hue is spread along the title by segment index.
-                lines[i].selfColor = WelnoriaColorChanger.getColor(1.5f * scaleCounter / ScaleCount, 0.3f);
+                lines[i].selfColor = WelnoriaColorChanger.getColor(1.5f * scaleCounter / segmentCount, 0.3f);
                 lines[i].selfColor = new Color(lines[i].selfColor.r * colorFilter, lines[i].selfColor.g * colorFilter, lines[i].selfColor.b * colorFilter, alpha);
             }
             else {
