@@ -8,8 +8,8 @@ using UnityEngine.UI;
 /// </summary>
 public class Menu : MonoBehaviour {
 
-    private UnityEngine.UI.Text text;
-    public UnityEngine.UI.Text infoText;
+    private Text text;
+    public Text infoText;
 
     /// <summary>
     /// Default player slot order, indexed by player number: slot 0 keyboard, 1 mouse, 2 keyboard, 3
@@ -24,7 +24,7 @@ public class Menu : MonoBehaviour {
 
     int pointer;
 
-    int i;
+    int row;
 
     string lang;
 
@@ -33,7 +33,7 @@ public class Menu : MonoBehaviour {
     int levelToLoad = -1;
 
     void Start() {
-        text = GetComponent<UnityEngine.UI.Text>();
+        text = GetComponent<Text>();
         noOfPlayers = 1;
         lang = "English";
         Game.lang = Lang.EN;
@@ -49,7 +49,7 @@ public class Menu : MonoBehaviour {
         if (levelToLoad != -1) {
             SceneManager.LoadScene(levelToLoad);
         } else {
-            float axis = UnityEngine.Input.GetAxisRaw(InputStr.Vertical) + Input.GetAxisRaw(InputStr.verticalJoystick);
+            float axis = Input.GetAxisRaw(InputStr.Vertical) + Input.GetAxisRaw(InputStr.verticalJoystick);
             // Moves only when the axis was released last frame, so holding a direction steps once
             // instead of every frame.
             if (axisOld == 0f) {
@@ -76,9 +76,9 @@ public class Menu : MonoBehaviour {
             text.text += "\n! Up/Down and Enter to Select !";
             text.text += "\n\n\n";
 
-            // menuText compares i with pointer and advances i, so these lines must stay in pointer
-            // order.
-            i = 0;
+            // menuText compares row with pointer and advances row, so these lines must stay in
+            // pointer order.
+            row = 0;
             text.text += "\n" + menuText("Start story mode (single player)");
             text.text += "\n" + menuText("Start full boat mode");
             text.text += "\n" + menuText("Number of players: " + noOfPlayers);
@@ -164,17 +164,17 @@ public class Menu : MonoBehaviour {
     }
 
     /// <summary>
-    /// Marks the row whose index equals pointer; each call uses the shared counter i and increments
-    /// it.
+    /// Marks the row whose index equals pointer; each call uses the shared counter row and
+    /// increments it.
     /// </summary>
     string menuText(string s) {
         string menuText = string.Empty;
-        if (i == pointer) {
+        if (row == pointer) {
             menuText = ">>> " + s;
         } else {
             menuText = s;
         }
-        i++;
+        row++;
         return menuText;
     }
 
@@ -184,16 +184,16 @@ public class Menu : MonoBehaviour {
     /// slots in controllers.
     /// </summary>
     public static void calculateNumberOfKeyboardGamepadPlayers() {
-        if (Menu.noOfPlayers == 0) {
-            Menu.noOfPlayers = 1;
+        if (noOfPlayers == 0) {
+            noOfPlayers = 1;
         }
 
         numberOfKeyboardPlayers = 0; numberOfGamepadPlayers = 0;
-        for (int i = 0; i < Menu.noOfPlayers; i++) {
-            if (Menu.controllers[i] == PlayerScript.Controller.Keyboard) {
-                Menu.numberOfKeyboardPlayers++;
-            } else if (Menu.controllers[i] == PlayerScript.Controller.Controller) {
-                Menu.numberOfGamepadPlayers++;
+        for (int i = 0; i < noOfPlayers; i++) {
+            if (controllers[i] == PlayerScript.Controller.Keyboard) {
+                numberOfKeyboardPlayers++;
+            } else if (controllers[i] == PlayerScript.Controller.Controller) {
+                numberOfGamepadPlayers++;
             }
         }
     }
