@@ -3,7 +3,7 @@ using UnityEngine;
 public class WelnoriaAnimation : MonoBehaviour {
 	public Sprite[] sprites;
 	public bool loop = true;
-	int i;
+	int frame;
 	SpriteRenderer spriteRenderer;
 	WelnoriaAnimation welnoriaAnimation;
 	public float period = 0.2f;
@@ -46,11 +46,11 @@ public class WelnoriaAnimation : MonoBehaviour {
 		if (loop || time < period * sprites.Length) {
 
 			// With period 0.2, 4 sprites and time 0.5: 0.5 % 0.8 / 0.2 = 2.5, which gives frame 2.
-			i = Mathf.FloorToInt(time % (period * sprites.Length) / period);
+			frame = Mathf.FloorToInt(time % (period * sprites.Length) / period);
 
 			// A negative time gives a negative remainder in C#. This check skips that frame.
-			if (i >= 0 && i < sprites.Length) {
-				spriteRenderer.sprite = sprites [i];
+			if (frame >= 0 && frame < sprites.Length) {
+				spriteRenderer.sprite = sprites [frame];
 			}
 		} 
 
