@@ -144,7 +144,7 @@ public class SaveSlotsButton : MonoBehaviour
                     button.text.text = "Kayıtlı Oyun Yok";
                     shortText.text = "Önceden kaydedilmiş bir oyununuz yok.";
                 }
-                for (int i = 0, Length = persons.Length; i < Length; i++)
+                for (int i = 0; i < persons.Length; i++)
                 {
                     persons[i].gameObject.SetActive(false);
                 }
@@ -157,7 +157,7 @@ public class SaveSlotsButton : MonoBehaviour
         {
             if (!personsVisible)
             {
-                for (int i = 0, Length = persons.Length; i < Length; i++)
+                for (int i = 0; i < persons.Length; i++)
                 {
                     persons[i].gameObject.SetActive(false);
                 }
@@ -190,10 +190,10 @@ public class SaveSlotsButton : MonoBehaviour
                 }
             }
         }
-        string theString = "saveSlot" + rollBackString + button.currentValue + ":";
+        string slotKey = "saveSlot" + rollBackString + button.currentValue + ":";
         if (rollBackString == string.Empty)
         {
-            GameState.saveSlot = theString;
+            GameState.saveSlot = slotKey;
             GameState.saveRollBackIndex = -1;
         }
         else
@@ -204,9 +204,9 @@ public class SaveSlotsButton : MonoBehaviour
             GameState.saveRollBackIndex = button.currentValue;
         }
 
-        noOfPlayers = PlayerPrefs.GetInt(theString + "noOfPlayers", 1);
-        fullBoatMode = PlayerPrefs.GetInt(theString + "fullBoatMode", 0) == 1;
-        startSavedGameButton.randomMap = PlayerPrefs.GetInt(theString + "randomMap", 0) == 1;
+        noOfPlayers = PlayerPrefs.GetInt(slotKey + "noOfPlayers", 1);
+        fullBoatMode = PlayerPrefs.GetInt(slotKey + "fullBoatMode", 0) == 1;
+        startSavedGameButton.randomMap = PlayerPrefs.GetInt(slotKey + "randomMap", 0) == 1;
         if (deleteSavedGameButton != null)
         {
             deleteSavedGameButton.saveSlot = button.currentValue;
@@ -216,20 +216,20 @@ public class SaveSlotsButton : MonoBehaviour
         {
             // The missing-island default depends on mode: None in random mode, FakeMainland in
             // story mode.
-            lastIsland = (Island)PlayerPrefs.GetInt(theString + "lastIslandPlayerWasOn", (int)Island.None);
+            lastIsland = (Island)PlayerPrefs.GetInt(slotKey + "lastIslandPlayerWasOn", (int)Island.None);
         }
         else
         {
-            lastIsland = (Island)PlayerPrefs.GetInt(theString + "lastIslandPlayerWasOn", (int)Island.FakeMainland);
+            lastIsland = (Island)PlayerPrefs.GetInt(slotKey + "lastIslandPlayerWasOn", (int)Island.FakeMainland);
         }
-        float timePassed = PlayerPrefs.GetFloat(theString + "time", 0);
+        float timePassed = PlayerPrefs.GetFloat(slotKey + "time", 0);
         // Days count from 1 and round to the nearest day; e.g. 1.6 day lengths shows Day 3.
         dayCount = Mathf.RoundToInt(timePassed / Game.dayLength) + 1;
         timeOfDay = Game.getTimeOfDay(timePassed);
 
         // Centres the figures 2 units apart; e.g. 3 players gives x = -2, 0 and 2.
         float left = -2f * (noOfPlayers - 1) / 2f;
-        for (int i = 0, Length = persons.Length; i < Length; i++)
+        for (int i = 0; i < persons.Length; i++)
         {
             if (noOfPlayers > i)
             {
