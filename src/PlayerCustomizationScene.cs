@@ -139,24 +139,24 @@ public class PlayerCustomizationScene : MonoBehaviour
             {
                 for (int i = 0; i < people.Length; i++)
                 {
-                    Person thePerson = people[i];
-                    if (thePerson == null || !thePerson.gameObject.activeSelf)
+                    Person person = people[i];
+                    if (person == null || !person.gameObject.activeSelf)
                     {
                         // Stops at the first unassigned or hidden slot, so the lists cover only the
                         // leading people that play.
                         break;
                     }
-                    genders.Add(thePerson.gender);
-                    bodyTypes.Add(thePerson.bodyType);
-                    armTypes.Add(thePerson.armType);
-                    mainColors.Add(thePerson.mainColor);
-                    eyeColors.Add(thePerson.eyeColor);
-                    armColors.Add(thePerson.armColor);
-                    legColors.Add(thePerson.legColor);
-                    arm2Colors.Add(thePerson.arm2Color);
-                    leg2Colors.Add(thePerson.leg2Color);
-                    armLegColorss.Add(thePerson.armLegColors);
-                    armLeg2Colorss.Add(thePerson.armLeg2Colors);
+                    genders.Add(person.gender);
+                    bodyTypes.Add(person.bodyType);
+                    armTypes.Add(person.armType);
+                    mainColors.Add(person.mainColor);
+                    eyeColors.Add(person.eyeColor);
+                    armColors.Add(person.armColor);
+                    legColors.Add(person.legColor);
+                    arm2Colors.Add(person.arm2Color);
+                    leg2Colors.Add(person.leg2Color);
+                    armLegColorss.Add(person.armLegColors);
+                    armLeg2Colorss.Add(person.armLeg2Colors);
                 }
             }
         }
