@@ -8,10 +8,10 @@ public class Reminder
     /// <summary>
     /// Each new Reminder registers itself in Game.reminders.
     /// </summary>
-    public Reminder(string EN, string TR)
+    public Reminder(string en, string tr)
     {
-        textEN = EN;
-        textTR = TR;
+        textEN = en;
+        textTR = tr;
         Game.reminders.Add(this);
     }
 

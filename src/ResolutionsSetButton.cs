@@ -6,7 +6,7 @@ using UnityEngine;
 public class ResolutionsSetButton : MonoBehaviour
 {
     private WelnoriaPosNegButton button;
-    private int maxSlot;
+    private int maxIndex;
     private MenuHandler menu;
 
     public int resIndex;
@@ -17,8 +17,8 @@ public class ResolutionsSetButton : MonoBehaviour
         button = GetComponent<WelnoriaPosNegButton>();
         button.positiveButton.text.text = ">";
         button.negativeButton.text.text = "<";
-        maxSlot = Screen.resolutions.Length - 1;
-        button.maxValue = maxSlot;
+        maxIndex = Screen.resolutions.Length - 1;
+        button.maxValue = maxIndex;
         // Falls back to the last listed resolution when the current screen size is not in the
         // list.
         resIndex = Screen.resolutions.Length - 1;

@@ -30,9 +30,9 @@ public class UICanvas : MonoBehaviour {
     /// <summary>
     /// Changes only the reference width, keeps the height, and saves the choice.
     /// </summary>
-    public void scaleUI(int screenWidth) {
-        canvasScaler.referenceResolution = new Vector2(screenWidth, canvasScaler.referenceResolution.y);
-        PlayerPrefs.SetInt("canvasWidth", screenWidth);
-        canvasWidth = screenWidth;
+    public void scaleUI(int width) {
+        canvasScaler.referenceResolution = new Vector2(width, canvasScaler.referenceResolution.y);
+        PlayerPrefs.SetInt("canvasWidth", width);
+        canvasWidth = width;
     }
 }
