@@ -15,7 +15,7 @@ public class MousePosition : MonoBehaviour {
     /// </summary>
     public static bool isOnUIElement(RectTransform t, float buttonScale = 1.4f) {
         return Cursor.visible
-            && xScreen >= t.position.x - t.rect.width * t.lossyScale.x / 2f * (buttonScale) && xScreen <= t.position.x + t.rect.width * t.lossyScale.x / 2f * (buttonScale)
-            && yScreen >= t.position.y - t.rect.height * t.lossyScale.y / 2f * (buttonScale) && yScreen <= t.position.y + t.rect.height * t.lossyScale.y / 2f * (buttonScale);
+            && xScreen >= t.position.x - t.rect.width * t.lossyScale.x / 2f * buttonScale && xScreen <= t.position.x + t.rect.width * t.lossyScale.x / 2f * buttonScale
+            && yScreen >= t.position.y - t.rect.height * t.lossyScale.y / 2f * buttonScale && yScreen <= t.position.y + t.rect.height * t.lossyScale.y / 2f * buttonScale;
     }
 }

@@ -64,7 +64,7 @@ public class WelnoriaButton : MonoBehaviour {
 	bool hideButtonOld;
 
 	float easingTimer;
-	float easingPeriod = 0.5f, alphaFirst, scaleFirst;
+	float easingPeriod = EasingPeriod, alphaFirst, scaleFirst;
 	const float EasingPeriod = 0.5f;
 
 	void OnValidate () {
