@@ -27,7 +27,7 @@ public class BucketScript : MonoBehaviour
 
         if (interact.player != null)
         {
-            interact.tutorialOn = interact.player.resourceManager.thirst < 95;
+            interact.tutorialOn = interact.player.resourceManager.thirst < ResourceManager.InteractTutorialLevel;
             if (interact.ing)
             {
                 interact.player.drinkWaterFromBucket();

@@ -7,8 +7,8 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class EvrazoLogo : MonoBehaviour {
 	float timeCounter = 0;
-	float blurBoost = 30f;
-	float rgbSplitBoost = 100f;
+	float secretBlurConst = 30f;
+	float secretRgbSplitConst = 100f;
 
 	float rgbSplitConst;
 	float blurConst;
@@ -53,19 +53,19 @@ public class EvrazoLogo : MonoBehaviour {
 
 			// The ease runs from 15 down to 1, so the split shrinks from 15x to 1x the boosted
 			// value over 1.6 seconds.
-			SpriteEffect.rgbSplitConst = rgbSplitConst*rgbSplitBoost*Easing.CircEaseIn(timeCounter,15,-14,1.6f);
-			SpriteEffect.blurConst = blurConst* blurBoost;
+			SpriteEffect.rgbSplitConst = rgbSplitConst*secretRgbSplitConst*Easing.CircEaseIn(timeCounter,15,-14,1.6f);
+			SpriteEffect.blurConst = blurConst* secretBlurConst;
 		} else if (timeCounter<1.7f){
 			transform.localScale = Vector3.one*Random.Range(0.9f, 1.1f);
-			SpriteEffect.rgbSplitConst = rgbSplitConst*rgbSplitBoost*Random.Range(0.5f, 1.5f);
-			SpriteEffect.blurConst = blurConst*blurBoost*Random.Range(0.8f, 1.2f);
+			SpriteEffect.rgbSplitConst = rgbSplitConst*secretRgbSplitConst*Random.Range(0.5f, 1.5f);
+			SpriteEffect.blurConst = blurConst*secretBlurConst*Random.Range(0.8f, 1.2f);
 		} else if (timeCounter<1.9f){
 			transform.localScale = Vector3.one;
-			SpriteEffect.rgbSplitConst = rgbSplitConst*rgbSplitBoost;
-			SpriteEffect.blurConst = blurConst* blurBoost*Easing.CircEaseOut(timeCounter-1.7f,1,-1,0.2f);
+			SpriteEffect.rgbSplitConst = rgbSplitConst*secretRgbSplitConst;
+			SpriteEffect.blurConst = blurConst* secretBlurConst*Easing.CircEaseOut(timeCounter-1.7f,1,-1,0.2f);
 		} else if (timeCounter<2.1f){
 			transform.localScale = Vector3.one;
-			SpriteEffect.rgbSplitConst = rgbSplitConst*rgbSplitBoost*Easing.CircEaseOut(timeCounter-1.9f,1,-1,0.2f);
+			SpriteEffect.rgbSplitConst = rgbSplitConst*secretRgbSplitConst*Easing.CircEaseOut(timeCounter-1.9f,1,-1,0.2f);
 			SpriteEffect.blurConst = 0;
 		} else {
 			transform.localScale = Vector3.one;
